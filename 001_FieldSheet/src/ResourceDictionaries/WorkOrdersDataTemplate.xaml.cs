@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace FieldSheet.ResourceDictionaries
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class WorkOrdersDataTemplate : ResourceDictionary
+    {
+        public WorkOrdersDataTemplate()
+        {
+            // Loads the compiled XAML, which also merges in the shared style library.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FieldSheet.Utilities
+{
+    /// <summary>
+    /// Contract for shutting the app down from shared code.
+    /// </summary>
+    public interface IApplicationCloser
+    {
+        void CloseApplication();
+    }
+}

@@ -1,0 +1,11 @@
+namespace FieldSheet.ViewModels
+{
+    /// <summary>
+    /// Two map size modes, half or full.
+    /// </summary>
+    public enum MapModeEnum
+    {
+        Half,
+        Full
+    }
+}
