@@ -1,4 +1,5 @@
 using FieldSheet.Droid;
+using GalrotiaMobileWorkOrderService = FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Services;
 using FieldSheet.ViewModels;
 using System;

@@ -8,6 +8,7 @@ using Ixrolia.Xamarin.Utilities;
 using FieldSheet.Utilities;
 using FieldSheet.Services;
 using FieldSheet.Droid;
+using GalrotiaMobileWorkOrderService = FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using Plugin.CurrentActivity;
 using Application = Xamarin.Forms.Application;
 using CheckBox = Ixrolia.Xamarin.CustomControls.CheckBox;

@@ -5,6 +5,7 @@ using System.Linq;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Models;
 using FieldSheet.Models.WorkOrderDeep;
+using Comment = FieldSheet.Models.WorkOrderDeep.Comment;
 using FieldSheet.Utilities;
 using Ixrolia.Xamarin.Utilities;
 using System.Collections.ObjectModel;

@@ -1,4 +1,5 @@
 using FieldSheet.Droid;
+using GalrotiaMobileWorkOrderService = FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Models;
 using FieldSheet.Models.WorkOrderDeep;
 using Plugin.CurrentActivity;

@@ -427,5 +427,52 @@ namespace FieldSheet.Droid.GalrotiaMobileWorkOrderService {
         public void AddWorkOrderWithSpecifiedAssigneeAsync(bool testMethodExists, bool testMethodExistsSpecified, string description, string activity, string requestingDept, string servicingDept, int servicingDepartmentId, bool servicingDepartmentIdSpecified, string startDate, string endDate, int assetId, bool assetIdSpecified, string ubReasonCode, string addressStreetNumber, string addressStreetName, string addressUnitApartmentNumber, string addressCity, string addressStateCode, string addressZipCode, double latitude, bool latitudeSpecified, double longitude, bool longitudeSpecified, ContactDTO[] contacts, WorkOrderCustomDataActivityDTO[] customDataActivityDTOs, WorkOrderCustomDataGlobalDTO[] customDataGlobalDTOs, WorkOrderCustomDataServicingDepartmentDTO[] customDataServicingDepartmentDTOs, string assigneeType, string employeeId, string crewId, string vendorId, string uBTechId, string customAssigneeId) {
             this.AddWorkOrderWithSpecifiedAssigneeAsync(testMethodExists, testMethodExistsSpecified, description, activity, requestingDept, servicingDept, servicingDepartmentId, servicingDepartmentIdSpecified, startDate, endDate, assetId, assetIdSpecified, ubReasonCode, addressStreetNumber, addressStreetName, addressUnitApartmentNumber, addressCity, addressStateCode, addressZipCode, latitude, latitudeSpecified, longitude, longitudeSpecified, contacts, customDataActivityDTOs, customDataGlobalDTOs, customDataServicingDepartmentDTOs, assigneeType, employeeId, crewId, vendorId, uBTechId, customAssigneeId, null);
         }
+        
+        public void AddWorkOrderWithSpecifiedAssigneeAsync(bool testMethodExists, bool testMethodExistsSpecified, string description, string activity, string requestingDept, string servicingDept, int servicingDepartmentId, bool servicingDepartmentIdSpecified, string startDate, string endDate, int assetId, bool assetIdSpecified, string ubReasonCode, string addressStreetNumber, string addressStreetName, string addressUnitApartmentNumber, string addressCity, string addressStateCode, string addressZipCode, double latitude, bool latitudeSpecified, double longitude, bool longitudeSpecified, ContactDTO[] contacts, WorkOrderCustomDataActivityDTO[] customDataActivityDTOs, WorkOrderCustomDataGlobalDTO[] customDataGlobalDTOs, WorkOrderCustomDataServicingDepartmentDTO[] customDataServicingDepartmentDTOs, string assigneeType, string employeeId, string crewId, string vendorId, string uBTechId, string customAssigneeId, object userState) {
+            if ((this.AddWorkOrderWithSpecifiedAssigneeOperationCompleted == null)) {
+                this.AddWorkOrderWithSpecifiedAssigneeOperationCompleted = new System.Threading.SendOrPostCallback(this.OnAddWorkOrderWithSpecifiedAssigneeOperationCompleted);
+            }
+            this.InvokeAsync("AddWorkOrderWithSpecifiedAssignee", new object[] {
+                        testMethodExists,
+                        testMethodExistsSpecified,
+                        description,
+                        activity,
+                        requestingDept,
+                        servicingDept,
+                        servicingDepartmentId,
+                        servicingDepartmentIdSpecified,
+                        startDate,
+                        endDate,
+                        assetId,
+                        assetIdSpecified,
+                        ubReasonCode,
+                        addressStreetNumber,
+                        addressStreetName,
+                        addressUnitApartmentNumber,
+                        addressCity,
+                        addressStateCode,
+                        addressZipCode,
+                        latitude,
+                        latitudeSpecified,
+                        longitude,
+                        longitudeSpecified,
+                        contacts,
+                        customDataActivityDTOs,
+                        customDataGlobalDTOs,
+                        customDataServicingDepartmentDTOs,
+                        assigneeType,
+                        employeeId,
+                        crewId,
+                        vendorId,
+                        uBTechId,
+                        customAssigneeId}, this.AddWorkOrderWithSpecifiedAssigneeOperationCompleted, userState);
+        }
+        
+        private void OnAddWorkOrderWithSpecifiedAssigneeOperationCompleted(object arg) {
+            if ((this.AddWorkOrderWithSpecifiedAssigneeCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.AddWorkOrderWithSpecifiedAssigneeCompleted(this, new AddWorkOrderWithSpecifiedAssigneeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
     }
 }

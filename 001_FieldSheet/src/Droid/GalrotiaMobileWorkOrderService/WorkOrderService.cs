@@ -1,7 +1,305 @@
 #pragma warning disable 1591
 
 namespace FieldSheet.Droid.GalrotiaMobileWorkOrderService {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="BasicHttpBinding_IWorkOrderService", Namespace="http://tempuri.org/")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CustomCodeBaseDTO))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CustomDataBaseDTO))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CustomFieldBaseDTO))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CustomFieldGroupBaseDTO))]
     public partial class WorkOrderService : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback GetInventoryQuantityOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback ChangeWOStatusOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateWOStatusOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateWOStatusAndResolutionOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateWorkOrderAssigneeOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateCustomDataOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddSupplyOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddEquipmentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddLaborOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetEquipmentRatesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetLaborCodesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderWithAssetOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderWithUBReasonOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderWithAddressAndContactOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderWithCustomDataOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddWorkOrderWithSpecifiedAssigneeOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback ValidateCredentialsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrdersByAssigneeOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrdersDeepOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAttachmentListOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback FormatAttachmentListOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAttachmentByIdOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AttachFileOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AttachFileWithTypeOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback DeleteAttachmentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetSuppliesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetCommentsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddOrUpdateCommentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback DeleteCommentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback SetChecklistOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateChecklistItemOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetDepartmentsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetPermissionsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUserInfoOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetActivitiesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrderActivitiesRequestingDepartmentsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrderSettingsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetBusinessRulesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetLocationsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetVendorsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetInventoryPostOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetInventoryByLocationAndServicingDepartmentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback AddOrUpdateInventoryOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetEquipmentAssetsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrderCustomFieldsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAllAvailableWorkOrderAssigneesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetWorkOrderResolutionCodesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetEmployeesWithDefaultPayInfoOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateLaborWithCommentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateLaborOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback DeleteDetailOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAssetCategoriesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAssetTypesByCategoryAndDepartmentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAssetsByTypeAndDepartmentOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetAssetsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBAvailableMetersOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBMeterReasonsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBWorkOrderReasonsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBMeterReadCodesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBMeterStatusesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback GetUBServiceMeterStatusesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateWorkOrderUBNoteOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateWorkOrderUBCommentsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UpdateUBWorkOrderOperationCompleted;
+        
+        public WorkOrderService() {
+            this.Url = "http://127.0.0.1/WorkOrderService.svc";
+        }
+        
+        public event GetInventoryQuantityCompletedEventHandler GetInventoryQuantityCompleted;
+        
+        public event ChangeWOStatusCompletedEventHandler ChangeWOStatusCompleted;
+        
+        public event UpdateWOStatusCompletedEventHandler UpdateWOStatusCompleted;
+        
+        public event UpdateWOStatusAndResolutionCompletedEventHandler UpdateWOStatusAndResolutionCompleted;
+        
+        public event UpdateWorkOrderAssigneeCompletedEventHandler UpdateWorkOrderAssigneeCompleted;
+        
+        public event UpdateCustomDataCompletedEventHandler UpdateCustomDataCompleted;
+        
+        public event AddSupplyCompletedEventHandler AddSupplyCompleted;
+        
+        public event AddEquipmentCompletedEventHandler AddEquipmentCompleted;
+        
+        public event AddLaborCompletedEventHandler AddLaborCompleted;
+        
+        public event GetEquipmentRatesCompletedEventHandler GetEquipmentRatesCompleted;
+        
+        public event GetLaborCodesCompletedEventHandler GetLaborCodesCompleted;
+        
+        public event AddWorkOrderCompletedEventHandler AddWorkOrderCompleted;
+        
+        public event AddWorkOrderWithAssetCompletedEventHandler AddWorkOrderWithAssetCompleted;
+        
+        public event AddWorkOrderWithUBReasonCompletedEventHandler AddWorkOrderWithUBReasonCompleted;
+        
+        public event AddWorkOrderWithAddressAndContactCompletedEventHandler AddWorkOrderWithAddressAndContactCompleted;
+        
+        public event AddWorkOrderWithCustomDataCompletedEventHandler AddWorkOrderWithCustomDataCompleted;
+        
+        public event AddWorkOrderWithSpecifiedAssigneeCompletedEventHandler AddWorkOrderWithSpecifiedAssigneeCompleted;
+        
+        public event ValidateCredentialsCompletedEventHandler ValidateCredentialsCompleted;
+        
+        public event GetWorkOrdersByAssigneeCompletedEventHandler GetWorkOrdersByAssigneeCompleted;
+        
+        public event GetWorkOrdersDeepCompletedEventHandler GetWorkOrdersDeepCompleted;
+        
+        public event GetAttachmentListCompletedEventHandler GetAttachmentListCompleted;
+        
+        public event FormatAttachmentListCompletedEventHandler FormatAttachmentListCompleted;
+        
+        public event GetAttachmentByIdCompletedEventHandler GetAttachmentByIdCompleted;
+        
+        public event AttachFileCompletedEventHandler AttachFileCompleted;
+        
+        public event AttachFileWithTypeCompletedEventHandler AttachFileWithTypeCompleted;
+        
+        public event DeleteAttachmentCompletedEventHandler DeleteAttachmentCompleted;
+        
+        public event GetSuppliesCompletedEventHandler GetSuppliesCompleted;
+        
+        public event GetCommentsCompletedEventHandler GetCommentsCompleted;
+        
+        public event AddOrUpdateCommentCompletedEventHandler AddOrUpdateCommentCompleted;
+        
+        public event DeleteCommentCompletedEventHandler DeleteCommentCompleted;
+        
+        public event SetChecklistCompletedEventHandler SetChecklistCompleted;
+        
+        public event UpdateChecklistItemCompletedEventHandler UpdateChecklistItemCompleted;
+        
+        public event GetDepartmentsCompletedEventHandler GetDepartmentsCompleted;
+        
+        public event GetPermissionsCompletedEventHandler GetPermissionsCompleted;
+        
+        public event GetUserInfoCompletedEventHandler GetUserInfoCompleted;
+        
+        public event GetActivitiesCompletedEventHandler GetActivitiesCompleted;
+        
+        public event GetWorkOrderActivitiesRequestingDepartmentsCompletedEventHandler GetWorkOrderActivitiesRequestingDepartmentsCompleted;
+        
+        public event GetWorkOrderSettingsCompletedEventHandler GetWorkOrderSettingsCompleted;
+        
+        public event GetBusinessRulesCompletedEventHandler GetBusinessRulesCompleted;
+        
+        public event GetLocationsCompletedEventHandler GetLocationsCompleted;
+        
+        public event GetVendorsCompletedEventHandler GetVendorsCompleted;
+        
+        public event GetInventoryPostCompletedEventHandler GetInventoryPostCompleted;
+        
+        public event GetInventoryByLocationAndServicingDepartmentCompletedEventHandler GetInventoryByLocationAndServicingDepartmentCompleted;
+        
+        public event AddOrUpdateInventoryCompletedEventHandler AddOrUpdateInventoryCompleted;
+        
+        public event GetEquipmentAssetsCompletedEventHandler GetEquipmentAssetsCompleted;
+        
+        public event GetWorkOrderCustomFieldsCompletedEventHandler GetWorkOrderCustomFieldsCompleted;
+        
+        public event GetAllAvailableWorkOrderAssigneesCompletedEventHandler GetAllAvailableWorkOrderAssigneesCompleted;
+        
+        public event GetWorkOrderResolutionCodesCompletedEventHandler GetWorkOrderResolutionCodesCompleted;
+        
+        public event GetEmployeesWithDefaultPayInfoCompletedEventHandler GetEmployeesWithDefaultPayInfoCompleted;
+        
+        public event UpdateLaborWithCommentCompletedEventHandler UpdateLaborWithCommentCompleted;
+        
+        public event UpdateLaborCompletedEventHandler UpdateLaborCompleted;
+        
+        public event DeleteDetailCompletedEventHandler DeleteDetailCompleted;
+        
+        public event GetAssetCategoriesCompletedEventHandler GetAssetCategoriesCompleted;
+        
+        public event GetAssetTypesByCategoryAndDepartmentCompletedEventHandler GetAssetTypesByCategoryAndDepartmentCompleted;
+        
+        public event GetAssetsByTypeAndDepartmentCompletedEventHandler GetAssetsByTypeAndDepartmentCompleted;
+        
+        public event GetAssetsCompletedEventHandler GetAssetsCompleted;
+        
+        public event GetUBAvailableMetersCompletedEventHandler GetUBAvailableMetersCompleted;
+        
+        public event GetUBMeterReasonsCompletedEventHandler GetUBMeterReasonsCompleted;
+        
+        public event GetUBWorkOrderReasonsCompletedEventHandler GetUBWorkOrderReasonsCompleted;
+        
+        public event GetUBMeterReadCodesCompletedEventHandler GetUBMeterReadCodesCompleted;
+        
+        public event GetUBMeterStatusesCompletedEventHandler GetUBMeterStatusesCompleted;
+        
+        public event GetUBServiceMeterStatusesCompletedEventHandler GetUBServiceMeterStatusesCompleted;
+        
+        public event UpdateWorkOrderUBNoteCompletedEventHandler UpdateWorkOrderUBNoteCompleted;
+        
+        public event UpdateWorkOrderUBCommentsCompletedEventHandler UpdateWorkOrderUBCommentsCompleted;
+        
+        public event UpdateUBWorkOrderCompletedEventHandler UpdateUBWorkOrderCompleted;
+        
+        [return: System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/IWorkOrderService/GetInventoryQuantity", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetInventoryQuantity([System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string user, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string password, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string itemNumber, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] string locationCode) {
+            object[] results = this.Invoke("GetInventoryQuantity", new object[] {
+                        user,
+                        password,
+                        itemNumber,
+                        locationCode});
+            return ((string)(results[0]));
+        }
+        
+        public void GetInventoryQuantityAsync(string user, string password, string itemNumber, string locationCode) {
+            this.GetInventoryQuantityAsync(user, password, itemNumber, locationCode, null);
+        }
+        
+        public void GetInventoryQuantityAsync(string user, string password, string itemNumber, string locationCode, object userState) {
+            if ((this.GetInventoryQuantityOperationCompleted == null)) {
+                this.GetInventoryQuantityOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetInventoryQuantityOperationCompleted);
+            }
+            this.InvokeAsync("GetInventoryQuantity", new object[] {
+                        user,
+                        password,
+                        itemNumber,
+                        locationCode}, this.GetInventoryQuantityOperationCompleted, userState);
+        }
 
         /// <summary>
         /// Raises GetInventoryQuantityCompleted only when a handler is subscribed; with none, the
