@@ -11,7 +11,6 @@ using Plugin.Media;
 using ZXing.Mobile;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Microsoft.AppCenter.Analytics;
 using Ixrolia.Xamarin.Utilities;
 using Ixrolia.Xamarin.CustomControls;
 using FieldSheet.Services;

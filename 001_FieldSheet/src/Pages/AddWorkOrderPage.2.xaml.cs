@@ -18,7 +18,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Location = Esri.ArcGISRuntime.UI.Location;
 using MapView = Esri.ArcGISRuntime.Xamarin.Forms.MapView;
 using Viewpoint = Esri.ArcGISRuntime.Mapping.Viewpoint;
 

@@ -5,7 +5,6 @@ using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.Mapping;
 using Esri.ArcGISRuntime.Xamarin.Forms;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
-using Esri.ArcGISRuntime.Location;
 using Ixrolia.Xamarin.Forms.IxroliaSingleSelectionPicker;
 
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Esri.ArcGISRuntime.Geometry;
-using Esri.ArcGISRuntime.UI.Controls;
 using Esri.ArcGISRuntime.Xamarin.Forms;
 using FieldSheet.Models;
 using FieldSheet.Models.WorkOrderDeep;
@@ -9,7 +8,6 @@ using FieldSheet.Pages.Elements.WorkOrderDetails;
 using FieldSheet.Services;
 using FieldSheet.Utils;
 using FieldSheet.ViewModels;
-using PCLCrypto;
 using Ixrolia.Xamarin;
 using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Esri.ArcGISRuntime.Xamarin.Forms;
 using Esri.ArcGISRuntime.UI;
-using Esri.ArcGISRuntime.UI.Controls;
 using FFImageLoading.Forms;
 using FieldSheet.CustomControls;
 using System.Net.Http.Headers;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Net;
 using Xamarin.Auth;
 using Ixrolia.Xamarin.Utilities;
-using ScnViewGestures.Droid;
 using Newtonsoft.Json;
 using FieldSheet.Droid.IxroliaIdentityService;
 using Xamarin.Forms;
