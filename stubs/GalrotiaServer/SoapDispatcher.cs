@@ -150,9 +150,11 @@ namespace GalrotiaMobileServer
 						arguments[i] = inputs[input++];
 					}
 				}
-				object result;
+				var body = new MemoryStream();
+				// The answer is written while the lock is held: it refers to the store's own records.
 				lock (_lock)
 				{
+					object result;
 					CurrentRequest = context.Request;
 					try
 					{
@@ -166,21 +168,20 @@ namespace GalrotiaMobileServer
 					{
 						CurrentRequest = null;
 					}
-				}
-				var outputs = new List<object>();
-				if (operation.Handler.ReturnType != typeof(void))
-				{
-					outputs.Add(result);
-				}
-				outputs.AddRange(parameters.Where(p => p.IsOut || p.ParameterType.IsByRef).Select(p => arguments[p.Position]));
-				var body = new MemoryStream();
-				using (var writer = XmlWriter.Create(body, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
-				{
-					writer.WriteStartElement("s", "Envelope", EnvelopeNamespace);
-					writer.WriteStartElement("Body", EnvelopeNamespace);
-					operation.Response.Serialize(writer, outputs.ToArray());
-					writer.WriteEndElement();
-					writer.WriteEndElement();
+					var outputs = new List<object>();
+					if (operation.Handler.ReturnType != typeof(void))
+					{
+						outputs.Add(result);
+					}
+					outputs.AddRange(parameters.Where(p => p.IsOut || p.ParameterType.IsByRef).Select(p => arguments[p.Position]));
+					using (var writer = XmlWriter.Create(body, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
+					{
+						writer.WriteStartElement("s", "Envelope", EnvelopeNamespace);
+						writer.WriteStartElement("Body", EnvelopeNamespace);
+						operation.Response.Serialize(writer, outputs.ToArray());
+						writer.WriteEndElement();
+						writer.WriteEndElement();
+					}
 				}
 				Write(context, 200, "text/xml; charset=utf-8", body.ToArray());
 			}
