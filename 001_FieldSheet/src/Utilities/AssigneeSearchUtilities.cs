@@ -25,6 +25,16 @@ namespace FieldSheet.Utilities
             Assignment
         }
 
+        /// <summary>
+        /// Indexes into the filter list of AssigneeSearchDefinition.AssigneeTypes, whose order
+        /// starts "Assigned to me", "Assigned to anyone".
+        /// </summary>
+        public enum AssignedToTypeEnum
+        {
+            AssignedToMe = 0,
+            AssignedToAnyone = 1
+        }
+
         public enum AssigneeTypeEnum
         {
             Employee,
