@@ -1,6 +1,6 @@
+using System;
 using FieldSheet.Interfaces;
 using FieldSheet.Utilities;
-using FieldSheetApp;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -432,14 +432,14 @@ namespace FieldSheet.Models
         /// </summary>
         public async Task<object> GetFromSettings()
         {
-            if (FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType)))
+            if (FieldSheetApp.FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType)))
             {
-                this.AssignedToType = FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType));
+                this.AssignedToType = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType));
             }
 
-            if (FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId)))
+            if (FieldSheetApp.FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId)))
             {
-                this.AssignedToId = FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId));
+                this.AssignedToId = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId));
             }
 
             return new TaskCompletionSource<object>();
@@ -449,8 +449,8 @@ namespace FieldSheet.Models
         {
             // Both entries share the filter-criteria prefix, so assignment searches overwrite the
             // saved filter too.
-            FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType), this.AssignedToType);
-            FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId), this.AssignedToId);
+            FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType), this.AssignedToType);
+            FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId), this.AssignedToId);
         }
     }
 }

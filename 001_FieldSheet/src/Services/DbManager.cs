@@ -6,6 +6,8 @@ using System.Linq;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.Models;
+using UBService = FieldSheet.Models.WorkOrderDeep.UBService;
+using UBMeter = FieldSheet.Models.WorkOrderDeep.UBMeter;
 using SQLite;
 using SQLiteNetExtensions.Extensions;
 

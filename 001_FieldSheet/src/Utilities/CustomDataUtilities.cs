@@ -9,6 +9,7 @@ using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Behaviors;
 using FieldSheet.Models;
 using FieldSheet.Models.WorkOrderDeep;
+using CustomDataBase = FieldSheet.Models.WorkOrderDeep.CustomDataBase;
 using FieldSheet.Services;
 using FieldSheet.ViewModels;
 

@@ -1,6 +1,5 @@
 using SQLite;
 using SQLiteNetExtensions.Attributes;
-using IxroliaMobile.Models;
 
 namespace FieldSheet.Models.WorkOrderDeep
 {

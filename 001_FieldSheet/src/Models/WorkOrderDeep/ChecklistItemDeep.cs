@@ -1,7 +1,6 @@
 using System;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Services;
-using FieldSheetApp;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 
@@ -24,7 +23,7 @@ namespace FieldSheet.Models.WorkOrderDeep {
         /// </summary>
         public bool IsCompletedValueDifferentThanServer {
             get {
-                float mobileAppVersionNumber = FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
+                float mobileAppVersionNumber = FieldSheetApp.FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
                 if (mobileAppVersionNumber < FieldSheetSettingsKeys.MIN_CHECKLIST_ITEMS_VERSION) {
                     if (this.IsCompleted == this.IsCompletedValueFromServer) {
                         return false;
@@ -110,7 +109,7 @@ namespace FieldSheet.Models.WorkOrderDeep {
             GalrotiaId = source.Id;
             // The version decides which fields are filled. In the older mode CompletedStatus stays
             // null, and in the newer mode IsCompleted stays false.
-            float mobileAppVersionNumber = FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
+            float mobileAppVersionNumber = FieldSheetApp.FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
             if (mobileAppVersionNumber < FieldSheetSettingsKeys.MIN_CHECKLIST_ITEMS_VERSION) {
                 bool isCompleted = false;
                 // A CompletedDate in year 1899 or equal to DateTime.MinValue is read as not

@@ -2,8 +2,6 @@ using System;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
-using IxroliaMobile.Models;
-using Ixrolia.Utilities;
 
 namespace FieldSheet.Models.WorkOrderDeep
 {

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Services;
-using FieldSheetApp;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 
@@ -100,7 +99,7 @@ namespace FieldSheet.Models.WorkOrderDeep {
             Comments = new ObservableCollection<TaskComment>();
             // Comments are stored in the reverse of the server order. The DTO lists must not be
             // null, because every loop below enumerates them directly.
-            foreach (TaskCommentDTO c in source.Comments.Reverse<TaskCommentDTO>()) {
+            foreach (TaskCommentDTO c in source.Comments.AsEnumerable().Reverse<TaskCommentDTO>()) {
                 Comments.Add(new TaskComment(c));
             }
              

@@ -1,6 +1,5 @@
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using FieldSheet.Services;
-using FieldSheetApp;
 using SQLiteNetExtensions.Attributes;
 
 namespace FieldSheet.Models.WorkOrderDeep {

@@ -198,7 +198,7 @@ namespace FieldSheet.Models.WorkOrderDeep
             this.Comments = new ObservableCollection<WorkOrderComment>();
             // Server comments are added in reverse order, so the local list is the reverse of what
             // the server sent.
-            foreach (WorkOrderCommentDTO comment in source.Comments.Reverse())
+            foreach (WorkOrderCommentDTO comment in source.Comments.AsEnumerable().Reverse())
             {
                 this.Comments.Add(new WorkOrderComment(comment));
             }
