@@ -1,0 +1,257 @@
+// Stand-in: the main (UI) thread of the Android host, with its Looper queue and the
+// SynchronizationContext that await continuations and SOAP completion events return to.
+// Not an Android API: the text-screen device waits on it until the app is idle.
+using System;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Threading;
+
+namespace Android.Host
+{
+	/// <summary>
+	/// One UI thread running posted work in order. It counts what is still under way (queued
+	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) so the
+	/// device can tell when the app is idle.
+	/// </summary>
+	public sealed class UiLoop : SynchronizationContext, IDisposable
+	{
+		private static UiLoop _main;
+
+		private readonly BlockingCollection<WorkItem> _queue = new BlockingCollection<WorkItem>();
+		private readonly Thread _thread;
+		private int _queued;
+		private int _operations;
+		private int _asyncVoids;
+		private int _timers;
+		private long _lastActivity = Stopwatch.GetTimestamp();
+
+		/// <summary>The loop of the running device; made on first use.</summary>
+		public static UiLoop Main
+		{
+			get
+			{
+				lock (typeof(UiLoop))
+				{
+					if (_main == null || _main.IsDisposed)
+					{
+						_main = new UiLoop();
+					}
+					return _main;
+				}
+			}
+		}
+
+		/// <summary>Runs after every work item, on the UI thread (the platform's layout pass).</summary>
+		public event Action AfterEach;
+
+		/// <summary>An exception escaped from work on the UI thread (on Android: the app crashes).</summary>
+		public event Action<Exception> Crashed;
+
+		public bool IsDisposed { get; private set; }
+
+		public bool IsUiThread { get { return Thread.CurrentThread == _thread; } }
+
+		/// <summary>Milliseconds since the last work item, operation or timer change.</summary>
+		public double QuietMilliseconds
+		{
+			get { return (Stopwatch.GetTimestamp() - Interlocked.Read(ref _lastActivity)) * 1000.0 / Stopwatch.Frequency; }
+		}
+
+		/// <summary>Queued or running work, SOAP calls and timers: the app is surely not idle.</summary>
+		public bool HasPendingWork
+		{
+			get { return _queued > 0 || _operations > 0 || _timers > 0; }
+		}
+
+		public bool HasQueuedWork { get { return _queued > 0; } }
+
+		public int AsyncVoidsRunning { get { return _asyncVoids; } }
+
+		private UiLoop()
+		{
+			_thread = new Thread(Run) { IsBackground = true, Name = "UI" };
+			_thread.Start();
+			_main = _main ?? this;
+		}
+
+		public override void Post(SendOrPostCallback d, object state)
+		{
+			Enqueue(new WorkItem { Callback = d, State = state });
+		}
+
+		public override void Send(SendOrPostCallback d, object state)
+		{
+			if (IsUiThread)
+			{
+				d(state);
+				return;
+			}
+			Exception error = null;
+			using (var done = new ManualResetEventSlim())
+			{
+				Post(s =>
+				{
+					try { d(s); }
+					catch (Exception ex) { error = ex; }
+					finally { done.Set(); }
+				}, state);
+				done.Wait();
+			}
+			if (error != null)
+			{
+				throw new TargetInvocationFailure(error);
+			}
+		}
+
+		public void Post(Action action)
+		{
+			Post(_ => action(), null);
+		}
+
+		public void Invoke(Action action)
+		{
+			Send(_ => action(), null);
+		}
+
+		/// <summary>Runs a read-only look at the UI on its thread without counting as activity.</summary>
+		public T Probe<T>(Func<T> read)
+		{
+			if (IsUiThread)
+			{
+				return read();
+			}
+			T result = default(T);
+			using (var done = new ManualResetEventSlim())
+			{
+				Enqueue(new WorkItem { Probe = true, Callback = _ => { try { result = read(); } finally { done.Set(); } } });
+				if (!done.Wait(TimeSpan.FromSeconds(30)))
+				{
+					throw new TimeoutException("The UI thread does not answer.");
+				}
+			}
+			return result;
+		}
+
+		public override SynchronizationContext CreateCopy()
+		{
+			return this;
+		}
+
+		public override void OperationStarted()
+		{
+			Interlocked.Increment(ref IsAsyncOperation() ? ref _operations : ref _asyncVoids);
+			Touch();
+		}
+
+		public override void OperationCompleted()
+		{
+			Interlocked.Decrement(ref IsAsyncOperation() ? ref _operations : ref _asyncVoids);
+			Touch();
+		}
+
+		/// <summary>A timer that posts to this loop started (Device.StartTimer, animations).</summary>
+		public void TimerStarted()
+		{
+			Interlocked.Increment(ref _timers);
+			Touch();
+		}
+
+		public void TimerStopped()
+		{
+			Interlocked.Decrement(ref _timers);
+			Touch();
+		}
+
+		public void Dispose()
+		{
+			if (!IsDisposed)
+			{
+				IsDisposed = true;
+				_queue.CompleteAdding();
+			}
+		}
+
+		/// <summary>
+		/// SOAP proxies report their calls through AsyncOperation (background work that will post
+		/// back); everything else that reports here is an async void method.
+		/// </summary>
+		private static bool IsAsyncOperation()
+		{
+			foreach (StackFrame frame in new StackTrace(2, false).GetFrames() ?? new StackFrame[0])
+			{
+				if (frame.GetMethod()?.DeclaringType == typeof(AsyncOperation))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private void Enqueue(WorkItem item)
+		{
+			if (!item.Probe)
+			{
+				Interlocked.Increment(ref _queued);
+				Touch();
+			}
+			try
+			{
+				_queue.Add(item);
+			}
+			catch (InvalidOperationException)
+			{
+				if (!item.Probe)
+				{
+					Interlocked.Decrement(ref _queued);
+				}
+			}
+		}
+
+		private void Touch()
+		{
+			Interlocked.Exchange(ref _lastActivity, Stopwatch.GetTimestamp());
+		}
+
+		private void Run()
+		{
+			SetSynchronizationContext(this);
+			foreach (WorkItem item in _queue.GetConsumingEnumerable())
+			{
+				try
+				{
+					item.Callback(item.State);
+					if (!item.Probe)
+					{
+						AfterEach?.Invoke();
+					}
+				}
+				catch (Exception ex)
+				{
+					Crashed?.Invoke(ex);
+				}
+				finally
+				{
+					if (!item.Probe)
+					{
+						Touch();
+						Interlocked.Decrement(ref _queued);
+					}
+				}
+			}
+		}
+
+		private class WorkItem
+		{
+			public SendOrPostCallback Callback;
+			public object State;
+			public bool Probe;
+		}
+
+		/// <summary>Carries an exception thrown by work sent to the UI thread.</summary>
+		public class TargetInvocationFailure : Exception
+		{
+			public TargetInvocationFailure(Exception inner) : base(inner.Message, inner) { }
+		}
+	}
+}

@@ -1,0 +1,277 @@
+// The text screen: what the phone shows of the visible page, one element a line.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.Host;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace TextDevice
+{
+	internal static class Screen
+	{
+		/// <summary>A row of a list: its group, its place in the group and its cell.</summary>
+		internal class ListRow
+		{
+			public int Group;
+			public int Index;
+			public Cell Cell;
+			public string Text;
+		}
+
+		/// <summary>The visible page: its title and toolbar, its elements, then any dialog on top.</summary>
+		public static string Show(FormsPlatform platform, List<PendingDialog> dialogs)
+		{
+			var text = new StringBuilder();
+			Page page = platform.VisiblePage;
+			if (page == null)
+			{
+				text.AppendLine("(no page)");
+			}
+			else
+			{
+				text.AppendLine($"page: {page.Title} ({page.GetType().Name})");
+				List<ToolbarItem> toolbar = ToolbarItems(page).ToList();
+				if (toolbar.Count > 0)
+				{
+					text.AppendLine("toolbar: " + string.Join(" ", toolbar.Select(t => $"[{t.Text ?? NameOf(t, page)}]")));
+				}
+				foreach (Element element in Visible(page))
+				{
+					string line = Describe(element, page);
+					if (line != null)
+					{
+						text.AppendLine(line);
+					}
+				}
+			}
+			foreach (PendingDialog dialog in dialogs)
+			{
+				string body = string.Join(": ", new[] { dialog.Title, dialog.Message }.Where(s => !string.IsNullOrEmpty(s)));
+				string input = dialog.Kind == "prompt" ? $" \"{dialog.Text}\"" : string.Empty;
+				text.AppendLine($"{dialog.Kind}: {body}{input} " + string.Join(" ", dialog.Buttons.Select(b => $"[{b}]")));
+			}
+			return text.ToString().TrimEnd();
+		}
+
+		/// <summary>The page's elements in tree order, leaving out hidden ones and their contents.</summary>
+		public static IEnumerable<Element> Visible(Element root)
+		{
+			if (root == null)
+			{
+				yield break;
+			}
+			foreach (Element child in ((IElementController)root).LogicalChildren.ToList())
+			{
+				if (child is VisualElement visual && !visual.IsVisible || child is Page)
+				{
+					continue;
+				}
+				yield return child;
+				if (child is ListView || child is Picker)
+				{
+					continue;
+				}
+				foreach (Element descendant in Visible(child))
+				{
+					yield return descendant;
+				}
+			}
+		}
+
+		/// <summary>The x:Name (StyleId), the AutomationId, or the page's field that holds the element.</summary>
+		public static string NameOf(Element element, Page page)
+		{
+			if (!string.IsNullOrEmpty(element.StyleId))
+			{
+				return element.StyleId;
+			}
+			if (!string.IsNullOrEmpty(element.AutomationId))
+			{
+				return element.AutomationId;
+			}
+			for (Type type = page?.GetType(); type != null && type != typeof(Page); type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (typeof(Element).IsAssignableFrom(field.FieldType) && ReferenceEquals(field.GetValue(page), element))
+					{
+						return field.Name;
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>The text an element shows, for finding it by what it reads.</summary>
+		public static string TextOf(Element element)
+		{
+			switch (element)
+			{
+				case Button button: return button.Text;
+				case Label label: return label.FormattedText != null ? label.FormattedText.ToString() : label.Text;
+				case RadioButton radio: return radio.Content as string;
+				default: return null;
+			}
+		}
+
+		public static IEnumerable<ToolbarItem> ToolbarItems(Page page)
+		{
+			for (Element e = page; e is Page p; e = e.Parent)
+			{
+				foreach (ToolbarItem item in p.ToolbarItems)
+				{
+					yield return item;
+				}
+			}
+		}
+
+		public static IEnumerable<SwipeItem> SwipeItems(SwipeView swipe)
+		{
+			return new[] { swipe.LeftItems, swipe.RightItems, swipe.TopItems, swipe.BottomItems }
+				.Where(items => items != null).SelectMany(items => items.OfType<SwipeItem>());
+		}
+
+		/// <summary>The rows of a list, groups flattened, each with the text its cell shows.</summary>
+		public static List<ListRow> Rows(ListView list)
+		{
+			var rows = new List<ListRow>();
+			ITemplatedItemsList<Cell> items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+			if (!list.IsGroupingEnabled)
+			{
+				for (int i = 0; i < items.Count; i++)
+				{
+					rows.Add(new ListRow { Index = i, Cell = items[i], Text = CellText(items[i]) });
+				}
+				return rows;
+			}
+			for (int g = 0; g < items.Count; g++)
+			{
+				ITemplatedItemsList<Cell> group = items.GetGroup(g);
+				for (int i = 0; i < group.Count; i++)
+				{
+					rows.Add(new ListRow { Group = g, Index = i, Cell = group[i], Text = CellText(group[i]) });
+				}
+			}
+			return rows;
+		}
+
+		/// <summary>True while the page is busy or a running activity indicator shows.</summary>
+		public static bool IsBusy(Page page)
+		{
+			return page != null && (page.IsBusy || Visible(page).OfType<ActivityIndicator>().Any(a => a.IsRunning));
+		}
+
+		private static string CellText(Cell cell)
+		{
+			switch (cell)
+			{
+				case TextCell textCell:
+					return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(s => !string.IsNullOrEmpty(s)));
+				case SwitchCell switchCell:
+					return $"{switchCell.Text}: {(switchCell.On ? "on" : "off")}";
+				case EntryCell entryCell:
+					return $"{entryCell.Label}: \"{entryCell.Text}\"";
+				case ViewCell viewCell:
+					var parts = new List<string>();
+					if (viewCell.View != null && viewCell.View.IsVisible)
+					{
+						foreach (Element element in new[] { viewCell.View }.Concat(Visible(viewCell.View)))
+						{
+							string value = Value(element);
+							if (!string.IsNullOrEmpty(value))
+							{
+								parts.Add(value);
+							}
+						}
+					}
+					return string.Join(" | ", parts);
+				default:
+					return cell?.ToString();
+			}
+		}
+
+		/// <summary>What an element shows, in short (used inside list rows).</summary>
+		private static string Value(Element element)
+		{
+			switch (element)
+			{
+				case Label label: return TextOf(label);
+				case Button button: return $"[{button.Text}]";
+				case Switch toggle: return toggle.IsToggled ? "on" : "off";
+				case Xamarin.Forms.CheckBox checkBox: return checkBox.IsChecked ? "[x]" : "[ ]";
+				case InputView input: return $"\"{input.Text}\"";
+				case SwipeView swipe: return string.Join(" ", SwipeItems(swipe).Select(s => $"<{s.Text}>"));
+				default: return null;
+			}
+		}
+
+		private static string Describe(Element element, Page page)
+		{
+			string name = NameOf(element, page);
+			string label = name == null ? string.Empty : " " + name;
+			bool tappable = element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+			string tap = tappable ? " (tap)" : string.Empty;
+			string disabled = element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : string.Empty;
+			switch (element)
+			{
+				case Label text:
+					string shown = TextOf(text);
+					return string.IsNullOrEmpty(shown) && name == null && !tappable ? null : $"label{label}: {shown}{tap}";
+				case Button button:
+					return $"button{label}: [{button.Text}]{disabled}";
+				case Entry entry:
+					return $"entry{label}: \"{(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text)}\"{Placeholder(entry.Placeholder)}{disabled}";
+				case Editor editor:
+					return $"editor{label}: \"{editor.Text}\"{Placeholder(editor.Placeholder)}{disabled}";
+				case SearchBar search:
+					return $"search{label}: \"{search.Text}\"{Placeholder(search.Placeholder)}{disabled}";
+				case Switch toggle:
+					return $"switch{label}: {(toggle.IsToggled ? "on" : "off")}{disabled}";
+				case Xamarin.Forms.CheckBox checkBox:
+					return $"checkbox{label}: {(checkBox.IsChecked ? "on" : "off")}{disabled}";
+				case RadioButton radio:
+					return $"radio{label}: {(radio.IsChecked ? "(o)" : "( )")} {radio.Content}{disabled}";
+				case Picker picker:
+					string selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty;
+					return $"picker{label}: \"{selected}\"{Placeholder(picker.Title)} of [{string.Join(", ", picker.Items)}]{disabled}";
+				case DatePicker date:
+					return $"date{label}: {date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}{disabled}";
+				case TimePicker time:
+					bool defined = (time.GetType().GetProperty("IsTimeDefined")?.GetValue(time) as bool?) ?? true;
+					return $"time{label}: {(defined ? time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture) : "--:--")}{disabled}";
+				case Slider slider:
+					return $"slider{label}: {slider.Value.ToString(CultureInfo.InvariantCulture)}";
+				case ActivityIndicator indicator:
+					return indicator.IsRunning ? $"busy{label}" : null;
+				case ListView list:
+					List<ListRow> rows = Rows(list);
+					var lines = new StringBuilder($"list{label}: {rows.Count} rows{(list.IsRefreshing ? " (refreshing)" : string.Empty)}");
+					for (int i = 0; i < rows.Count; i++)
+					{
+						lines.Append(Environment.NewLine).Append($"  {i}: {rows[i].Text}");
+					}
+					return lines.ToString();
+				case SwipeView swipe:
+					List<SwipeItem> items = SwipeItems(swipe).ToList();
+					return items.Count == 0 ? null : "swipe: " + string.Join(" ", items.Select(s => $"<{s.Text}>"));
+				default:
+					PropertyInfo isChecked = element.GetType().GetProperty("IsChecked");
+					if (isChecked != null && isChecked.PropertyType == typeof(bool))
+					{
+						return $"checkbox{label}: {((bool)isChecked.GetValue(element) ? "on" : "off")}{tap}";
+					}
+					return tappable || (name != null && element is Image) ? $"{element.GetType().Name.ToLowerInvariant()}{label}{tap}" : null;
+			}
+		}
+
+		private static string Placeholder(string placeholder)
+		{
+			return string.IsNullOrEmpty(placeholder) ? string.Empty : $" ({placeholder})";
+		}
+	}
+}
