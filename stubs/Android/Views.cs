@@ -25,6 +25,11 @@ namespace Android.Views
 
 		public IBinder WindowToken { get { return null; } }
 
+		/// <summary>Size after layout: nothing is laid out on the text screen.</summary>
+		public int Width { get; internal set; }
+
+		public int Height { get; internal set; }
+
 		public event EventHandler Click;
 
 		public void SetBackgroundResource(int resid)

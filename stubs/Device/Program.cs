@@ -12,6 +12,11 @@ namespace TextDevice
 		{
 			string dataFolder = args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "device-data");
 			Assembly app = Assembly.Load("FieldSheet");
+			if (Android.Host.Phone.FindMainLauncher(app) == null)
+			{
+				Console.Error.WriteLine("FieldSheet.dll has no [Activity(MainLauncher = true)] to start.");
+				return 1;
+			}
 			using (var device = new Device(dataFolder, app))
 			{
 				Write(device.Start());

@@ -12,6 +12,7 @@ namespace FieldSheet.Tests.Device
 	/// The text-screen device over a one-page app of the test's own: typing, tapping, an alert
 	/// shown until it is answered.
 	/// </summary>
+	[Collection("Phone")]
 	public class DeviceTests : IDisposable
 	{
 		private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "device-test-" + Guid.NewGuid().ToString("N"));

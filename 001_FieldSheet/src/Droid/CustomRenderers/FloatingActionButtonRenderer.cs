@@ -9,6 +9,7 @@ using Android.Widget;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using FloatingActionButton = FieldSheet.CustomControls.FloatingActionButton;
 
 [assembly: ExportRenderer(typeof(FloatingActionButton), typeof(FloatingActionButtonRenderer))]
 namespace FieldSheet.Droid.CustomRenderers

@@ -1,6 +1,5 @@
 using Android.App;
 using Firebase.Iid;
-using FieldSheetApp;
 using FieldSheet.Services;
 
 namespace FieldSheet.Droid.Services
@@ -18,7 +17,7 @@ namespace FieldSheet.Droid.Services
             // settings.
             if (!string.IsNullOrEmpty(FirebaseInstanceId.Instance.Token))
             {
-                FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.PUSH_NOTIFICATIONS_FCM_TOKEN, FirebaseInstanceId.Instance.Token);
+                FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.PUSH_NOTIFICATIONS_FCM_TOKEN, FirebaseInstanceId.Instance.Token);
             }
         }
     }

@@ -27,6 +27,9 @@ namespace FieldSheet.Droid.Services
             _cts = new CancellationTokenSource();
             Task.Run(() =>
             {
+                _processDirtyWorkOrdersTimer = new System.Timers.Timer(FieldSheet.Services.DataCache.ProcessWorkOrdersNeedingUploadTimeSpan.TotalMilliseconds);
+                _processDirtyWorkOrdersTimer.Elapsed += ProcessDirtyWorkOrders;
+                _processDirtyWorkOrdersTimer.Start();
             }, _cts.Token);
             // Sticky asks Android to restart the service after it is killed, passing a null
             // intent.
@@ -46,6 +49,7 @@ namespace FieldSheet.Droid.Services
                 _cts.Token.ThrowIfCancellationRequested();
                 _cts.Cancel();
             }
+            _processDirtyWorkOrdersTimer?.Stop();
             base.OnDestroy();
         }
     }

@@ -9,6 +9,8 @@ using System;
 using Android.Text.Method;
 using TimePicker = Xamarin.Forms.TimePicker;
 
+[assembly: ExportRenderer(typeof(CustomTimePicker), typeof(Ixrolia.Xamarin.Android.CustomRenderers.CustomTimePickerRenderer))]
+
 namespace Ixrolia.Xamarin.Android.CustomRenderers
 {
     /// <summary>
