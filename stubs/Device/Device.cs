@@ -369,8 +369,8 @@ namespace TextDevice
 			}
 			if (uri.Scheme == "http" || uri.Scheme == "https")
 			{
-				Phone.BrowserUrl = uri.ToString();
-				return "browser: " + uri;
+				Phone.BrowserUrl = uri.OriginalString;
+				return "browser: " + uri.OriginalString;
 			}
 			return $"no app opens {uri}";
 		}
@@ -419,7 +419,7 @@ namespace TextDevice
 					{
 						return OnUi(() => Phone.Deliver(next)) ? null : $"browser: no app opens {next}";
 					}
-					url = next.ToString();
+					url = next.AbsoluteUri;
 				}
 			}
 			return "browser: too many redirects";
@@ -453,7 +453,7 @@ namespace TextDevice
 		private static Element Find(string name, Func<Element, bool> kind)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			List<Element> elements = Screen.Visible(page).ToList();
+			List<Element> elements = Screen.Reachable(page).ToList();
 			return elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == name)
 				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name);
 		}
@@ -461,7 +461,7 @@ namespace TextDevice
 		private static Element FindByText(string text)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			foreach (Element element in Screen.Visible(page))
+			foreach (Element element in Screen.Reachable(page))
 			{
 				if (Screen.TextOf(element) == text)
 				{

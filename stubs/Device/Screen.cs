@@ -83,6 +83,29 @@ namespace TextDevice
 			}
 		}
 
+		/// <summary>The visible elements and, inside lists, the elements of each row's cell.</summary>
+		public static IEnumerable<Element> Reachable(Page page)
+		{
+			foreach (Element element in Visible(page))
+			{
+				yield return element;
+				if (element is ListView list)
+				{
+					foreach (ListRow row in Rows(list))
+					{
+						if (row.Cell is ViewCell cell && cell.View != null && cell.View.IsVisible)
+						{
+							yield return cell.View;
+							foreach (Element inner in Visible(cell.View))
+							{
+								yield return inner;
+							}
+						}
+					}
+				}
+			}
+		}
+
 		/// <summary>The x:Name (StyleId), the AutomationId, or the page's field that holds the element.</summary>
 		public static string NameOf(Element element, Page page)
 		{

@@ -51,8 +51,8 @@ namespace Android.Host
 			set
 			{
 				_networkConnected = value;
-				// Without a network every request fails to connect, as on a phone in flight mode.
-				WebRequest.DefaultWebProxy = value ? _originalProxy : new WebProxy("http://127.0.0.1:9", false);
+				// Without a network every web request fails to connect, as on a phone in flight mode.
+				WebRequest.DefaultWebProxy = value ? _originalProxy : new NoNetwork();
 			}
 		}
 
@@ -119,7 +119,7 @@ namespace Android.Host
 			{
 				return false;
 			}
-			var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(uri.ToString()));
+			var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(uri.OriginalString));
 			ActivityAttribute attribute = target.GetCustomAttribute<ActivityAttribute>();
 			Activity running;
 			lock (Activities) { running = Activities.LastOrDefault(a => a.GetType() == target); }
@@ -212,8 +212,8 @@ namespace Android.Host
 			if (uri != null && intent.Action == Intent.ActionView && intent.Package == null
 				&& (uri.Scheme == "http" || uri.Scheme == "https"))
 			{
-				BrowserUrl = uri.ToString();
-				Report("browser: " + uri);
+				BrowserUrl = uri.OriginalString;
+				Report("browser: " + uri.OriginalString);
 				return;
 			}
 			throw new ActivityNotFoundException("No Activity found to handle " + intent);
@@ -248,6 +248,22 @@ namespace Android.Host
 				service.OnCreate();
 			}
 			return (T)service;
+		}
+	}
+
+	/// <summary>Sends every request to a port where nothing listens (loopback included).</summary>
+	internal class NoNetwork : IWebProxy
+	{
+		public ICredentials Credentials { get; set; }
+
+		public System.Uri GetProxy(System.Uri destination)
+		{
+			return new System.Uri("http://127.0.0.1:9/");
+		}
+
+		public bool IsBypassed(System.Uri host)
+		{
+			return false;
 		}
 	}
 

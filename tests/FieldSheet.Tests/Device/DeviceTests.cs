@@ -45,6 +45,22 @@ namespace FieldSheet.Tests.Device
 			Assert.Contains("label status: answered", screen);
 		}
 
+		[Fact]
+		public void PushMessageShowsTheAppsAlertUntilDismissed()
+		{
+			_device.Start();
+			_device.Run("push Job \"Pipe burst on Main St\"");
+
+			Assert.Contains("dialog: Job: Pipe burst on Main St [OK]", _device.Run("show"));
+			_device.Run("answer OK");
+			Assert.DoesNotContain("dialog:", _device.Run("show"));
+		}
+
+		/// <summary>The app's own message service, installed in the test's app.</summary>
+		public class MessageService : FieldSheet.Droid.Services.PushNotificationsMessageService
+		{
+		}
+
 		[Activity(MainLauncher = true)]
 		public class GreeterActivity : FormsAppCompatActivity
 		{
