@@ -27,7 +27,7 @@ namespace FieldSheet.Tests.IxroliaXamarin
             {
                 if (!_isInitialized)
                 {
-                    Device.PlatformServices = new PlatformServices();
+                    Xamarin.Forms.Device.PlatformServices = new PlatformServices();
                     DependencyService.Register<IKeyboardUtility, NoKeyboard>();
                     DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                     _isInitialized = true;
@@ -56,7 +56,7 @@ namespace FieldSheet.Tests.IxroliaXamarin
         {
             public bool IsInvokeRequired => false;
             public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
-            public string RuntimePlatform => Device.Android;
+            public string RuntimePlatform => Xamarin.Forms.Device.Android;
             public void BeginInvokeOnMainThread(Action action) => action();
             public Ticker CreateTicker() => null;
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The app's platform (Xamarin.Forms' Device.PlatformServices, Application.Current, the phone) is one per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
