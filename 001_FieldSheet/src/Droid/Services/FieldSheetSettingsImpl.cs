@@ -3,24 +3,23 @@ using System.Globalization;
 using Android.Content;
 using FieldSheet.Interfaces;
 using FieldSheet.Services;
+using Xamarin.Essentials;
 
 namespace FieldSheet.Droid.Services
 {
     /// <summary>
     /// Android settings store: values live in the app's shared preferences with their own type,
-    /// the signed-in user's password in a separate private preference file named for the
-    /// credentials vault.
+    /// the signed-in user's password in the secure store under the credentials vault's name.
     /// </summary>
     public class FieldSheetSettingsImpl : IFieldSheetSettings
     {
         private const string PreferencesName = "FieldSheetSettings";
+        private static readonly string PasswordStorageKey = FieldSheetSettingsKeys.VAULT_RESOURCE + ":" + FieldSheetSettingsKeys.PASSWORD_KEY;
         private readonly ISharedPreferences _preferences;
-        private readonly ISharedPreferences _vault;
 
         public FieldSheetSettingsImpl(Context context)
         {
             _preferences = context.GetSharedPreferences(PreferencesName, FileCreationMode.Private);
-            _vault = context.GetSharedPreferences(FieldSheetSettingsKeys.VAULT_RESOURCE, FileCreationMode.Private);
         }
 
         /// <summary>
@@ -130,23 +129,26 @@ namespace FieldSheet.Droid.Services
         }
 
         /// <summary>
-        /// The username goes with the other settings, the password into the vault.
+        /// The username goes with the other settings, the password into the secure store.
         /// </summary>
         public bool SaveUserCredentials(string username, string password)
         {
             SetSettingValue(FieldSheetSettingsKeys.USERNAME_KEY, username);
-            return _vault.Edit().PutString(FieldSheetSettingsKeys.PASSWORD_KEY, password).Commit();
+            SecureStorage.SetAsync(PasswordStorageKey, password).Wait();
+            return true;
         }
 
         public string RetrieveCurrentUserPassword()
         {
-            return _vault.GetString(FieldSheetSettingsKeys.PASSWORD_KEY, null);
+            string password = SecureStorage.GetAsync(PasswordStorageKey).Result;
+            return string.IsNullOrEmpty(password) ? null : password;
         }
 
         public bool ClearCurrentUserCredentials()
         {
             ClearSettingValue(FieldSheetSettingsKeys.USERNAME_KEY);
-            return _vault.Edit().Remove(FieldSheetSettingsKeys.PASSWORD_KEY).Commit();
+            SecureStorage.SetAsync(PasswordStorageKey, string.Empty).Wait();
+            return true;
         }
 
         private object Read(string key)
