@@ -25,9 +25,10 @@ namespace FieldSheet.Tests.IxroliaXamarin
         {
             lock (_lock)
             {
+                // The phone's tests install their own platform: take this one back each time.
+                Xamarin.Forms.Device.PlatformServices = new PlatformServices();
                 if (!_isInitialized)
                 {
-                    Xamarin.Forms.Device.PlatformServices = new PlatformServices();
                     DependencyService.Register<IKeyboardUtility, NoKeyboard>();
                     DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                     _isInitialized = true;
