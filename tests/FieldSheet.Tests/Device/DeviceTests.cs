@@ -12,6 +12,7 @@ namespace FieldSheet.Tests.Device
 	/// The text-screen device over a one-page app of the test's own: typing, tapping, an alert
 	/// shown until it is answered.
 	/// </summary>
+	[Collection("Phone")]
 	public class DeviceTests : IDisposable
 	{
 		private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "device-test-" + Guid.NewGuid().ToString("N"));
@@ -42,6 +43,22 @@ namespace FieldSheet.Tests.Device
 			string screen = _device.Run("show");
 			Assert.DoesNotContain("alert:", screen);
 			Assert.Contains("label status: answered", screen);
+		}
+
+		[Fact]
+		public void PushMessageShowsTheAppsAlertUntilDismissed()
+		{
+			_device.Start();
+			_device.Run("push Job \"Pipe burst on Main St\"");
+
+			Assert.Contains("dialog: Job: Pipe burst on Main St [OK]", _device.Run("show"));
+			_device.Run("answer OK");
+			Assert.DoesNotContain("dialog:", _device.Run("show"));
+		}
+
+		/// <summary>The app's own message service, installed in the test's app.</summary>
+		public class MessageService : FieldSheet.Droid.Services.PushNotificationsMessageService
+		{
 		}
 
 		[Activity(MainLauncher = true)]
