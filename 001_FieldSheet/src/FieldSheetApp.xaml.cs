@@ -12,9 +12,13 @@ using FieldSheet.Interfaces;
 using FieldSheet.Droid.Services;
 using FieldSheet.Models;
 using System.Timers;
+using System.Web;
 using Ixrolia.Xamarin.Services;
 using Ixrolia.Xamarin.Utilities;
 using Ixrolia.Xamarin.Models;
+using Ixrolia.Xamarin;
+using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
+using ZXing.Net.Mobile.Forms;
 
 namespace FieldSheet
 {
@@ -90,7 +94,15 @@ namespace FieldSheet
 			});
 
 			InitializeSettings();
+
+			// Reference data goes stale after CachedReadOnlyReferenceDataRefreshTimeSpan; the timer
+			// reloads what is stale for as long as the app runs.
+			_refreshCachedReadOnlyReferenceDataTimer = new Timer(DataCache.CachedReadOnlyReferenceDataRefreshTimeSpan.TotalMilliseconds);
+			_refreshCachedReadOnlyReferenceDataTimer.Elapsed += RefreshCachedReadOnlyReferenceDataIfStale;
+			_refreshCachedReadOnlyReferenceDataTimer.Start();
 		}
+
+		private Timer _refreshCachedReadOnlyReferenceDataTimer;
 		
 		public static IFieldSheetSettings FieldSheetSettings
 		{
@@ -234,7 +246,7 @@ namespace FieldSheet
 					{
 						// There's no UBMobileService any more, but it could be there. Since it can potentially not authorize a new session,
 						// we need to call it first.
-						var reasons = await WorkOrderProvider.GetUBMeterReasons(reTestIfUBPresent: true);
+						var reasons = await WorkOrderProvider.GetUBMeterReasons(testMethodExistsOnly: true);
 						// The call succeeding is what counts, so the returned reasons are not
 						// used. The exception type decides the result.
 						returnValue = true;
@@ -438,9 +450,9 @@ namespace FieldSheet
 			{
 				GalrotiaMobileVersion version = await ServerInfoService.Instance().GetGalrotiaMobileVersion(FieldSheetApp.FieldSheetSettings.GetSettingStringValue(FieldSheetApp.FieldSheetSettingsKeys.WebServiceURIKey));
 				
-				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetApp.FieldSheetSettingsKeys.GALROTIA_MOBILE_BUILD_NUMBER_KEY, version.RawText);
-				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetApp.FieldSheetSettingsKeys.GALROTIA_MOBILE_BUILD_DATE_KEY, version.BuildDate);
-				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetApp.FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY, version.VersionNumber);
+				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_BUILD_NUMBER_KEY, version.RawText);
+				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_BUILD_DATE_KEY, version.BuildDate);
+				FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY, version.VersionNumber);
 			}
 			catch (System.Exception ex)
 			{
@@ -668,6 +680,52 @@ namespace FieldSheet
 			Instance.WriteDiagnosticMessage($"DoPreIxroliaIDAutoLogin(): login results: {IsLoggedIn}");
 			return errorMessage;
 		}
+
+		#region QR and barcode scanning
+
+		/// <summary>
+		/// An asset's QR code holds the same link as the createWorkOrder deep link, and the asset is
+		/// known by its assetCode parameter. Null when the link names no asset.
+		/// </summary>
+		public static string ResolveAssetIdFromQRCode(Uri qrCodeUri)
+		{
+			var queryString = HttpUtility.ParseQueryString(qrCodeUri.Query);
+			string assetCode = queryString["assetCode"];
+			return string.IsNullOrWhiteSpace(assetCode) ? null : assetCode;
+		}
+
+		/// <summary>
+		/// The add page looks up its requested asset each time it appears. The scan sets that asset
+		/// after the scanner has closed, so the page on top of the stack is shown once more.
+		/// </summary>
+		public static void HandleQRScanForAddingWorkOrder(INavigation navigation)
+		{
+			Page addWorkOrderPage = navigation.NavigationStack.LastOrDefault();
+			if (addWorkOrderPage != null)
+			{
+				addWorkOrderPage.SendDisappearing();
+				addWorkOrderPage.SendAppearing();
+			}
+		}
+
+		/// <summary>
+		/// Shows the scanner as a modal page and returns its first result. The scanner stays open:
+		/// the caller closes it with PopModalAsync.
+		/// </summary>
+		public async Task<ZXing.Result> ScanBarcodeAsync()
+		{
+			var scannerPage = new ZXingScannerPage();
+			var tcs = new TaskCompletionSource<ZXing.Result>();
+			scannerPage.OnScanResult += (result) =>
+			{
+				scannerPage.IsScanning = false;
+				tcs.TrySetResult(result);
+			};
+			await this.MainPage.Navigation.PushModalAsync(scannerPage);
+			return await tcs.Task;
+		}
+
+		#endregion
 
 		public static void ConfigureNavigationPage(NavigationPage navigationPage)
 		{

@@ -110,7 +110,7 @@ namespace FieldSheet.Pages
 			if (await LoggedInAndOnline(timeoutInSeconds: 60))
 			{
 				// Try the save
-				if (await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, isIOSBackgroundJobContext: true))
+				if (await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, isInteractive: true))
 				{
 					// Successful save
 					if (_model.WorkOrder.UBCompletionErrors.Count > 0)

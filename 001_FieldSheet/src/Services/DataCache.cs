@@ -1000,6 +1000,19 @@ namespace FieldSheet.Services
             cacheRefreshInfo.LastRefreshDateTime = refreshDateTime;
             DbManager.InsertOrReplaceWithoutChildren(cacheRefreshInfo);
         }
+        /// <summary>
+        /// A table is stale when it has no refresh time yet or its last refresh is at least
+        /// CachedReadOnlyReferenceDataRefreshTimeSpan old.
+        /// </summary>
+        private static bool IsCacheStale(string tableName)
+        {
+            CacheRefreshInfo cacheRefreshInfo = null;
+            if (!_cacheRefreshInfosByTableName.TryGetValue(tableName, out cacheRefreshInfo))
+            {
+                return true;
+            }
+            return DateTime.Now - cacheRefreshInfo.LastRefreshDateTime >= CachedReadOnlyReferenceDataRefreshTimeSpan;
+        }
         private static void WriteDiagnosticMessage(string message)
         {
             FieldSheetApp.WriteDiagnostic($"{nameof(DataCache)}: {message}");
@@ -1436,7 +1449,7 @@ namespace FieldSheet.Services
                         {
                             _activityRequestingDepartments.Clear();
                         }
-                        UpdateCacheRefreshInfo("ActivityRequestingDepartments", DateTime.Now);
+                        UpdateCacheRefreshInfo("ActivityRequestingDepartment", DateTime.Now);
                     }
                     catch (System.Exception e1)
                     {
@@ -2814,7 +2827,7 @@ namespace FieldSheet.Services
             }
         }
 
-        public static async System.Threading.Tasks.Task<bool> ProcessWorkOrderNeedingUploadForChecklistItem(ChecklistItemDeep checklistItem, bool doOverridePreviousErrorCondition)
+        public static async System.Threading.Tasks.Task<bool> ProcessWorkOrderNeedingUploadForChecklistItem(ChecklistItemDeep checklistItem, bool doOverridePreviousErrorCondition = false)
         {
             if (checklistItem.MobileAppErrorCount > 0)
             {
@@ -3244,7 +3257,7 @@ namespace FieldSheet.Services
             }
         }
 
-        public static async System.Threading.Tasks.Task<bool> ProcessWorkOrderNeedingUpload(WorkOrder localWorkOrder, bool isInteractive, bool doOverridePreviousErrorCondition)
+        public static async System.Threading.Tasks.Task<bool> ProcessWorkOrderNeedingUpload(WorkOrder localWorkOrder, bool isInteractive = true, bool doOverridePreviousErrorCondition = false)
         {
             // This is always true, so any successful non-delete upload below marks the work order
             // for reload.

@@ -3,7 +3,6 @@ using Android.Content.PM;
 
 #if __ANDROID__
 using Android.App;
-using Xamarin.Android;
 #endif
 
 namespace FieldSheet.Services

@@ -1,5 +1,4 @@
 using FieldSheet.Services;
-using FieldSheetApp;
 
 namespace FieldSheet.Utilities
 {
@@ -52,7 +51,7 @@ namespace FieldSheet.Utilities
         {
             bool result = false;
 
-            string settingValue = FieldSheetSettings.GetSettingStringValue(FieldSheetSettingsKeys.IS_ADD_WORKORDER_WITH_SPECIFIED_ASSIGNEE_AVAILABLE);
+            string settingValue = FieldSheetApp.FieldSheetSettings.GetSettingStringValue(FieldSheetSettingsKeys.IS_ADD_WORKORDER_WITH_SPECIFIED_ASSIGNEE_AVAILABLE);
             if (!string.IsNullOrEmpty(settingValue))
             {
                 result = bool.Parse(settingValue);
@@ -67,7 +66,7 @@ namespace FieldSheet.Utilities
         /// </summary>
         public static bool CustomAssigneesAreAvailable()
         {
-            var galrotiaMobileVersionNumber = FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
+            var galrotiaMobileVersionNumber = FieldSheetApp.FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
             var customAssigneesAreAvailable = galrotiaMobileVersionNumber >= CustomAssigneeMinimumGalrotiaMobileVersion;
 
             return customAssigneesAreAvailable;

@@ -1,5 +1,4 @@
 using FieldSheet.Services;
-using FieldSheetApp;
 
 namespace FieldSheet.Utilities
 {
@@ -18,7 +17,7 @@ namespace FieldSheet.Utilities
         {
             bool result = false;
 
-            string settingValue = FieldSheetSettings.GetSettingStringValue(FieldSheetSettingsKeys.IS_UPDATE_WORKORDER_STATUS_AND_RESOLUTION_AVAILABLE);
+            string settingValue = FieldSheetApp.FieldSheetSettings.GetSettingStringValue(FieldSheetSettingsKeys.IS_UPDATE_WORKORDER_STATUS_AND_RESOLUTION_AVAILABLE);
             if (!string.IsNullOrEmpty(settingValue))
             {
                 result = bool.Parse(settingValue);

@@ -2,12 +2,9 @@ using FieldSheet.Services;
 using FieldSheet.Models;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
 using System.Collections.ObjectModel;
-using FieldSheetApp = FieldSheet.Services.FieldSheetApp;
+using FieldSheetApp = FieldSheet.FieldSheetApp;
 using static FieldSheet.ViewModels.FilterCriteriaViewModel;
-using FieldSheet.Views;
 using Xamarin.Essentials;
-using FieldSheet.Droid.Helpers;
-using FieldSheet.Droid.Views;
 using FieldSheet.Utilities;
 using FieldSheet.Models.WorkOrderDeep;
 

@@ -101,7 +101,11 @@ namespace FieldSheet.Services.Auth
         public enum OAuth2GrantFlowEnum
         {
             AuthorizationCode = 0,
-            Implicit = 1
+            Implicit = 1,
+            /// <summary>
+            /// OidcClientService's code flow with an id_token, as the login page names it.
+            /// </summary>
+            Hybrid = AuthorizationCode
         }
         /// <summary>
         /// Defaults to Implicit until RetrieveConfig has set a flow from the server configuration.
