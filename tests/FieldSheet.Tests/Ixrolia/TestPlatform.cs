@@ -27,9 +27,11 @@ namespace FieldSheet.Tests.IxroliaXamarin
         {
             lock (_lock)
             {
+                // The Android stand-in's Forms.Init (device tests) installs its own platform:
+                // this one is put back each time.
+                Device.PlatformServices = new PlatformServices();
                 if (!_isInitialized)
                 {
-                    Device.PlatformServices = new PlatformServices();
                     DependencyService.Register<IKeyboardUtility, NoKeyboard>();
                     DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                     _isInitialized = true;
