@@ -23,6 +23,8 @@ using Esri.ArcGISRuntime.Xamarin.Forms;
 
 using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;
+using Task = System.Threading.Tasks.Task;
+using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
 
 namespace FieldSheet.Pages
 {

@@ -15,6 +15,7 @@ using FieldSheet.ViewModels;
 using Xamarin.Forms;
 using static FieldSheet.CustomControls.FloatingActionButton;
 using Ixrolia.Xamarin.CustomControls;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {

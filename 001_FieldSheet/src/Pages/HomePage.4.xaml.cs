@@ -7,6 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using ZXing.Net.Mobile.Forms;
+using Application = Xamarin.Forms.Application;
 
 namespace FieldSheet.Pages
 {

@@ -21,6 +21,7 @@ using Ixrolia.Xamarin.CustomControls;
 using Esri.ArcGISRuntime.Symbology;
 using ZXing.Net.Mobile.Forms;
 using System.Web;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {

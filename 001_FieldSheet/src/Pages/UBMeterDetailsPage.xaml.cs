@@ -16,6 +16,7 @@ using Plugin.Media;
 using FieldSheet.Pages.CustomViews;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions.Abstractions;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {

@@ -18,6 +18,7 @@ using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Timer = System.Threading.Timer;
+using Application = Xamarin.Forms.Application;
 
 namespace FieldSheet.Pages
 {

@@ -11,6 +11,7 @@ using Xamarin.Auth;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static Ixrolia.Xamarin.CustomControls.CustomFrame;
+using SwipeView = Ixrolia.Xamarin.CustomControls.SwipeView;
 
 namespace FieldSheet.Pages
 {

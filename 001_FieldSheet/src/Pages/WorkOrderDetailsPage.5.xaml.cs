@@ -21,6 +21,7 @@ using System.Net.Http;
 using System.Security.Authentication;
 using System.Security;
 using FieldSheet.BackgroundWork;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {

@@ -22,6 +22,8 @@ using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.CustomControls;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
+using Task = System.Threading.Tasks.Task;
+using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
 
 namespace FieldSheet.Pages
 {
