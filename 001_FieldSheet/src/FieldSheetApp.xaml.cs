@@ -94,12 +94,6 @@ namespace FieldSheet
 			});
 
 			InitializeSettings();
-
-			// Reference data goes stale after CachedReadOnlyReferenceDataRefreshTimeSpan; the timer
-			// reloads what is stale for as long as the app runs.
-			_refreshCachedReadOnlyReferenceDataTimer = new Timer(DataCache.CachedReadOnlyReferenceDataRefreshTimeSpan.TotalMilliseconds);
-			_refreshCachedReadOnlyReferenceDataTimer.Elapsed += RefreshCachedReadOnlyReferenceDataIfStale;
-			_refreshCachedReadOnlyReferenceDataTimer.Start();
 		}
 
 		private Timer _refreshCachedReadOnlyReferenceDataTimer;
@@ -159,6 +153,15 @@ namespace FieldSheet
 				ConfigureNavigationPage(navigationPage);
 				WriteDiagnostic($"ShowHomePage(): leaving");
 				this.MainPage = navigationPage;
+
+				// From the first home page on, reference data that has gone stale (after
+				// CachedReadOnlyReferenceDataRefreshTimeSpan) is reloaded in the background.
+				if (_refreshCachedReadOnlyReferenceDataTimer == null)
+				{
+					_refreshCachedReadOnlyReferenceDataTimer = new Timer(DataCache.CachedReadOnlyReferenceDataRefreshTimeSpan.TotalMilliseconds);
+					_refreshCachedReadOnlyReferenceDataTimer.Elapsed += RefreshCachedReadOnlyReferenceDataIfStale;
+					_refreshCachedReadOnlyReferenceDataTimer.Start();
+				}
 			}
 			catch (Exception ex)
 			{
