@@ -12,6 +12,8 @@ using Xamarin.Forms.Internals;
 
 namespace FieldSheet.Tests.IxroliaXamarin
 {
+    using Device = Xamarin.Forms.Device;
+
     /// <summary>
     /// Just enough of a Xamarin.Forms platform to create pages and controls off-device, and an
     /// Ixrolia app whose settings live in a dictionary.
@@ -25,8 +27,9 @@ namespace FieldSheet.Tests.IxroliaXamarin
         {
             lock (_lock)
             {
-                // The phone's tests install their own platform: take this one back each time.
-                Xamarin.Forms.Device.PlatformServices = new PlatformServices();
+                // The Android stand-in's Forms.Init (device tests) installs its own platform:
+                // this one is put back each time.
+                Device.PlatformServices = new PlatformServices();
                 if (!_isInitialized)
                 {
                     DependencyService.Register<IKeyboardUtility, NoKeyboard>();
@@ -57,7 +60,7 @@ namespace FieldSheet.Tests.IxroliaXamarin
         {
             public bool IsInvokeRequired => false;
             public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
-            public string RuntimePlatform => Xamarin.Forms.Device.Android;
+            public string RuntimePlatform => Device.Android;
             public void BeginInvokeOnMainThread(Action action) => action();
             public Ticker CreateTicker() => null;
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
