@@ -1,15 +1,20 @@
 // Stand-in for the Galrotia Mobile server: the web host serving its SOAP services on 127.0.0.1.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Threading;
+using FieldSheet.Droid.GalrotiaMobilePushNotificationsRegistrationService;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
+using FieldSheet.Droid.IxroliaIdentityService;
 using Ixrolia.Xamarin.Android.GalrotiaMobileInfoService;
 
 namespace GalrotiaMobileServer
 {
 	/// <summary>
-	/// Serves WorkOrderService.svc and InfoService.svc on http://127.0.0.1:port/ from a Store.
+	/// Serves WorkOrderService.svc and InfoService.svc on http://127.0.0.1:port/ from a Store; from
+	/// version 2018.3 on also IxroliaIdentityService.svc, PushService.svc and the OpenID Connect
+	/// provider the app signs in with (its access tokens are accepted on WorkOrderService calls).
 	/// Usable in-process: new GalrotiaServer(Store.Load(file)).Start(port) ... Stop().
 	/// </summary>
 	public class GalrotiaServer
@@ -18,6 +23,7 @@ namespace GalrotiaMobileServer
 		/// The newest server version the app knows.
 		/// </summary>
 		public const string DefaultVersion = "2020.4";
+		public const float SignInMinimumVersion = 2018.3f;
 		public static readonly DateTime DefaultBuildDate = new DateTime(2020, 11, 16);
 
 		readonly Dictionary<string, SoapDispatcher> _services = new Dictionary<string, SoapDispatcher>(StringComparer.OrdinalIgnoreCase);
@@ -29,6 +35,10 @@ namespace GalrotiaMobileServer
 		/// The operations of WorkOrderService.svc (its BearerTokenUser is where sign-in tokens are checked).
 		/// </summary>
 		public WorkOrderServiceHandler WorkOrderService { get; }
+
+		public OpenIdProvider Identity { get; }
+		public IxroliaIdentityServiceHandler IdentityService { get; }
+		public PushServiceHandler PushService { get; }
 
 		/// <summary>
 		/// Version and build date reported by the info service.
@@ -42,6 +52,22 @@ namespace GalrotiaMobileServer
 			WorkOrderService = new WorkOrderServiceHandler(store);
 			_services["/WorkOrderService.svc"] = new SoapDispatcher(typeof(WorkOrderService), WorkOrderService, store);
 			_services["/InfoService.svc"] = new SoapDispatcher(typeof(InfoService), new InfoServiceHandler(this), store);
+			Identity = new OpenIdProvider(store);
+			IdentityService = new IxroliaIdentityServiceHandler(Identity);
+			PushService = new PushServiceHandler(Identity);
+			WorkOrderService.BearerTokenUser = Identity.AccessTokenUser;
+			_services["/IxroliaIdentityService.svc"] = new SoapDispatcher(typeof(IxroliaIdentityService), IdentityService, store);
+			_services["/PushService.svc"] = new SoapDispatcher(typeof(PushService), PushService, store);
+		}
+
+		bool ServesSignIn
+		{
+			get { return float.Parse(Version, CultureInfo.InvariantCulture) >= SignInMinimumVersion; }
+		}
+
+		static bool IsSignInService(string path)
+		{
+			return OpenIdProvider.Serves(path) || path.Equals("/IxroliaIdentityService.svc", StringComparison.OrdinalIgnoreCase) || path.Equals("/PushService.svc", StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>
@@ -52,6 +78,7 @@ namespace GalrotiaMobileServer
 			_listener = new HttpListener();
 			_listener.Prefixes.Add($"http://127.0.0.1:{port}/");
 			_listener.Start();
+			Identity.BaseUrl = $"http://127.0.0.1:{port}/";
 			var listener = _listener;
 			new Thread(() => Listen(listener)) { IsBackground = true, Name = "GalrotiaServer" }.Start();
 		}
@@ -84,9 +111,19 @@ namespace GalrotiaMobileServer
 			try
 			{
 				SoapDispatcher service;
-				if (_services.TryGetValue(context.Request.Url.AbsolutePath, out service))
+				var path = context.Request.Url.AbsolutePath;
+				if (IsSignInService(path) && !ServesSignIn)
+				{
+					context.Response.StatusCode = 404;
+					context.Response.Close();
+				}
+				else if (_services.TryGetValue(path, out service))
 				{
 					service.Handle(context);
+				}
+				else if (OpenIdProvider.Serves(path))
+				{
+					Identity.Handle(context);
 				}
 				else
 				{
