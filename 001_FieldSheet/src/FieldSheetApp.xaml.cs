@@ -483,6 +483,8 @@ namespace FieldSheet
 			// This records that the user chose to log out, which is separate from never having
 			// logged in.
 			this.PreTIDManuallyLoggedOut = true;
+			// The next IxroliaID sign-in asks for the user again instead of reusing a browser session.
+			ForceLoginPrompt = true;
 
 			if (FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY) >= IxroliaIdentityProvider.MinimumGalrotiaMobileVersionNumber)
 			{

@@ -233,8 +233,9 @@ namespace GalrotiaMobileServer
 		}
 
 		/// <summary>
-		/// Fills the token answer: a new access token, a new refresh token (code flow, when
-		/// offline_access was asked for) and an id token carrying the nonce (first issue only),
+		/// Fills the token answer: a new access token, the sign-in's refresh token (code flow, when
+		/// offline_access was asked for; it lasts as long as the sign-in, as the app stores the
+		/// first one it gets) and an id token carrying the nonce (first issue only),
 		/// at_hash and the sign-in's sid.
 		/// </summary>
 		void IssueTokens(Grant grant, bool accessToken, bool idToken, bool refreshToken, bool withNonce, Dictionary<string, string> answer)
@@ -250,7 +251,7 @@ namespace GalrotiaMobileServer
 				answer["scope"] = grant.Scope;
 				if (refreshToken && grant.Scope.Split(' ').Contains("offline_access"))
 				{
-					grant.RefreshToken = NewToken();
+					grant.RefreshToken = grant.RefreshToken ?? NewToken();
 					answer["refresh_token"] = grant.RefreshToken;
 				}
 			}
@@ -282,7 +283,7 @@ namespace GalrotiaMobileServer
 
 		/// <summary>
 		/// The token endpoint: authorization_code (redirect URI and PKCE verifier checked against the
-		/// authorize request; a code is used once) and refresh_token (the refresh token is replaced).
+		/// authorize request; a code is used once) and refresh_token.
 		/// </summary>
 		void Token(HttpListenerContext context, Dictionary<string, string> form)
 		{

@@ -35,7 +35,7 @@ namespace FieldSheet.Pages
         /// A non-null taskCompletionSource means a caller is awaiting the result. It receives true
         /// after a login and false when the login is deferred offline.
         /// </summary>
-        public LoginPage(TaskCompletionSource<bool> taskCompletionSource = null): base(usesActivityIndicator: true, usesDynamicMessaging: false, keepDialogOpen: false)
+        public LoginPage(TaskCompletionSource<bool> taskCompletionSource = null): base(showOverflowMenu: true, enableBackNavigation: false, enableLoggedInStateDetection: false)
         {
             WriteDiagnosticMessage($"ctor(): enter. taskCompletionSource == null ? {(taskCompletionSource == null ? "True" : "False") }");
 
@@ -584,12 +584,11 @@ namespace FieldSheet.Pages
             }
 
             bool forceLoginPrompt = false;
-            // ForceLoginPrompt is cleared once it has been read, so only the next login is forced
-            // to prompt.
+            // ForceLoginPrompt is cleared by the flow that uses it (OidcClientService.Login reads
+            // it itself), so only the next login is forced to prompt.
             if (FieldSheetApp.ForceLoginPrompt)
             {
                 forceLoginPrompt = true;
-                FieldSheetApp.ForceLoginPrompt = false;
             }
 
             // decide which grant flow we're doing
@@ -663,14 +662,15 @@ namespace FieldSheet.Pages
                             (
                                 clientId: (string)objClientId,
                                 scope: (string)objAllScopes,
-                                authorizeUri: new Uri((string)objAuthorizeUri),
-                                redirectUri: new Uri("fieldsheet-auth://localhost"),
-                                forceLoginPrompt: forceLoginPrompt,
+                                authorizeUrl: new Uri((string)objAuthorizeUri),
+                                redirectUrl: new Uri("fieldsheet-auth://localhost"),
+                                forcePrompt: forceLoginPrompt,
+                                requestIDToken: true,
                                 isUsingNativeUI: true,
-                                queryStringParams: queryStringParams,
-                                getUsernameAsync: null,
-                                allowCancel: true
+                                strQueryStringParameters: queryStringParams,
+                                getUsernameAsync: null
                             );
+                        FieldSheetApp.ForceLoginPrompt = false;
                         authenticator.Completed += OnAuthCompleted;
                         authenticator.Error += OnAuthError;
                         AuthenticationState.IxroliaIDAuthenticator = authenticator;

@@ -6,8 +6,6 @@ using GALROTIAPushServiceProxy = FieldSheet.Droid.GalrotiaMobilePushNotification
 #endif
 using System.Net;
 using System.Web.Services;
-using Ixrolia.Xamarin.Services.Auth;
-using Ixrolia.Xamarin.Services.Foundation;
 using FieldSheet.Services.Auth;
 using FieldSheet.Utilities;
 

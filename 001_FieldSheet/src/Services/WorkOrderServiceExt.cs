@@ -4,8 +4,6 @@ using FieldSheet.Utilities;
 using System;
 using System.Net;
 using System.Web.Services;
-using Ixrolia.Xamarin.Services.Auth;
-using Ixrolia.Xamarin.Services.Foundation;
 
 namespace FieldSheet.Services
 {

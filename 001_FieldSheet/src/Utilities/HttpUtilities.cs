@@ -7,10 +7,10 @@ namespace FieldSheet.Utilities
 {
     public static class HttpUtilities
     {
-        public static void AddAuthorizationHeader(WebRequest request)
+        public static void AddAuthorizationHeader(this WebRequest request)
         {
             request.Headers.Add("Authorization", "Bearer " + IxroliaIdentityProvider.GetAccessToken());
-        } // public static void AddAuthorizationHeader(WebRequest request)
+        } // public static void AddAuthorizationHeader(this WebRequest request)
 
         /// <summary>
         /// Builds "?a=1&amp;b=2" from the dictionary in its enumeration order; a null dictionary

@@ -101,7 +101,11 @@ namespace FieldSheet.Services.Auth
         public enum OAuth2GrantFlowEnum
         {
             AuthorizationCode = 0,
-            Implicit = 1
+            Implicit = 1,
+            /// <summary>
+            /// OidcClientService's code flow with an id_token, as the login page names it.
+            /// </summary>
+            Hybrid = AuthorizationCode
         }
         /// <summary>
         /// Defaults to Implicit until RetrieveConfig has set a flow from the server configuration.
@@ -254,12 +258,12 @@ namespace FieldSheet.Services.Auth
 
                 _configDictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(e.Result);
 
-                // A missing entry or "implicit" both end up as AuthorizationCode, so the Implicit
-                // branches are reached only when OAuth2GrantFlow is set elsewhere.
+                // A missing entry (older servers) or "implicit" selects the implicit flow;
+                // "authorization_code" selects the OidcClient code flow.
                 if (!_configDictionary.ContainsKey("oauth2:grant_flow") || ((string)_configDictionary["oauth2:grant_flow"]).ToLower() is "implicit")
                 {
                     // Old server, or default
-                    OAuth2GrantFlow = OAuth2GrantFlowEnum.AuthorizationCode;
+                    OAuth2GrantFlow = OAuth2GrantFlowEnum.Implicit;
                 }
                 else if (((string)_configDictionary["oauth2:grant_flow"]).ToLower() is "authorization_code")
                 {

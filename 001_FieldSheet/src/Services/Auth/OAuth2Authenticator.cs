@@ -60,12 +60,12 @@ namespace FieldSheet.Services.Auth
             {
                 // Expects "key=value" pairs separated by commas; entries without "=" or with an
                 // empty side are skipped, and a key already in the query makes Add throw.
-                string[] parameters = QueryStringParameters.Split(",",StringSplitOptions.RemoveEmptyEntries);
+                string[] parameters = QueryStringParameters.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string strOneParameter in parameters)
                 {
                     if (strOneParameter.Contains("="))
                     {
-                        string[] splitOneParameter = strOneParameter.Split("=", StringSplitOptions.RemoveEmptyEntries);
+                        string[] splitOneParameter = strOneParameter.Split(new[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
                         if (splitOneParameter.Length == 2)
                         {
                             query.Add(splitOneParameter[0], WebUtility.UrlEncode(splitOneParameter[1]));

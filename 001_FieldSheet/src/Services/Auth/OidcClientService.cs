@@ -86,13 +86,13 @@ namespace FieldSheet.Services.Auth
                 Dictionary<string, string> dictLoginParameters = new Dictionary<string, string>();
                 // Unlike the implicit-flow parsing, empty entries are kept and an entry without
                 // "=" makes indexing [1] throw; a repeated key makes Add throw.
-                string[] parameters = strQueryStringParameters.Split(",", StringSplitOptions.None);
+                string[] parameters = strQueryStringParameters.Split(new[] { "," }, StringSplitOptions.None);
                 foreach (string strOneParameter in parameters)
                 {
-                    string key = strOneParameter.Split("=", StringSplitOptions.None)[0];
+                    string key = strOneParameter.Split(new[] { "=" }, StringSplitOptions.None)[0];
                     if (!string.IsNullOrWhiteSpace(key))
                     {
-                        string value = strOneParameter.Split("=", StringSplitOptions.None)[1];
+                        string value = strOneParameter.Split(new[] { "=" }, StringSplitOptions.None)[1];
                         if (!string.IsNullOrWhiteSpace(value))
                         {
                             dictLoginParameters.Add(key, value);
