@@ -1,15 +1,11 @@
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.Services;
 using FieldSheet.ViewModels;
-using FieldSheetNS;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FieldSheet.Models.InspectionListServiceOrder;
-using Ixrolia.Xamarin.UI;
 using Ixrolia.Xamarin.Models;
-using static FieldSheet.ViewModels.PlayerVideoViewModel;
 
 namespace FieldSheet.Pages {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
@@ -20,7 +16,7 @@ namespace FieldSheet.Pages {
 
 		private bool _disableNavigationControls;
 
-		public AddChecklistCommentPage(ChecklistItemDeep checklistItemDeep, WorkOrder workOrder, int taskIndex, Func<string, Task<object>> callback) : base (hasStyledTitleBar: false, isSubPage: false, applyPageToolbarPadding: true) {
+		public AddChecklistCommentPage(ChecklistItemDeep checklistItemDeep, WorkOrder workOrder, int taskIndex, Func<string, Task<object>> callback) : base (showOverflowMenu: false, enableBackNavigation: false, enableLoggedInStateDetection: true) {
 			InitializeComponent ();
 
             // A non-empty existing comment opens the page in Edit mode with the text prefilled;
@@ -97,7 +93,7 @@ namespace FieldSheet.Pages {
             DbManager.UpdateNoChildren(_model.WorkOrder);
 
             // Waits up to 60 for the station connection before treating the device as offline.
-            var online = await LoggedInAndOnline(stationConnectionTimeout: 60);
+            var online = await LoggedInAndOnline(minimumSecondsUntilTokenExpiration: 60);
             if (online)
             {
                 var error = await DataCache.ProcessWorkOrderNeedingUploadForChecklistItem(_model.ChecklistItemDeep);

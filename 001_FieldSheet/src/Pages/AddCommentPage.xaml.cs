@@ -1,4 +1,3 @@
-using FieldSheet.Models.Combined;
 using FieldSheet.Services;
 using FieldSheet.ViewModels;
 using System;
@@ -8,7 +7,6 @@ using Ixrolia.Xamarin.Behaviors;
 using SQLite;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using FieldSheet.Helpers;
 using FieldSheet.CustomControls;
 using FieldSheet.Models.WorkOrderDeep;
 using Xamarin.Forms.Xaml;

@@ -9,7 +9,6 @@ using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Ixrolia.Xamarin.Framework.IDiagnosticMessages;
 
 namespace FieldSheet.Pages
 {
@@ -80,7 +79,7 @@ namespace FieldSheet.Pages
             // Perform here at local level since GALROTIA cannot handle an allowance if the PI.AL parm is set to policy for inserts
             // Can use the quantity on hand at the location if posting method is Transfers or Both and
             // "CanOverrideQuantityOnHand" is true
-            if (_model.EditMode == AddInventoryViewModel.EditModeType.Insert && !string.IsNullOrWhiteSpace(_model.InventoryItem.Code))
+            if (_model.EditMode == AddInventoryViewModel.EditModeEnum.Add && !string.IsNullOrWhiteSpace(_model.InventoryItem.Code))
             {
                 // Both parses ignore failure, leaving 0; an unparsable on-hand value therefore
                 // makes any positive entry exceed it.
@@ -119,7 +118,7 @@ namespace FieldSheet.Pages
                 wasInventoryItemUploaded = await WorkOrderProvider.AddOrUpdateInventory(
                         _model.Task.WorkOrder.Number,
                         _model.Task.Number,
-                        _model.EditMode == AddInventoryViewModel.EditModeType.Insert ? -1 : _model.InventoryEntryToEdit.GalrotiaId,
+                        _model.EditMode == AddInventoryViewModel.EditModeEnum.Add ? -1 : _model.InventoryEntryToEdit.GalrotiaId,
                         _model.InventoryItem.Code,
                         _model.LocationNamesIndexToCode(),
                         _model.Quantity,

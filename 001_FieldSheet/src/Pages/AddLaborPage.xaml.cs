@@ -26,7 +26,7 @@ namespace FieldSheet.Pages
             FieldSheet.Models.WorkOrderDeep.LaborEntry laborEntry,
             FieldSheet.Models.WorkOrderDeep.Task task,
             Func<FieldSheet.Models.WorkOrderDeep.LaborEntry, Task<object>> callback)
-            : base(setShowActivityIndicatorOnAppearing: false, setShowActivityIndicatorInitial: false)
+            : base(showOverflowMenu: false, enableBackNavigation: false)
         {
             this.InitializeComponent();
 

@@ -5,7 +5,6 @@ using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.Mapping;
 using Esri.ArcGISRuntime.Xamarin.Forms;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
-using Ixrolia.Xamarin.Forms.IxroliaSingleSelectionPicker;
 
 using Xamarin.Forms;
 using PlatformPoint = Esri.ArcGISRuntime.Geometry.MapPoint;
@@ -20,13 +19,10 @@ using Xamarin.Auth;
 using FieldSheet.Services;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using FieldSheet.DataObjects.WorkOrders;
 using Newtonsoft.Json;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using FFImageLoading;
-using FieldSheet.DataObjects;
-using FieldSheet.DataObjects.RequestForms;
 
 namespace FieldSheet.Pages
 {

@@ -1,5 +1,3 @@
-using FieldSheet.Constants;
-using FieldSheet.Converters;
 using FieldSheet.CustomControls;
 using FieldSheet.Droid;
 using FieldSheet.Droid.GalrotiaMobileWorkOrderService;
@@ -14,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace FieldSheet.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddWorkOrderPage : BasePage
     {
         private static readonly SemaphoreSlim _reverseGeolocateTimerSemaphore = new SemaphoreSlim(1);
@@ -31,7 +28,7 @@ namespace FieldSheet.Pages
                 return;
             }
 
-            await CurrentLocationFab_TappedAsync();
+            centerOnCurrentLocation_Tapped(this, EventArgs.Empty);
 
             var result = await FieldSheetApp.Instance.ScanBarcodeAsync();
 

@@ -61,7 +61,7 @@ namespace FieldSheet.Pages
         private BasemapType? _basemapType;
         #endregion
 
-        public AddWorkOrderPage(FieldSheet.Models.WorkOrderDeep.WorkOrder localWorkOrder, FieldSheet.Droid.GalrotiaMobileWorkOrderService.Asset requestedAsset, Func<FieldSheet.Models.WorkOrderDeep.WorkOrder, Task<object>> callback) : base(isSearchAnimated: false)
+        public AddWorkOrderPage(FieldSheet.Models.WorkOrderDeep.WorkOrder localWorkOrder, FieldSheet.Droid.GalrotiaMobileWorkOrderService.Asset requestedAsset, Func<FieldSheet.Models.WorkOrderDeep.WorkOrder, Task<object>> callback) : base(showOverflowMenu: false, enableBackNavigation: false)
         {
             InitializeComponent();
 

@@ -10,26 +10,6 @@ namespace FieldSheet.Pages {
     public partial class AssigneeSearchPage : BasePage {
         
         /// <summary>
-        /// Loads the page's XAML first, then binds each named element to its field. Any name must
-        /// match an x:Name in the XAML, or FindByName returns null and that field stays null.
-        /// </summary>
-        private void __InitComponentRuntime() {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(AssigneeSearchPage));
-            assigneeSearchStackLayout = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>(this, "assigneeSearchStackLayout");
-            assigneeSearchBar = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomSearchBar>(this, "assigneeSearchBar");
-            employeeSearchResultsNoRowsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "employeeSearchResultsNoRowsLabel");
-            employeeSearchResultsListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomListView>(this, "employeeSearchResultsListView");
-            vendorSearchResultsNoRowsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "vendorSearchResultsNoRowsLabel");
-            vendorSearchResultsCountListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomListView>(this, "vendorSearchResultsCountListView");
-            crewSearchResultsNoRowsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "crewSearchResultsNoRowsLabel");
-            crewSearchResultsListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomListView>(this, "crewSearchResultsListView");
-            customAssigneeSearchResultsNoRowsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "customAssigneeSearchResultsNoRowsLabel");
-            customAssigneeSearchResultsListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomListView>(this, "customAssigneeSearchResultsListView");
-            utilityBillingAssigneeSearchResultsNoRowsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "utilityBillingAssigneeSearchResultsNoRowsLabel");
-            utilityBillingAssigneeSearchResultsListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Ixrolia.Xamarin.CustomControls.CustomListView>(this, "utilityBillingAssigneeSearchResultsListView");
-        }
-        
-        /// <summary>
         /// Builds a list row that shows only the bound NameAndNumber text. Each row is built fresh
         /// per cell by the DataTemplate factory, so it shares no views between rows.
         /// </summary>

@@ -33,6 +33,11 @@ namespace FieldSheet.Pages
                                 : base(false, false, true)
         {
             InitializeComponent();
+            employeeSearchResultsListView.ItemTemplate = CreateNameAndNumberItemTemplate();
+            vendorSearchResultsCountListView.ItemTemplate = CreateNameAndNumberItemTemplate();
+            crewSearchResultsListView.ItemTemplate = CreateNameAndNumberItemTemplate();
+            customAssigneeSearchResultsListView.ItemTemplate = CreateNameAndNumberItemTemplate();
+            utilityBillingAssigneeSearchResultsListView.ItemTemplate = CreateNameAndNumberItemTemplate();
 
             _model = new AssigneeSearchPageViewModel(assigneeType, departmentCode);
             // The view model is bound to the page content, not the page itself, so bindings set on

@@ -142,7 +142,7 @@ namespace FieldSheet.Pages
                 }
 
                 //Now check to see if the token has expired....
-                bool expired = await Services.Auth.IxroliaIdentityProvider.IsTokenLifetimePassed(minimumSecondsUntilTokenExpiration: minimumSecondsUntilTokenExpiration);
+                bool expired = await Services.Auth.IxroliaIdentityProvider.IsTokenLifetimePassed(minimumSecondsUntilExpiration: minimumSecondsUntilTokenExpiration);
 
                 if (expired)
                 {

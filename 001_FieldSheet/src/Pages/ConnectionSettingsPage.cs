@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
-using FieldSheet.Resources;
 using FieldSheet.Services;
 using Ixrolia.Xamarin;
 using Ixrolia.Xamarin.Pages;

@@ -10,7 +10,7 @@ namespace FieldSheet.Pages
     {
         private DiagnosticsViewModel _model;
 
-        public DiagnosticsPage() : base(hideBackButton: false, navBarVisible: true, useStandardWidth: true)
+        public DiagnosticsPage() : base(showOverflowMenu: false, enableBackNavigation: true, enableLoggedInStateDetection: true)
         {
             InitializeComponent();
         }

@@ -23,23 +23,18 @@ using Esri.ArcGISRuntime.Xamarin.Forms;
 
 using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;
+using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
 
 namespace FieldSheet.Pages
 {
     public partial class HomePage : BasePage
     {
-        public enum FilterModeEnum
-        {
-            Default,
-            NonDefault
-        }
-
         /// <summary>
         /// Loads the current user and then the cached reference tables, updating the progress
         /// message between the two steps. On any exception it shows the error and sends the user to
         /// the login page.
         /// </summary>
-        private async Task RefreshReferenceData(bool forceRefresh = false)
+        private async System.Threading.Tasks.Task RefreshReferenceData(bool forceRefresh = false)
         {
             WriteDiagnosticMessage("RefreshReferenceData(): enter ");
 
@@ -94,7 +89,7 @@ namespace FieldSheet.Pages
         /// Runs on the main thread for WorkOrdersQuery. It must call SetResult on every path that
         /// should let the query go ahead, because the caller blocks on tcs.Task until then.
         /// </summary>
-        private async Task BeforeWorkOrdersQueryUIActions(TaskCompletionSource<Object> tcs)
+        private async System.Threading.Tasks.Task BeforeWorkOrdersQueryUIActions(TaskCompletionSource<Object> tcs)
         {
             WriteDiagnosticMessage("BeforeWorkOrdersQueryUIActions(): enter ");
 
@@ -110,7 +105,7 @@ namespace FieldSheet.Pages
             tcs.SetResult(new Object());
         }
 
-        private async Task WorkOrdersQuery()
+        private async System.Threading.Tasks.Task WorkOrdersQuery()
         {
             TaskCompletionSource<Object> tcs = new TaskCompletionSource<Object>();
             // BeforeWorkOrdersQueryUIActions sets the refreshing flags on the main thread and only
@@ -197,7 +192,7 @@ namespace FieldSheet.Pages
         /// Must run on the main thread, because it shows the alert that WorkOrdersQuery could only
         /// store in _workOrdersQueryErrorMessage.
         /// </summary>
-        private async Task AfterWorkOrdersQueryUIActions()
+        private async System.Threading.Tasks.Task AfterWorkOrdersQueryUIActions()
         {
             WriteDiagnosticMessage("AfterWorkOrdersQueryUIActions(): enter ");
 

@@ -343,7 +343,7 @@ namespace FieldSheet.Pages
             await ToggleSearchMode();
         }
 
-        private async Task ToggleSearchMode()
+        private async System.Threading.Tasks.Task ToggleSearchMode()
         {
             // Leaving search fades the icon in before the bar fades out, then clears the search
             // string.
@@ -377,7 +377,7 @@ namespace FieldSheet.Pages
             // The search runs on a background thread. The refreshing flag is set false at the end
             // whether or not the network test passes.
             DataCache.HomeViewModel.SearchResultsListViewIsRefreshing = true;
-            await Task.Run(() => DataCache.HomeViewModel.Search());
+            await System.Threading.Tasks.Task.Run(() => DataCache.HomeViewModel.Search());
             // This is janky - we never really set the SearResultsListViewIsRefreshing to false if the
             // refresh data actually succeeded because the ListView_Refreshing() handler 
             // takes care of that; but if we don't do it here we're doomed

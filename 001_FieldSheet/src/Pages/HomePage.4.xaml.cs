@@ -5,19 +5,12 @@ using FieldSheet.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using ZXing.Net.Mobile.Forms;
 
 namespace FieldSheet.Pages
 {
     public partial class HomePage : BasePage
     {
-        protected enum FilterModeEnum
-        {
-            Default,
-            NonDefault,
-        }
-
         // Row shown by the all work orders list when it has no rows.
         private DataTemplate CreateWorkOrdersNoRowsItemTemplate()
         {

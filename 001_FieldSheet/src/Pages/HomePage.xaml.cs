@@ -11,8 +11,6 @@ using Esri.ArcGISRuntime.Xamarin.Forms;
 using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Mapping;
 using FieldSheet.ViewModels;
-using FieldSheet.Controls;
-using FieldSheet.Popups;
 using FieldSheet.CustomControls;
 using Ixrolia.Xamarin.Utilities;
 using FieldSheet.Models.WorkOrderDeep;
@@ -70,6 +68,9 @@ namespace FieldSheet.Pages
         public HomePage(bool requeryWorkOrders) : base(true, false, true)
         {
             InitializeComponent();
+            workOrdersNoRowsListView.ItemTemplate = CreateWorkOrdersNoRowsItemTemplate();
+            emergencyWorkOrdersNoRowsListView.ItemTemplate = CreateEmergencyWorkOrdersNoRowsItemTemplate();
+            searchMatchesListView.ItemTemplate = CreateSearchMatchItemTemplate();
             ResetShowCreatedDate();
             // Must be set before WorkOrderListActivated runs below.
             this._requeryWorkOrders = requeryWorkOrders; //Leave up here, because it gets referenced below.
@@ -436,7 +437,7 @@ namespace FieldSheet.Pages
         /// The flag ignores extra taps while the push is being awaited, so only one
         /// AddWorkOrderPage is opened at a time.
         /// </summary>
-        private async Task AddWorkOrder(Asset requestedAsset)
+        private async System.Threading.Tasks.Task AddWorkOrder(Asset requestedAsset)
         {
             if (this._disableNavigationControls)
             {

@@ -35,7 +35,7 @@ namespace FieldSheet.Pages
         /// A non-null taskCompletionSource means a caller is awaiting the result. It receives true
         /// after a login and false when the login is deferred offline.
         /// </summary>
-        public LoginPage(TaskCompletionSource<bool> taskCompletionSource = null): base(usesActivityIndicator: true, usesDynamicMessaging: false, keepDialogOpen: false)
+        public LoginPage(TaskCompletionSource<bool> taskCompletionSource = null): base(showOverflowMenu: true, enableBackNavigation: false, enableLoggedInStateDetection: false)
         {
             WriteDiagnosticMessage($"ctor(): enter. taskCompletionSource == null ? {(taskCompletionSource == null ? "True" : "False") }");
 

@@ -1,5 +1,4 @@
 using FieldSheet.Models;
-using FieldSheet.Models.UBReadings;
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.ViewModels;
 using Ixrolia.Xamarin.CustomControls;
@@ -13,7 +12,6 @@ using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using Plugin.Permissions;
 using Plugin.Media;
-using FieldSheet.Pages.CustomViews;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions.Abstractions;
 
@@ -214,7 +212,8 @@ namespace FieldSheet.Pages
             // run on the main thread.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Navigation.PopModalAsync();
+                // Pops the scanner, then puts the scanned meter into the slot that asked for it.
+                HandleBarcodeScanResult(result);
                 _stackLayoutCallingQRScanner.BackgroundColor = Color.Transparent;
             });
         }
@@ -286,7 +285,7 @@ namespace FieldSheet.Pages
             KeyboardUtility.HideKeyboard();
             // Some devices need more time to initialize the camera.
             //  Sometimes it works at 100ms and sometimes it doesn't.  It always works at 200ms.
-            await Task.Delay(200);
+            await System.Threading.Tasks.Task.Delay(200);
 
             await Navigation.PushModalAsync(QRScanPage);
             // The flag is cleared once the modal is shown. After that, repeat taps are prevented

@@ -16,7 +16,6 @@ using Ixrolia.Xamarin.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Timer = System.Threading.Timer;
 
 namespace FieldSheet.Pages

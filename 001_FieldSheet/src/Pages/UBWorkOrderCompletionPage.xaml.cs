@@ -3,7 +3,6 @@ namespace FieldSheet.Pages
 	using System;
 	using System.Threading.Tasks;
 	using FieldSheet.Models.WorkOrderDeep;
-	using FieldSheet.Resources;
 	using FieldSheet.Services;
 	using FieldSheet.ViewModels;
 	using Xamarin.Forms;
@@ -87,8 +86,8 @@ namespace FieldSheet.Pages
 			{
 				// Determine next page
 				await Navigation.PushAsync(
-					new UBMeterDetailsPage(isLastMeter: true,
-						_model.WorkOrder, index: 0));
+					new UBMeterDetailsPage(isCompletionMode: true,
+						_model.WorkOrder, serviceInfoIndex: 0));
 			}
 		}
 		/// <summary>
@@ -107,10 +106,10 @@ namespace FieldSheet.Pages
 			// The order is written locally before the connectivity check, so the edits survive
 			// whether the upload runs, fails or is deferred.
 			DbManager.SaveWithChildren(_model.WorkOrder);
-			if (await LoggedInAndOnline(timeoutInSeconds: 60))
+			if (await LoggedInAndOnline(minimumSecondsUntilTokenExpiration: 60))
 			{
 				// Try the save
-				if (await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, isIOSBackgroundJobContext: true))
+				if (await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, isInteractive: true))
 				{
 					// Successful save
 					if (_model.WorkOrder.UBCompletionErrors.Count > 0)

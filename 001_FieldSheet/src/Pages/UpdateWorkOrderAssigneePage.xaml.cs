@@ -1,10 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using Ixrolia.Xamarin.CustomControls;
-using Ixrolia.Xamarin.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Ixrolia.Xamarin.Enums.CustomControlTypes;
 using FieldSheet.Models;
 using FieldSheet.ViewModels;
 using FieldSheet.Utilities;

@@ -13,7 +13,7 @@ namespace FieldSheet.Pages
         private bool _disableNavigationControls = false;
 
         public UpdateWorkOrderUBCommentsPage(Models.WorkOrderDeep.WorkOrder workOrder)
-            : base(showSyncTile: false, showOfflineTile: false, showEmergencyTile: true)
+            : base(showOverflowMenu: false, enableBackNavigation: false, enableLoggedInStateDetection: true)
         {
             InitializeComponent();
 

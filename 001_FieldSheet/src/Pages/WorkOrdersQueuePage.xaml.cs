@@ -23,7 +23,7 @@ namespace FieldSheet.Pages
 
             // Makes the pending-actions parts of the shared work order template visible on this
             // page.
-            Resources[nameof(DoShowPendingActions)] = true;
+            Resources["DoShowPendingActions"] = true;
         }
 
 

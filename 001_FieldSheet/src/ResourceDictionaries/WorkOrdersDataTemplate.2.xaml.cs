@@ -7,16 +7,15 @@ using FieldSheet.Services;
 
 namespace FieldSheet.ResourceDictionaries
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkOrdersDataTemplate : ResourceDictionary
     {
-        public WorkOrdersDataTemplate()
-        {
-            InitializeComponent();
-        }
-
         private sealed partial class WorkOrderCellLoader
         {
+            /// <summary>
+            /// The dictionaries the cell's resources are looked up in, nearest first.
+            /// </summary>
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one work order cell in code: header, description, details with icons, pending
             /// actions, search matches, then a divider. Each element binds to the row's work order

@@ -10,6 +10,8 @@ namespace FieldSheet.ResourceDictionaries
         {
             // Loads the compiled XAML, which also merges in the shared style library.
             InitializeComponent();
+            // The XAML template is empty: the one under its key builds the cell in code.
+            this["WorkOrdersDataTemplate"] = new DataTemplate(() => new WorkOrderCellLoader { parentValues = new object[] { this } }.LoadDataTemplate());
         }
     }
 }
