@@ -23,6 +23,7 @@ using Esri.ArcGISRuntime.Xamarin.Forms;
 
 using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;
+using Task = System.Threading.Tasks.Task;
 using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
 
 namespace FieldSheet.Pages
@@ -34,7 +35,7 @@ namespace FieldSheet.Pages
         /// message between the two steps. On any exception it shows the error and sends the user to
         /// the login page.
         /// </summary>
-        private async System.Threading.Tasks.Task RefreshReferenceData(bool forceRefresh = false)
+        private async Task RefreshReferenceData(bool forceRefresh = false)
         {
             WriteDiagnosticMessage("RefreshReferenceData(): enter ");
 
@@ -89,7 +90,7 @@ namespace FieldSheet.Pages
         /// Runs on the main thread for WorkOrdersQuery. It must call SetResult on every path that
         /// should let the query go ahead, because the caller blocks on tcs.Task until then.
         /// </summary>
-        private async System.Threading.Tasks.Task BeforeWorkOrdersQueryUIActions(TaskCompletionSource<Object> tcs)
+        private async Task BeforeWorkOrdersQueryUIActions(TaskCompletionSource<Object> tcs)
         {
             WriteDiagnosticMessage("BeforeWorkOrdersQueryUIActions(): enter ");
 
@@ -105,7 +106,7 @@ namespace FieldSheet.Pages
             tcs.SetResult(new Object());
         }
 
-        private async System.Threading.Tasks.Task WorkOrdersQuery()
+        private async Task WorkOrdersQuery()
         {
             TaskCompletionSource<Object> tcs = new TaskCompletionSource<Object>();
             // BeforeWorkOrdersQueryUIActions sets the refreshing flags on the main thread and only
@@ -192,7 +193,7 @@ namespace FieldSheet.Pages
         /// Must run on the main thread, because it shows the alert that WorkOrdersQuery could only
         /// store in _workOrdersQueryErrorMessage.
         /// </summary>
-        private async System.Threading.Tasks.Task AfterWorkOrdersQueryUIActions()
+        private async Task AfterWorkOrdersQueryUIActions()
         {
             WriteDiagnosticMessage("AfterWorkOrdersQueryUIActions(): enter ");
 

@@ -5,7 +5,9 @@ using FieldSheet.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using ZXing.Net.Mobile.Forms;
+using Application = Xamarin.Forms.Application;
 
 namespace FieldSheet.Pages
 {

@@ -19,6 +19,7 @@ using Ixrolia.Xamarin.CustomControls;
 using Esri.ArcGISRuntime.Symbology;
 using ZXing.Net.Mobile.Forms;
 using System.Web;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {
@@ -437,7 +438,7 @@ namespace FieldSheet.Pages
         /// The flag ignores extra taps while the push is being awaited, so only one
         /// AddWorkOrderPage is opened at a time.
         /// </summary>
-        private async System.Threading.Tasks.Task AddWorkOrder(Asset requestedAsset)
+        private async Task AddWorkOrder(Asset requestedAsset)
         {
             if (this._disableNavigationControls)
             {

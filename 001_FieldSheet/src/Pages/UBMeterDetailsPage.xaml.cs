@@ -14,6 +14,7 @@ using Plugin.Permissions;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions.Abstractions;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {
@@ -285,7 +286,7 @@ namespace FieldSheet.Pages
             KeyboardUtility.HideKeyboard();
             // Some devices need more time to initialize the camera.
             //  Sometimes it works at 100ms and sometimes it doesn't.  It always works at 200ms.
-            await System.Threading.Tasks.Task.Delay(200);
+            await Task.Delay(200);
 
             await Navigation.PushModalAsync(QRScanPage);
             // The flag is cleared once the modal is shown. After that, repeat taps are prevented

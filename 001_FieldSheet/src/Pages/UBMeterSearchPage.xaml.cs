@@ -16,7 +16,9 @@ using Ixrolia.Xamarin.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Timer = System.Threading.Timer;
+using Application = Xamarin.Forms.Application;
 
 namespace FieldSheet.Pages
 {
