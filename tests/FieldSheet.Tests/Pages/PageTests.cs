@@ -1,0 +1,149 @@
+using System.Threading.Tasks;
+using FieldSheet.Pages;
+using FieldSheet.Services;
+using FieldSheet.Utilities;
+using Xunit;
+
+namespace FieldSheet.Tests.Pages
+{
+	/// <summary>
+	/// The pages on the device with the server stand-in's data: each opens, shows what its view
+	/// model holds and enforces its rule.
+	/// </summary>
+	[Collection("Phone")]
+	public class PageTests : IClassFixture<SignedInPhone>
+	{
+		private readonly SignedInPhone _phone;
+
+		public PageTests(SignedInPhone phone)
+		{
+			_phone = phone;
+			_phone.Home();
+		}
+
+		private string Run(string command)
+		{
+			return _phone.Device.Run(command);
+		}
+
+		[Fact]
+		public void HomePageListsTheUsersWorkOrdersAndSearchesThem()
+		{
+			Assert.Contains("24001 | New | Pothole in eastbound lane", Run("show"));
+
+			Run("tap Search");
+			Run("type searchBar hydrant");
+			Assert.Contains("list workOrdersListView: 2 rows", Run("show"));
+
+			Run("tap Emergency");
+			Assert.Contains("list emergencyWorkOrdersListView: 1 rows", Run("show"));
+			Run("tap All");
+			Run("tap Cancel");
+		}
+
+		[Fact]
+		public void FilterNeedsOneStatus()
+		{
+			_phone.Open(() => new FilterCriteriaPage(DataCache.HomeViewModel.FilterCriteria, () => Task.FromResult<object>(null)));
+			Run("tap ActiveSelected");
+			Run("tap Filter");
+
+			Assert.Contains("alert: At least one Status must be specified.", Run("show"));
+		}
+
+		[Fact]
+		public void LaborRefusesZeroHours()
+		{
+			var task = _phone.WorkOrder("24001").Tasks[0];
+			_phone.Open(() => new AddLaborPage(null, task, entry => Task.FromResult<object>(null)));
+			Run("tap employeeDefaultPayInfoEmployeeNameAndNumberLabel");
+			Run("row employeeDefaultPayInfosSearchResultsListView Smith");
+			Run("type hoursEntry 0");
+			Run("tap Submit");
+
+			string screen = Run("show");
+			Assert.Contains("label employeeDefaultPayInfoEmployeeNameAndNumberLabel: Smith, John A", screen);
+			Assert.Contains("alert: Hours must be greater than 0.", screen);
+			Assert.Empty(task.LaborEntries);
+		}
+
+		[Fact]
+		public void EquipmentNeedsDepartmentTypeEquipmentAndRate()
+		{
+			var task = _phone.WorkOrder("24001").Tasks[0];
+			_phone.Open(() => new AddEquipmentPage(null, task, entry => Task.FromResult<object>(null)));
+			Run("tap Add");
+			Assert.Contains("alert: Required fields: Department, Type, Equipment, Rate", Run("show"));
+
+			Run("answer OK");
+			Run("pick departmentPicker STR • Streets");
+			Assert.Contains("picker assetClassPicker: \"\" of [TRK • Trucks]", Run("show"));
+		}
+
+		[Fact]
+		public void InventoryNeedsItemAndLocation()
+		{
+			var task = _phone.WorkOrder("24001").Tasks[0];
+			_phone.Open(() => new AddInventoryPage(null, task, added => Task.FromResult<object>(null)));
+			Assert.Contains("picker locationPicker: \"\" of [Main warehouse, Truck 1]", Run("show"));
+			Run("tap Add");
+
+			Assert.Contains("alert: Required fields: Item, Location", Run("show"));
+		}
+
+		[Fact]
+		public void SupplyNeedsDescriptionCostAndQuantity()
+		{
+			var task = _phone.WorkOrder("24001").Tasks[0];
+			_phone.Open(() => new AddSupplyPage(null, task, entry => Task.FromResult<object>(null)));
+			Run("tap vendorPseudoPickerLabel");
+			Run("row vendorsSearchResultsListView Acme");
+			Run("tap Submit");
+
+			string screen = Run("show");
+			Assert.Contains("label vendorPseudoPickerLabel: ACME • Acme Supply", screen);
+			Assert.Contains("Required fields: Description", screen);
+			Assert.Contains("Must be greater than 0: Cost, Quantity", screen);
+		}
+
+		[Fact]
+		public void NewWorkOrderNeedsDescriptionAndActivity()
+		{
+			_phone.Open(() => new AddWorkOrderPage(null, null, workOrder => Task.FromResult<object>(null)));
+			Run("tap Add");
+			Assert.Contains("alert: Required fields: Description, Activity", Run("show"));
+
+			Run("answer OK");
+			Run("type descriptionEditor Fallen tree");
+			Run("pick activityPicker POTH • Pothole repair");
+			Run("tap Add");
+			Assert.Contains("alert: Work Order 24011 added.", Run("show"));
+		}
+
+		[Fact]
+		public void FinalReadCompletionAsksWhetherToPostTheRead()
+		{
+			var workOrder = _phone.WorkOrder("24009");
+			_phone.Open(() => new UBMeterDetailsPage(true, workOrder, 0));
+			Run("tap Submit");
+			Assert.Contains("alert: Required field: \"Post this meter's read?\"", Run("show"));
+
+			Run("answer OK");
+			Run("tap Yes");
+			Assert.True(workOrder.UBWorkOrderServiceInfos.Items[0].ReadWorkOrderServiceMeter.DoPostReadToServer);
+		}
+
+		[Fact]
+		public void AssigneeSearchNarrowsTheEmployeesAndHandsBackThePick()
+		{
+			int picked = 0;
+			_phone.Open(() => new AssigneeSearchPage(new TaskCompletionSource<bool>(), AssigneeSearchUtilities.AssigneeTypeEnum.Employee,
+				_phone.WorkOrder("24001").ServicingDepartmentCode, (cancelled, id) => { picked = id; return Task.FromResult<object>(null); }));
+			Run("type assigneeSearchBar mi");
+			Assert.Contains("list employeeSearchResultsListView: 1 rows", Run("show"));
+
+			Run("row employeeSearchResultsListView Smith");
+			Assert.Equal(101, picked);
+		}
+	}
+}

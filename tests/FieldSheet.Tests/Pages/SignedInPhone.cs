@@ -1,0 +1,87 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using FieldSheet.Models.WorkOrderDeep;
+using FieldSheet.Services;
+using Xamarin.Forms;
+using GalrotiaServer = server::GalrotiaMobileServer.GalrotiaServer;
+using Store = server::GalrotiaMobileServer.Store;
+
+namespace FieldSheet.Tests.Pages
+{
+	/// <summary>
+	/// The app on the text-screen device, signed in as jsmith with a password to the server
+	/// stand-in started in this process (a server before 2018.3), its home page listing his work
+	/// orders.
+	/// </summary>
+	public sealed class SignedInPhone : IDisposable
+	{
+		private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "pages-test-" + Guid.NewGuid().ToString("N"));
+		private readonly GalrotiaServer _server;
+
+		public TextDevice.Device Device { get; }
+
+		public SignedInPhone()
+		{
+			_server = new GalrotiaServer(Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.json")))
+			{
+				Version = "2018.2",
+				BuildDate = new DateTime(2018, 6, 1)
+			};
+			var freePort = new TcpListener(IPAddress.Loopback, 0);
+			freePort.Start();
+			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
+			freePort.Stop();
+			_server.Start(port);
+
+			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
+			Device.Start();
+			Device.Run($"type urlEntry http://127.0.0.1:{port}/WorkOrderService.svc");
+			Device.Run("tap SAVE");
+			Device.Run("answer Yes");
+			Device.Run("type Username jsmith");
+			Device.Run("type Password field123");
+			Device.Run("tap Login");
+		}
+
+		/// <summary>
+		/// The signed-in user's work order of that number, as the home page holds it.
+		/// </summary>
+		public WorkOrder WorkOrder(string number)
+		{
+			return DataCache.WorkOrders.Single(workOrder => workOrder.Number == number);
+		}
+
+		/// <summary>
+		/// Opens a page over the home page as the app's own navigation does, and shows the screen.
+		/// </summary>
+		public string Open(Func<Page> page)
+		{
+			Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PushAsync(page()));
+			return Device.Run("show");
+		}
+
+		/// <summary>
+		/// Back to the home page, with any dialog answered.
+		/// </summary>
+		public void Home()
+		{
+			while (Device.Run("show").Contains("alert:"))
+			{
+				Device.Run("answer OK");
+			}
+			Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PopToRootAsync());
+			Device.Run("show");
+		}
+
+		public void Dispose()
+		{
+			Device.Dispose();
+			_server.Stop();
+			Directory.Delete(_dataFolder, true);
+		}
+	}
+}
