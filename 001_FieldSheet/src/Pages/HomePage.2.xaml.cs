@@ -30,12 +30,6 @@ namespace FieldSheet.Pages
 {
     public partial class HomePage : BasePage
     {
-        public enum FilterModeEnum
-        {
-            Default,
-            NonDefault
-        }
-
         /// <summary>
         /// Loads the current user and then the cached reference tables, updating the progress
         /// message between the two steps. On any exception it shows the error and sends the user to

@@ -13,12 +13,6 @@ namespace FieldSheet.Pages
 {
     public partial class HomePage : BasePage
     {
-        protected enum FilterModeEnum
-        {
-            Default,
-            NonDefault,
-        }
-
         // Row shown by the all work orders list when it has no rows.
         private DataTemplate CreateWorkOrdersNoRowsItemTemplate()
         {

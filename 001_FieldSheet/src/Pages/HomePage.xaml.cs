@@ -11,8 +11,6 @@ using Esri.ArcGISRuntime.Xamarin.Forms;
 using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Mapping;
 using FieldSheet.ViewModels;
-using FieldSheet.Controls;
-using FieldSheet.Popups;
 using FieldSheet.CustomControls;
 using Ixrolia.Xamarin.Utilities;
 using FieldSheet.Models.WorkOrderDeep;
@@ -71,6 +69,9 @@ namespace FieldSheet.Pages
         public HomePage(bool requeryWorkOrders) : base(true, false, true)
         {
             InitializeComponent();
+            workOrdersNoRowsListView.ItemTemplate = CreateWorkOrdersNoRowsItemTemplate();
+            emergencyWorkOrdersNoRowsListView.ItemTemplate = CreateEmergencyWorkOrdersNoRowsItemTemplate();
+            searchMatchesListView.ItemTemplate = CreateSearchMatchItemTemplate();
             ResetShowCreatedDate();
             // Must be set before WorkOrderListActivated runs below.
             this._requeryWorkOrders = requeryWorkOrders; //Leave up here, because it gets referenced below.

@@ -1,5 +1,4 @@
 using FieldSheet.Models;
-using FieldSheet.Models.UBReadings;
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.ViewModels;
 using Ixrolia.Xamarin.CustomControls;
@@ -13,7 +12,6 @@ using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using Plugin.Permissions;
 using Plugin.Media;
-using FieldSheet.Pages.CustomViews;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions.Abstractions;
 using Task = System.Threading.Tasks.Task;
@@ -215,7 +213,8 @@ namespace FieldSheet.Pages
             // run on the main thread.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Navigation.PopModalAsync();
+                // Pops the scanner, then puts the scanned meter into the slot that asked for it.
+                HandleBarcodeScanResult(result);
                 _stackLayoutCallingQRScanner.BackgroundColor = Color.Transparent;
             });
         }
