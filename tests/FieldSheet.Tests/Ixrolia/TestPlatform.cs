@@ -12,6 +12,8 @@ using Xamarin.Forms.Internals;
 
 namespace FieldSheet.Tests.IxroliaXamarin
 {
+    using Device = Xamarin.Forms.Device;
+
     /// <summary>
     /// Just enough of a Xamarin.Forms platform to create pages and controls off-device, and an
     /// Ixrolia app whose settings live in a dictionary.
