@@ -1,11 +1,8 @@
 using System.ComponentModel;
 using FieldSheet.Behaviors;
 using FieldSheet.CustomControls;
-using FieldSheet.Pages.CameraPageParts;
-using FieldSheet.Pages.PopOverPageParts;
 using FieldSheet.Utilities;
 using FieldSheet.ViewModels;
-using FieldSheet.Views;
 using Plugin.InputKit.Shared.Controls;
 using Plugin.Media.Abstractions;
 using Ixrolia.Xamarin.CustomControls;
@@ -13,7 +10,6 @@ using Ixrolia.Xamarin.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
-using static FieldSheet.AppConstants;
 using InputKitRadioButton = Plugin.InputKit.Shared.Controls.RadioButton;
 
 namespace FieldSheet.Pages

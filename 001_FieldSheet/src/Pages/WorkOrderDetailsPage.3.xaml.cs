@@ -11,10 +11,10 @@ using Xamarin.Auth;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static Ixrolia.Xamarin.CustomControls.CustomFrame;
+using SwipeView = Ixrolia.Xamarin.CustomControls.SwipeView;
 
 namespace FieldSheet.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class WorkOrderDetailsPage : BasePage
 	{
         #region UI Population Methods
@@ -395,7 +395,7 @@ namespace FieldSheet.Pages
             {
 				// forceUpload sends the pending deletion now instead of waiting for a background
 				// pass.
-				bool successful = await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, forceUpload: true, bypassUploadEvenIfNotInteractive: false);
+				bool successful = await DataCache.ProcessWorkOrderNeedingUpload(_model.WorkOrder, isInteractive: true, doOverridePreviousErrorCondition: false);
 				if (!successful)
                 {
 					string errorMessage = "Error deleting equipment entry";

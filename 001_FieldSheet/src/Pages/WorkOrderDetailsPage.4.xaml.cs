@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Ixrolia.Xamarin.CustomControls;
-using Ixrolia.Xamarin.KeyValuePairs;
 using System.Linq;
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.Services;

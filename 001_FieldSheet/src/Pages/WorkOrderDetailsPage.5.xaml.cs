@@ -1,12 +1,10 @@
 using Xamarin.Forms;
 using FieldSheet.ViewModels;
 using System;
-using FieldSheet.DB;
 using FieldSheet.Services;
 using FieldSheet.Models.WorkOrderDeep;
 using System.Linq;
 using System.Threading.Tasks;
-using FieldSheet.Helpers;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;
@@ -20,7 +18,7 @@ using SQLiteNetExtensions.Extensions;
 using System.Net.Http;
 using System.Security.Authentication;
 using System.Security;
-using FieldSheet.BackgroundWork;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {

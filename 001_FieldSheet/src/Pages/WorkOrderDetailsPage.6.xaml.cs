@@ -22,6 +22,7 @@ using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.CustomControls;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
+using Task = System.Threading.Tasks.Task;
 
 namespace FieldSheet.Pages
 {
@@ -203,9 +204,9 @@ namespace FieldSheet.Pages
             {
                 await TestNetwork();
                 // Order matters: TestNetwork refreshes IsNetworkConnected before it is read.
-                // ReloadWorkOrder runs only when the two earlier conditions hold, and an empty or
-                // whitespace result falls back to the local rebuild.
-                if (!_model.WorkOrder.NeedsUpload && NetworkTestUtility.Instance.IsNetworkConnected && !string.IsNullOrWhiteSpace(await DataCache.ReloadWorkOrder(_model.WorkOrder)))
+                // ReloadWorkOrder runs only when the two earlier conditions hold; it answers an
+                // empty string on success, and an error message falls back to the local rebuild.
+                if (!_model.WorkOrder.NeedsUpload && NetworkTestUtility.Instance.IsNetworkConnected && string.IsNullOrWhiteSpace(await DataCache.ReloadWorkOrder(_model.WorkOrder)))
                 {
                     _model.WorkOrder = DataCache.WorkOrders.Where(workOrder => workOrder.Number == _model.WorkOrder.Number).FirstOrDefault();
                 }
@@ -248,7 +249,7 @@ namespace FieldSheet.Pages
                     previewImagesStackLayout.Children.Clear();
                 }
                 _model.Images.Add(galleryImage);
-                AddPhotoToPage(galleryImage);
+                AddPhotoToPage(galleryImage, true);
                 previewImagesScrollView.ForceLayout();
                 // The scroll handler is detached while the view scrolls to the new last image, so
                 // that programmatic scroll does not trigger the handler, then reattached.
@@ -261,6 +262,11 @@ namespace FieldSheet.Pages
 
         private async Task<object> AddOrEditChecklistCommentCallback(string comment)
         {
+            // A null comment means the edit was cancelled and nothing changes.
+            if (comment != null)
+            {
+                PopulateChecklist();
+            }
             return new TaskCompletionSource<object>();
         }
 
@@ -304,14 +310,15 @@ namespace FieldSheet.Pages
         }
 
         /// <summary>
-        /// The index from the scroll position is also used to index PhotoAttachments, which assumes
-        /// that collection is in the same order as the displayed images. The delete is first
+        /// The index from the scroll position is also used to index the PhotoAttachments not marked
+        /// for delete (the ones the gallery shows), which assumes they are in the same order as the
+        /// displayed images. The delete is first
         /// recorded locally as pending, then uploaded right away when online.
         /// </summary>
         private async Task<object> DeletePhotoCallback()
         {
             int previewImageIndex = GetPreviewImageIndex();
-            PhotoAttachment photoAttachment = _model.WorkOrder.PhotoAttachments[previewImageIndex];
+            PhotoAttachment photoAttachment = _model.WorkOrder.PhotoAttachments.Where(x => x.IsMarkedForDelete == false).ElementAt(previewImageIndex);
             photoAttachment.IsMarkedForDelete = true;
             photoAttachment.IsSavedToServer = false;
             Services.DbManager.Update(photoAttachment);

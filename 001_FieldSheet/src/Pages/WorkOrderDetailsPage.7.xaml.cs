@@ -7,7 +7,6 @@ using FieldSheet.Models;
 using FieldSheet.Services;
 using FieldSheet.Utilities;
 using FieldSheet.ViewModels;
-using MediaPlugin.Abstractions;
 using Plugin.InputKit.Shared.Configuration;
 using System;
 using System.Collections.Generic;
@@ -20,7 +19,6 @@ using ZXing.Net.Mobile.Forms;
 
 namespace FieldSheet.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkOrderDetailsPage : BasePage
     {
         /// <summary>

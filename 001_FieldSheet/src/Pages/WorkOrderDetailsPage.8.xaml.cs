@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace FieldSheet.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkOrderDetailsPage : BasePage
     {
         /// <summary>

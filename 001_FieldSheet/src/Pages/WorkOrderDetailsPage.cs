@@ -5,6 +5,7 @@ using Ixrolia.Xamarin.CustomControls;
 using Ixrolia.Xamarin.Utilities;
 using Xamarin.Forms;
 using InventoryEntry = FieldSheet.Models.WorkOrderDeep.InventoryEntry;
+using SwipeView = Ixrolia.Xamarin.CustomControls.SwipeView;
 
 namespace FieldSheet.Pages
 {

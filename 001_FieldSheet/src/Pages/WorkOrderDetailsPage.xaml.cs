@@ -10,6 +10,7 @@ using Ixrolia.Xamarin.Utilities;
 using Ixrolia.Xamarin.CustomControls;
 using System.Timers;
 using FieldSheet.Models.WorkOrderDeep;
+using SwipeView = Ixrolia.Xamarin.CustomControls.SwipeView;
 
 namespace FieldSheet.Pages
 {
