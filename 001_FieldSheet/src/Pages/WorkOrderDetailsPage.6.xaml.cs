@@ -23,6 +23,7 @@ using FieldSheet.CustomControls;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using Task = System.Threading.Tasks.Task;
+using Formatters = Ixrolia.Xamarin.Utilities.Formatters;
 
 namespace FieldSheet.Pages
 {
