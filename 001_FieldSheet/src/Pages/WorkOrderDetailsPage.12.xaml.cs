@@ -52,9 +52,8 @@ namespace FieldSheet.Pages
         }
 
         /// <summary>
-        /// Shows the work order: the view model takes it (a reloaded copy of the same order keeps
-        /// the selected task), the custom data form and the cards are rebuilt, the details tab is
-        /// shown, and the photo metadata query starts so the photos tab has it when opened.
+        /// Shows the work order: the view model takes it, the custom data form and the cards are
+        /// rebuilt, and the photo metadata query starts so the photos tab has it when opened.
         /// </summary>
         private void Initialize(WorkOrder workOrder)
         {
@@ -73,27 +72,35 @@ namespace FieldSheet.Pages
             PopulateSupplyEntries();
             _previousTaskIndex = taskPicker.SelectedIndex;
 
-            DetailsModeActivated();
-            if (_model.UBMeterSelectedTab == WorkOrderDetailsViewModel.UBMeterTabEnum.ReadMeter)
+            // Added before the metadata query tests the network: a change of network state sets
+            // the toggle's icon.
+            if (GeoLocateIsPossible)
             {
-                UBReadMeterTabActivated();
-            }
-            else
-            {
-                UBOtherMeterTabActivated();
+                AddMapToggleToolbarItem();
             }
 
             AttachmentsMetadataQuery();
         }
 
+        /// <summary>
+        /// The first appearance shows the details tab and the selected UB meter tab: the shared
+        /// view model may still hold the tabs of an earlier visit, while the XAML starts on
+        /// details.
+        /// </summary>
         protected override void OnAppearing()
         {
             WriteDiagnosticMessage("OnAppearing(): enter");
-            // Added before the base class tests the network, whose change handler sets the
-            // toggle's icon.
-            if (GeoLocateIsPossible)
+            if (!HasOnAppearingRunAtLeastOnce)
             {
-                AddMapToggleToolbarItem();
+                DetailsModeActivated();
+                if (_model.UBMeterSelectedTab == WorkOrderDetailsViewModel.UBMeterTabEnum.ReadMeter)
+                {
+                    UBReadMeterTabActivated();
+                }
+                else
+                {
+                    UBOtherMeterTabActivated();
+                }
             }
 
             base.OnAppearing();
