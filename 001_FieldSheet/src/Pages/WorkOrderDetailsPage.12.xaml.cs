@@ -38,6 +38,10 @@ namespace FieldSheet.Pages
         {
             InitializeComponent();
             _model = DataCache.WorkOrderDetailsViewModel;
+            // The gallery's images and the map belong to the page that shows them: the shared view
+            // model may still hold those of an earlier page on the same order.
+            _model.Images = null;
+            _model.Map = null;
 
             // Servers before 2019.1 only know done or not done; later ones keep a pass, fail or
             // N/A status and a comment per item.
