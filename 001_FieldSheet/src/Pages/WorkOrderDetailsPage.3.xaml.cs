@@ -15,7 +15,6 @@ using SwipeView = Ixrolia.Xamarin.CustomControls.SwipeView;
 
 namespace FieldSheet.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class WorkOrderDetailsPage : BasePage
 	{
         #region UI Population Methods
