@@ -82,6 +82,9 @@ namespace TextDevice
 
 		public void Dispose()
 		{
+			// What the app left running in the background (a database save) ends before the phone
+			// is switched off and its data folder goes.
+			UiLoop.WaitForBackgroundWork(Timeout);
 			_loop?.Dispose();
 		}
 
@@ -515,8 +518,9 @@ namespace TextDevice
 		}
 
 		/// <summary>
-		/// Waits until nothing is queued on the UI thread, no SOAP call or timer runs and no busy
-		/// indicator shows, or the app waits for the user (a dialog, the browser, the scanner).
+		/// Waits until nothing is queued on the UI thread, no SOAP call, timer or background work runs
+		/// and no busy indicator shows, or the app waits for the user (a dialog, the browser, the
+		/// scanner).
 		/// </summary>
 		private bool WaitIdle()
 		{
@@ -533,7 +537,7 @@ namespace TextDevice
 				{
 					return true;
 				}
-				if (_loop.HasPendingWork)
+				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0)
 				{
 					continue;
 				}

@@ -68,6 +68,40 @@ namespace Android.Host
 
 		public int AsyncVoidsRunning { get { return _asyncVoids; } }
 
+		/// <summary>
+		/// Thread-pool threads running work besides the caller's: work the app started in the
+		/// background without waiting for it (Task.Run), network callbacks, timer callbacks.
+		/// </summary>
+		public static int BackgroundWorkRunning
+		{
+			get
+			{
+				ThreadPool.GetAvailableThreads(out int available, out _);
+				ThreadPool.GetMaxThreads(out int max, out _);
+				return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+			}
+		}
+
+		/// <summary>Waits until no background work runs; false when it still runs after the timeout.</summary>
+		public static bool WaitForBackgroundWork(TimeSpan timeout)
+		{
+			Stopwatch waited = Stopwatch.StartNew();
+			Stopwatch quiet = Stopwatch.StartNew();
+			while (quiet.ElapsedMilliseconds < 20)
+			{
+				if (waited.Elapsed > timeout)
+				{
+					return false;
+				}
+				Thread.Sleep(2);
+				if (BackgroundWorkRunning > 0)
+				{
+					quiet.Restart();
+				}
+			}
+			return true;
+		}
+
 		private UiLoop()
 		{
 			_thread = new Thread(Run) { IsBackground = true, Name = "UI" };

@@ -37,6 +37,7 @@ namespace FieldSheet.Tests.Pages
 			freePort.Stop();
 			_server.Start(port);
 
+			Services.AppServer.FreshCache();
 			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
 			Device.Start();
 			Device.Run($"type urlEntry http://127.0.0.1:{port}/WorkOrderService.svc");
@@ -69,9 +70,9 @@ namespace FieldSheet.Tests.Pages
 		/// </summary>
 		public void Home()
 		{
-			while (Device.Run("show").Contains("alert:"))
+			// An alert without an OK button stays on screen for the next test to see.
+			while (Device.Run("show").Contains("alert:") && Device.Run("answer OK").Length == 0)
 			{
-				Device.Run("answer OK");
 			}
 			Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PopToRootAsync());
 			Device.Run("show");

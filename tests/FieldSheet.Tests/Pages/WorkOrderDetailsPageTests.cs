@@ -53,6 +53,7 @@ namespace FieldSheet.Tests.Pages
 			_server.Start(port);
 			_url = $"http://127.0.0.1:{port}/WorkOrderService.svc";
 
+			Services.AppServer.FreshCache();
 			_device = new TextDevice.Device(_dataFolder, typeof(SignedInActivity));
 			_device.Start();
 			_device.Run("row workOrdersListView 24002");

@@ -32,6 +32,7 @@ namespace FieldSheet.Tests.Services
 			TestPlatform.Init();
 			Phone.Reset(_dataFolder, typeof(FieldSheetApp).Assembly);
 			FieldSheetApp.InitializeSettings();
+			FreshCache();
 
 			Server = new GalrotiaServer(Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.json")))
 			{
@@ -66,11 +67,30 @@ namespace FieldSheet.Tests.Services
 			return workOrders.Single();
 		}
 
+		/// <summary>
+		/// The app's cache as a new start of the app finds it (the tests share one process).
+		/// </summary>
+		public static void FreshCache()
+		{
+			if (FieldSheetApp.FieldSheetSettings == null)
+			{
+				return; // the app has not started in this process yet: its cache doesn't exist
+			}
+			DataCache.WorkOrders = new System.Collections.ObjectModel.ObservableCollection<WorkOrder>();
+			DataCache._cacheRefreshInfosByTableName = new Dictionary<string, CacheRefreshInfo>();
+		}
+
 		public void Dispose()
 		{
+			// A refresh saves the work orders in the background without waiting: the save ends
+			// before the database closes (work order writes hold the connection's lock).
+			UiLoop.WaitForBackgroundWork(TimeSpan.FromSeconds(60));
 			FieldSheetApp.IsLoggedIn = false;
 			Server.Stop();
-			_connection.Close();
+			lock (_connection)
+			{
+				_connection.Close();
+			}
 			Directory.Delete(_dataFolder, true);
 		}
 	}

@@ -14,12 +14,6 @@ namespace FieldSheet.Tests.Services
 	{
 		private readonly AppServer _app = new AppServer();
 
-		public DataCacheTests()
-		{
-			DataCache.WorkOrders = new System.Collections.ObjectModel.ObservableCollection<WorkOrder>();
-			DataCache._cacheRefreshInfosByTableName = new Dictionary<string, CacheRefreshInfo>();
-		}
-
 		public void Dispose()
 		{
 			_app.Dispose();
