@@ -32,7 +32,7 @@ namespace SQLiteNetExtensions.Extensions
         public PropertyInfo TargetKey { get; private set; }
 
         /// <summary>
-        /// Property on the related row pointing back at the owner, set when rows are read.
+        /// Property on the related row pointing back at the owner, set when rows are read or written.
         /// </summary>
         public PropertyInfo Inverse { get; private set; }
 

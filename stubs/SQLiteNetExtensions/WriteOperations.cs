@@ -1,5 +1,6 @@
 // Stand-in for SQLiteNetExtensions' write extensions (package not served): writes rows together with
-// the rows related to them, keeps the foreign keys on both sides in step, deletes with cascades.
+// the rows related to them, keeps the foreign keys and back-references on both sides in step, deletes
+// with cascades.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,6 +66,7 @@ namespace SQLiteNetExtensions.Extensions
                     {
                         conn.Write(related, true, false, written);
                     }
+                    relationship.Inverse?.SetValue(related, element);
                     object key = Keys.PrimaryKey(conn, related);
                     if (!Keys.IsNone(key))
                     {
@@ -101,6 +103,7 @@ namespace SQLiteNetExtensions.Extensions
                 foreach (object child in children)
                 {
                     relationship.TargetKey.SetValue(child, ownerKey);
+                    relationship.Inverse?.SetValue(child, element);
                     if (recursive && relationship.Cascades(CascadeOperation.CascadeInsert))
                     {
                         conn.Write(child, true, false, written);

@@ -68,6 +68,22 @@ namespace FieldSheet.Tests.Pages
 		}
 
 		[Fact]
+		public void LaborAddedOnlineIsUploadedWithItsEmployee()
+		{
+			var task = _phone.WorkOrder("24003").Tasks[0];
+			_phone.Open(() => new AddLaborPage(null, task, entry => Task.FromResult<object>(null)));
+			Run("tap employeeDefaultPayInfoEmployeeNameAndNumberLabel");
+			Run("row employeeDefaultPayInfosSearchResultsListView Smith");
+			Run("type hoursEntry 2");
+			Run("tap Submit");
+
+			Assert.Contains("(HomePage)", Run("show"));
+			var entry = Assert.Single(task.LaborEntries);
+			Assert.Equal("1001", entry.EmployeeNumber);
+			Assert.True(entry.IsSavedToServer);
+		}
+
+		[Fact]
 		public void EquipmentNeedsDepartmentTypeEquipmentAndRate()
 		{
 			var task = _phone.WorkOrder("24001").Tasks[0];
