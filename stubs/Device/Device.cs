@@ -121,7 +121,8 @@ namespace TextDevice
 		private string Tap(string target)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			ToolbarItem item = Screen.ToolbarItems(page).FirstOrDefault(t => t.Text == target || t.StyleId == target || t.AutomationId == target);
+			ToolbarItem item = Screen.ToolbarItems(page).FirstOrDefault(t => Screen.ToolbarLabel(t, page) == target || t.Text == target
+				|| t.StyleId == target || t.AutomationId == target || Screen.IconOf(t) == target);
 			if (item != null)
 			{
 				((IMenuItemController)item).Activate();
@@ -156,6 +157,11 @@ namespace TextDevice
 				button.SendPressed();
 				button.SendReleased();
 				button.SendClicked();
+				return null;
+			}
+			if (Screen.ClickOf(element) is MethodInfo click)
+			{
+				click.Invoke(element, null);
 				return null;
 			}
 			for (Element e = element; e != null && !(e is Page); e = e.Parent)
@@ -458,7 +464,8 @@ namespace TextDevice
 			Page page = FormsPlatform.Current.VisiblePage;
 			List<Element> elements = Screen.Reachable(page).ToList();
 			return elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == name)
-				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name);
+				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name)
+				?? elements.FirstOrDefault(e => kind(e) && e is Image && Screen.IconOf(e) == name);
 		}
 
 		private static Element FindByText(string text)

@@ -38,7 +38,7 @@ namespace TextDevice
 				List<ToolbarItem> toolbar = ToolbarItems(page).ToList();
 				if (toolbar.Count > 0)
 				{
-					text.AppendLine("toolbar: " + string.Join(" ", toolbar.Select(t => $"[{t.Text ?? NameOf(t, page)}]")));
+					text.AppendLine("toolbar: " + string.Join(" ", toolbar.Select(t => $"[{ToolbarLabel(t, page)}]")));
 				}
 				foreach (Element element in Visible(page))
 				{
@@ -142,6 +142,36 @@ namespace TextDevice
 			}
 		}
 
+		/// <summary>A toolbar item as the screen shows it: its text, else its x:Name, else its icon.</summary>
+		public static string ToolbarLabel(ToolbarItem item, Page page)
+		{
+			return string.IsNullOrEmpty(item.Text) ? NameOf(item, page) ?? IconOf(item) ?? string.Empty : item.Text;
+		}
+
+		/// <summary>
+		/// The icon an image or toolbar item shows (its file name), or the image resource a custom
+		/// image control names; null when none.
+		/// </summary>
+		public static string IconOf(Element element)
+		{
+			ImageSource source = (element as Image)?.Source ?? (element as MenuItem)?.IconImageSource;
+			if (source is FileImageSource file)
+			{
+				return file.File;
+			}
+			return element is Image ? element.GetType().GetProperty("ImageResource")?.GetValue(element)?.ToString() : null;
+		}
+
+		/// <summary>
+		/// A custom control's own click (its renderer calls it when the native view is clicked):
+		/// a public method without parameters, declared by the app, whose name says Click.
+		/// </summary>
+		public static MethodInfo ClickOf(Element element)
+		{
+			return element.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m.GetParameters().Length == 0
+				&& m.Name.Contains("Click") && m.DeclaringType.Assembly != typeof(Element).Assembly && !m.IsSpecialName);
+		}
+
 		public static IEnumerable<ToolbarItem> ToolbarItems(Page page)
 		{
 			for (Element e = page; e is Page p; e = e.Parent)
@@ -236,8 +266,12 @@ namespace TextDevice
 		private static string Describe(Element element, Page page)
 		{
 			string name = NameOf(element, page);
+			bool tappable = element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || ClickOf(element) != null;
+			if (name == null && element is Image)
+			{
+				name = IconOf(element);
+			}
 			string label = name == null ? string.Empty : " " + name;
-			bool tappable = element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 			string tap = tappable ? " (tap)" : string.Empty;
 			string disabled = element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : string.Empty;
 			switch (element)

@@ -44,7 +44,7 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void FilterNeedsOneStatus()
 		{
-			_phone.Open(() => new FilterCriteriaPage(DataCache.HomeViewModel.FilterCriteria, () => Task.FromResult<object>(null)));
+			Run("tap ic_filter_white_24dp");
 			Run("tap ActiveSelected");
 			Run("tap Filter");
 
@@ -125,7 +125,7 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void NewWorkOrderNeedsDescriptionAndActivity()
 		{
-			_phone.Open(() => new AddWorkOrderPage(null, null, workOrder => Task.FromResult<object>(null)));
+			Run("tap Add"); // the home page's floating add button, by its icon
 			Run("tap Add");
 			Assert.Contains("alert: Required fields: Description, Activity", Run("show"));
 
