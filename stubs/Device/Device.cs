@@ -456,7 +456,7 @@ namespace TextDevice
 		/// <summary>Focus as the native control gives it: Focused before the input, Unfocused after.</summary>
 		private static void Focus(VisualElement element, bool focused)
 		{
-			((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedProperty, focused);
+			((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 		}
 
 		private static Element Find(string name, Func<Element, bool> kind)

@@ -40,9 +40,10 @@ namespace FieldSheet.Tests.Pages
 			Services.AppServer.FreshCache();
 			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
 			Device.Start();
-			Device.Run($"type urlEntry http://127.0.0.1:{port}/WorkOrderService.svc");
+			// The page completes the address and tests it when the entry loses focus: the save
+			// asks nothing.
+			Device.Run($"type urlEntry http://127.0.0.1:{port}");
 			Device.Run("tap SAVE");
-			Device.Run("answer Yes");
 			Device.Run("type Username jsmith");
 			Device.Run("type Password field123");
 			Device.Run("tap Login");
