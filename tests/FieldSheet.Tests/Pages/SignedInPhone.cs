@@ -24,6 +24,9 @@ namespace FieldSheet.Tests.Pages
 
 		public TextDevice.Device Device { get; }
 
+		/// <summary>The server's data, as the server holds it.</summary>
+		public Store Store => _server.Store;
+
 		public SignedInPhone()
 		{
 			_server = new GalrotiaServer(Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.json")))
