@@ -82,6 +82,9 @@ namespace TextDevice
 
 		public void Dispose()
 		{
+			// What the app left running in the background (a database save) ends before the phone
+			// is switched off and its data folder goes.
+			UiLoop.WaitForBackgroundWork(Timeout);
 			_loop?.Dispose();
 		}
 
@@ -118,7 +121,8 @@ namespace TextDevice
 		private string Tap(string target)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			ToolbarItem item = Screen.ToolbarItems(page).FirstOrDefault(t => t.Text == target || t.StyleId == target || t.AutomationId == target);
+			ToolbarItem item = Screen.ToolbarItems(page).FirstOrDefault(t => Screen.ToolbarLabel(t, page) == target || t.Text == target
+				|| t.StyleId == target || t.AutomationId == target || Screen.IconOf(t) == target);
 			if (item != null)
 			{
 				((IMenuItemController)item).Activate();
@@ -153,6 +157,11 @@ namespace TextDevice
 				button.SendPressed();
 				button.SendReleased();
 				button.SendClicked();
+				return null;
+			}
+			if (Screen.ClickOf(element) is MethodInfo click)
+			{
+				click.Invoke(element, null);
 				return null;
 			}
 			for (Element e = element; e != null && !(e is Page); e = e.Parent)
@@ -447,7 +456,7 @@ namespace TextDevice
 		/// <summary>Focus as the native control gives it: Focused before the input, Unfocused after.</summary>
 		private static void Focus(VisualElement element, bool focused)
 		{
-			((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedProperty, focused);
+			((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 		}
 
 		private static Element Find(string name, Func<Element, bool> kind)
@@ -455,7 +464,8 @@ namespace TextDevice
 			Page page = FormsPlatform.Current.VisiblePage;
 			List<Element> elements = Screen.Reachable(page).ToList();
 			return elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == name)
-				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name);
+				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name)
+				?? elements.FirstOrDefault(e => kind(e) && e is Image && Screen.IconOf(e) == name);
 		}
 
 		private static Element FindByText(string text)
@@ -515,8 +525,9 @@ namespace TextDevice
 		}
 
 		/// <summary>
-		/// Waits until nothing is queued on the UI thread, no SOAP call or timer runs and no busy
-		/// indicator shows, or the app waits for the user (a dialog, the browser, the scanner).
+		/// Waits until nothing is queued on the UI thread, no SOAP call, timer or background work runs
+		/// and no busy indicator shows, or the app waits for the user (a dialog, the browser, the
+		/// scanner).
 		/// </summary>
 		private bool WaitIdle()
 		{
@@ -533,7 +544,7 @@ namespace TextDevice
 				{
 					return true;
 				}
-				if (_loop.HasPendingWork)
+				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0)
 				{
 					continue;
 				}

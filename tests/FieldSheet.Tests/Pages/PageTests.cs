@@ -44,7 +44,7 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void FilterNeedsOneStatus()
 		{
-			_phone.Open(() => new FilterCriteriaPage(DataCache.HomeViewModel.FilterCriteria, () => Task.FromResult<object>(null)));
+			Run("tap ic_filter_white_24dp");
 			Run("tap ActiveSelected");
 			Run("tap Filter");
 
@@ -65,6 +65,22 @@ namespace FieldSheet.Tests.Pages
 			Assert.Contains("label employeeDefaultPayInfoEmployeeNameAndNumberLabel: Smith, John A", screen);
 			Assert.Contains("alert: Hours must be greater than 0.", screen);
 			Assert.Empty(task.LaborEntries);
+		}
+
+		[Fact]
+		public void LaborAddedOnlineIsUploadedWithItsEmployee()
+		{
+			var task = _phone.WorkOrder("24003").Tasks[0];
+			_phone.Open(() => new AddLaborPage(null, task, entry => Task.FromResult<object>(null)));
+			Run("tap employeeDefaultPayInfoEmployeeNameAndNumberLabel");
+			Run("row employeeDefaultPayInfosSearchResultsListView Smith");
+			Run("type hoursEntry 2");
+			Run("tap Submit");
+
+			Assert.Contains("(HomePage)", Run("show"));
+			var entry = Assert.Single(task.LaborEntries);
+			Assert.Equal("1001", entry.EmployeeNumber);
+			Assert.True(entry.IsSavedToServer);
 		}
 
 		[Fact]
@@ -109,7 +125,7 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void NewWorkOrderNeedsDescriptionAndActivity()
 		{
-			_phone.Open(() => new AddWorkOrderPage(null, null, workOrder => Task.FromResult<object>(null)));
+			Run("tap Add"); // the home page's floating add button, by its icon
 			Run("tap Add");
 			Assert.Contains("alert: Required fields: Description, Activity", Run("show"));
 

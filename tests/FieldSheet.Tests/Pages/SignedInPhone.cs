@@ -24,6 +24,9 @@ namespace FieldSheet.Tests.Pages
 
 		public TextDevice.Device Device { get; }
 
+		/// <summary>The server's data, as the server holds it.</summary>
+		public Store Store => _server.Store;
+
 		public SignedInPhone()
 		{
 			_server = new GalrotiaServer(Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.json")))
@@ -37,11 +40,13 @@ namespace FieldSheet.Tests.Pages
 			freePort.Stop();
 			_server.Start(port);
 
+			Services.AppServer.FreshCache();
 			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
 			Device.Start();
-			Device.Run($"type urlEntry http://127.0.0.1:{port}/WorkOrderService.svc");
+			// The page completes the address and tests it when the entry loses focus: the save
+			// asks nothing.
+			Device.Run($"type urlEntry http://127.0.0.1:{port}");
 			Device.Run("tap SAVE");
-			Device.Run("answer Yes");
 			Device.Run("type Username jsmith");
 			Device.Run("type Password field123");
 			Device.Run("tap Login");
@@ -69,9 +74,9 @@ namespace FieldSheet.Tests.Pages
 		/// </summary>
 		public void Home()
 		{
-			while (Device.Run("show").Contains("alert:"))
+			// An alert without an OK button stays on screen for the next test to see.
+			while (Device.Run("show").Contains("alert:") && Device.Run("answer OK").Length == 0)
 			{
-				Device.Run("answer OK");
 			}
 			Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PopToRootAsync());
 			Device.Run("show");
