@@ -1,21 +1,16 @@
 extern alias server;
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Android.App;
 using Android.OS;
 using FieldSheet.Services;
-using Xamarin.Forms;
-using Application = Xamarin.Forms.Application;
 using Xunit;
 using GalrotiaServer = server::GalrotiaMobileServer.GalrotiaServer;
 using Store = server::GalrotiaMobileServer.Store;
 using TaskDTO = server::FieldSheet.Droid.GalrotiaMobileWorkOrderService.TaskDTO;
 using LaborEntryDTO = server::FieldSheet.Droid.GalrotiaMobileWorkOrderService.LaborEntryDTO;
-using FloatingActionButton = FieldSheet.CustomControls.FloatingActionButton;
 
 namespace FieldSheet.Tests.Pages
 {
@@ -81,12 +76,12 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void SwitchingTasksAndTabsShowsThatTasksEntries()
 		{
-			Click("fab");
+			_device.Run("tap fab");
 			_device.Run("tap Labor");
 			string firstTask = _device.Run("show");
 			_device.Run("pick taskPicker Reset the post");
 			string secondTask = _device.Run("show");
-			Click("fab");
+			_device.Run("tap fab");
 			_device.Run("tap Supplies");
 			string secondTaskSupplies = _device.Run("show");
 			_device.Run("pick taskPicker Sign replacement");
@@ -99,20 +94,6 @@ namespace FieldSheet.Tests.Pages
 			Assert.Contains("label AddItemLabel: Add Time", secondTask);
 			Assert.Contains("label supplyEntriesNoRowsLabel: No supply entries", secondTaskSupplies);
 			Assert.Contains("label: Valley Hardware", firstTaskSupplies);
-		}
-
-		/// <summary>
-		/// A floating action button is clicked through its Android renderer, which the text
-		/// device doesn't have: the click is raised as the renderer raises it.
-		/// </summary>
-		private void Click(string name)
-		{
-			Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
-			{
-				Page page = ((NavigationPage)Application.Current.MainPage).CurrentPage;
-				page.FindByName<FloatingActionButton>(name).OnClickedButton();
-			});
-			_device.Run("show");
 		}
 
 		/// <summary>
