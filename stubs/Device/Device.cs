@@ -85,6 +85,10 @@ namespace TextDevice
 			// What the app left running in the background (a database save) ends before the phone
 			// is switched off and its data folder goes.
 			UiLoop.WaitForBackgroundWork(Timeout);
+			if (_loop != null && !_loop.IsDisposed)
+			{
+				OnUi(Phone.SwitchOff);
+			}
 			_loop?.Dispose();
 		}
 

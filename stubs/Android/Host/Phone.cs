@@ -72,6 +72,16 @@ namespace Android.Host
 			Application.Context = new Context();
 		}
 
+		/// <summary>The phone switches off: the app's running services are destroyed, their timers stop.</summary>
+		public static void SwitchOff()
+		{
+			foreach (Service service in Services.Values)
+			{
+				service.OnDestroy();
+			}
+			Services.Clear();
+		}
+
 		/// <summary>Something the user sees besides the page (the browser opening, a crash...).</summary>
 		public static void Report(string line)
 		{

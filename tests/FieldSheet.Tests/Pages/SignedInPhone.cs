@@ -13,9 +13,9 @@ using Store = server::GalrotiaMobileServer.Store;
 namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
-	/// The app on the text-screen device, signed in as jsmith with a password to the server
-	/// stand-in started in this process (a server before 2018.3), its home page listing his work
-	/// orders.
+	/// The app on the text-screen device, signed in as jsmith to the server stand-in started in this
+	/// process, its home page listing his work orders: with a password (a server before 2018.3), or
+	/// through IxroliaID in the device's browser.
 	/// </summary>
 	public sealed class SignedInPhone : IDisposable
 	{
@@ -27,12 +27,18 @@ namespace FieldSheet.Tests.Pages
 		/// <summary>The server's data, as the server holds it.</summary>
 		public Store Store => _server.Store;
 
-		public SignedInPhone()
+		public GalrotiaServer Server => _server;
+
+		public SignedInPhone() : this("2018.2", new DateTime(2018, 6, 1))
+		{
+		}
+
+		internal SignedInPhone(string version, DateTime buildDate)
 		{
 			_server = new GalrotiaServer(Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.json")))
 			{
-				Version = "2018.2",
-				BuildDate = new DateTime(2018, 6, 1)
+				Version = version,
+				BuildDate = buildDate
 			};
 			var freePort = new TcpListener(IPAddress.Loopback, 0);
 			freePort.Start();
@@ -41,12 +47,23 @@ namespace FieldSheet.Tests.Pages
 			_server.Start(port);
 
 			Services.AppServer.FreshCache();
+			// A new start of the app reads the sign-in configuration of this server, not the last one's.
+			FieldSheet.Services.Auth.IxroliaIdentityProvider.IsInitialized = false;
+			FieldSheet.Services.Auth.OidcClientService.AccessToken = null;
+			FieldSheet.Services.Auth.OidcClientService.AccessTokenExpiration = DateTime.MinValue;
 			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
 			Device.Start();
 			// The page completes the address and tests it when the entry loses focus: the save
 			// asks nothing.
 			Device.Run($"type urlEntry http://127.0.0.1:{port}");
 			Device.Run("tap SAVE");
+			if (float.Parse(version, System.Globalization.CultureInfo.InvariantCulture) >= GalrotiaServer.SignInMinimumVersion)
+			{
+				// The provider signs the configured user (jsmith) in and redirects back to the app.
+				Device.Run("tap Login");
+				Device.Run("browse");
+				return;
+			}
 			Device.Run("type Username jsmith");
 			Device.Run("type Password field123");
 			Device.Run("tap Login");

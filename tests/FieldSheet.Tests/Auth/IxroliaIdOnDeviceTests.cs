@@ -1,0 +1,64 @@
+extern alias server;
+using System;
+using FieldSheet.Services.Auth;
+using FieldSheet.Tests.Pages;
+using Xunit;
+using GalrotiaServer = server::GalrotiaMobileServer.GalrotiaServer;
+
+namespace FieldSheet.Tests.Auth
+{
+	/// <summary>
+	/// IxroliaID sign-in (job 3) and logout (job 4) on the device against a 2020.4 server: the
+	/// device's browser follows the provider's pages and hands the redirects back to the app.
+	/// </summary>
+	[Collection("Phone")]
+	public class IxroliaIdOnDeviceTests : IClassFixture<IxroliaIdOnDeviceTests.SignedInThroughIxroliaId>
+	{
+		private readonly SignedInPhone _phone;
+
+		public IxroliaIdOnDeviceTests(SignedInThroughIxroliaId fixture)
+		{
+			_phone = fixture.Phone;
+		}
+
+		[Fact]
+		public void SignInThroughTheBrowserListsTheUsersWorkOrders()
+		{
+			string screen = _phone.Device.Run("show");
+
+			Assert.Contains("(HomePage)", screen);
+			Assert.Contains("24001 | New | Pothole in eastbound lane", screen);
+			Assert.Equal("jsmith", _phone.Server.Identity.AccessTokenUser(OidcClientService.AccessToken));
+		}
+
+		[Fact]
+		public void LogoutRevokesTheTokenAndEndsTheSessionInTheBrowser()
+		{
+			string token = OidcClientService.AccessToken;
+			_phone.Device.Run("tap ic_more_vert_white_24dp.png");
+			// The device reports the page the app opens in its browser with the command's output.
+			string opened = _phone.Device.Run("answer Log Out") + _phone.Device.Run("show");
+			Assert.Contains("/connect/endsession?", opened);
+			_phone.Device.Run("browse");
+
+			Assert.Contains("(LoginPage)", _phone.Device.Run("show"));
+			Assert.Null(_phone.Server.Identity.AccessTokenUser(token));
+
+			// Signs in again for the other test.
+			_phone.Device.Run("tap Login");
+			_phone.Device.Run("browse");
+			Assert.Contains("(HomePage)", _phone.Device.Run("show"));
+		}
+
+		/// <summary>The phone signed in through IxroliaID to a 2020.4 server.</summary>
+		public sealed class SignedInThroughIxroliaId : IDisposable
+		{
+			public SignedInPhone Phone { get; } = new SignedInPhone(GalrotiaServer.DefaultVersion, GalrotiaServer.DefaultBuildDate);
+
+			public void Dispose()
+			{
+				Phone.Dispose();
+			}
+		}
+	}
+}
