@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Xamarin.Auth;
@@ -25,11 +24,7 @@ namespace FieldSheet.Tests.Auth
 
 		public ImplicitSignInTests()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			_port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			_server.Start(_port);
+			_port = Services.AppServer.StartOnFreePort(_server);
 		}
 
 		public void Dispose()

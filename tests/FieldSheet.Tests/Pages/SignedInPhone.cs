@@ -2,8 +2,6 @@ extern alias server;
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using FieldSheet.Models.WorkOrderDeep;
 using FieldSheet.Services;
 using Xamarin.Forms;
@@ -40,11 +38,7 @@ namespace FieldSheet.Tests.Pages
 				Version = version,
 				BuildDate = buildDate
 			};
-			var freePort = new TcpListener(IPAddress.Loopback, 0);
-			freePort.Start();
-			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
-			freePort.Stop();
-			_server.Start(port);
+			int port = Services.AppServer.StartOnFreePort(_server);
 
 			Services.AppServer.FreshCache();
 			// A new start of the app reads the sign-in configuration of this server, not the last one's.

@@ -1,8 +1,6 @@
 extern alias server;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Android.App;
 using Android.OS;
 using FieldSheet.Services;
@@ -41,11 +39,7 @@ namespace FieldSheet.Tests.Pages
 			Store.Complete(workOrder);
 
 			_server = new GalrotiaServer(store) { Version = "2018.1", BuildDate = new DateTime(2018, 3, 1) };
-			var freePort = new TcpListener(IPAddress.Loopback, 0);
-			freePort.Start();
-			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
-			freePort.Stop();
-			_server.Start(port);
+			int port = Services.AppServer.StartOnFreePort(_server);
 			_url = $"http://127.0.0.1:{port}/WorkOrderService.svc";
 
 			Services.AppServer.FreshCache();

@@ -39,11 +39,7 @@ namespace FieldSheet.Tests.Services
 				Version = "2018.1",
 				BuildDate = new DateTime(2018, 3, 1)
 			};
-			var freePort = new TcpListener(IPAddress.Loopback, 0);
-			freePort.Start();
-			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
-			freePort.Stop();
-			Server.Start(port);
+			int port = StartOnFreePort(Server);
 
 			Url = $"http://127.0.0.1:{port}/WorkOrderService.svc";
 			FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetApp.FieldSheetSettingsKeys.WebServiceURIKey, Url);
@@ -56,6 +52,17 @@ namespace FieldSheet.Tests.Services
 
 			_connection = new SQLiteConnection(Path.Combine(_dataFolder, "FieldSheet.db3"));
 			DbManager.Initialize(_connection);
+		}
+
+		/// <summary>Starts the server stand-in on a free loopback port and returns the port.</summary>
+		internal static int StartOnFreePort(GalrotiaServer server)
+		{
+			var freePort = new TcpListener(IPAddress.Loopback, 0);
+			freePort.Start();
+			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
+			freePort.Stop();
+			server.Start(port);
+			return port;
 		}
 
 		/// <summary>
