@@ -254,13 +254,6 @@ namespace FieldSheet.ViewModels
                     {
                         _assetClassNames.Add($"{assetClass.Code} {FieldSheetApp.FieldSeparator} {assetClass.Description}");
                     }
-                    // Like RateNames, reading this getter can auto-select a lone asset class. That
-                    // selection filters equipment, clears the chosen equipment and refilters
-                    // rates.
-                    if (_assetClassNames.Count == 1)
-                    {
-                        AssetClassNamesIndex = 0;
-                    }
                 }
                 return _assetClassNames;
             }
@@ -272,6 +265,13 @@ namespace FieldSheet.ViewModels
                 _assetClassNames = value;
                 NotifyPropertyChanged(nameof(AssetClassNames));
                 EquipmentAssetsForDepartmentAndAssetClass = new List<FieldSheet.Droid.GalrotiaMobileWorkOrderService.EquipmentAsset>();
+                // A lone asset class is selected once the picker holds the new names, so the picker
+                // shows it. That selection filters equipment, clears the chosen equipment and
+                // refilters rates.
+                if (AssetClassNames.Count == 1)
+                {
+                    AssetClassNamesIndex = 0;
+                }
             }
         }
 

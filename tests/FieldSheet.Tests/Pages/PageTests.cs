@@ -93,7 +93,7 @@ namespace FieldSheet.Tests.Pages
 
 			Run("answer OK");
 			Run("pick departmentPicker STR • Streets");
-			Assert.Contains("picker assetClassPicker: \"\" of [TRK • Trucks]", Run("show"));
+			Assert.Contains("picker assetClassPicker: \"TRK • Trucks\" of [TRK • Trucks]", Run("show"));
 		}
 
 		[Fact]
