@@ -473,6 +473,14 @@ namespace FieldSheet.Pages
                         {
                             _model.RequestedAsset = cachedAsset;
                         }
+                        else
+                        {
+                            // Not seen in a search yet: the link names the asset as the createWorkOrder
+                            // deep link does, and the page looks it up on the server when it appears.
+                            var queryString = System.Web.HttpUtility.ParseQueryString(idStringUri.Query);
+                            Int32.TryParse(queryString["assetId"], out int assetId);
+                            _model.RequestedAsset = new Asset() { Id = assetId, Code = assetIdString, Description = queryString["assetDescription"] };
+                        }
 
                         // Launch the work order adding process to immediately add a work order associated to this asset.
                         FieldSheetApp.HandleQRScanForAddingWorkOrder(this.Navigation);
