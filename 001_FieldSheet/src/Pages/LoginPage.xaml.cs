@@ -461,6 +461,9 @@ namespace FieldSheet.Pages
             {
                 WriteDiagnosticMessage($"Login_Tapped(): taskCompletionSource is null. calling App.Instance.ShowHomePage()");
 
+                // Showing the home page reads its filter, which tests the server for UB, before the
+                // home page's sign-in reaches DoLogin: the provider is given the server's Url first.
+                WorkOrderProvider.Url = FieldSheetApp.FieldSheetSettings.GetSettingStringValue(FieldSheetApp.FieldSheetSettingsKeys.WebServiceURIKey);
                 await FieldSheetApp.Instance.ShowHomePage();
             }
         }
