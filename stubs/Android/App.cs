@@ -2,6 +2,7 @@
 // and Android.Content.PM, headless: the host in Android.Host runs their lifecycles.
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.Host;
@@ -333,6 +334,8 @@ namespace Android.Content.PM
 	{
 		public string PackageName { get; set; }
 		public ApplicationInfo ApplicationInfo { get; set; } = new ApplicationInfo();
+		public string VersionName { get; set; }
+		public int VersionCode { get; set; }
 	}
 
 	/// <summary>The phone's package list: the app itself is the only package installed.</summary>
@@ -344,7 +347,20 @@ namespace Android.Content.PM
 			{
 				throw new NameNotFoundException(packageName);
 			}
-			return new PackageInfo { PackageName = packageName };
+			// The app's version is the one its manifest declares (AndroidManifest.xml, embedded in
+			// the app's assembly).
+			var info = new PackageInfo { PackageName = packageName };
+			using (var manifest = Phone.AppAssembly?.GetManifestResourceStream("AndroidManifest.xml"))
+			{
+				if (manifest != null)
+				{
+					XNamespace android = "http://schemas.android.com/apk/res/android";
+					XElement root = XDocument.Load(manifest).Root;
+					info.VersionName = (string)root.Attribute(android + "versionName");
+					info.VersionCode = (int?)root.Attribute(android + "versionCode") ?? 0;
+				}
+			}
+			return info;
 		}
 
 		public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
