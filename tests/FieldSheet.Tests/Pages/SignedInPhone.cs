@@ -45,6 +45,9 @@ namespace FieldSheet.Tests.Pages
 			FieldSheet.Services.Auth.IxroliaIdentityProvider.IsInitialized = false;
 			FieldSheet.Services.Auth.OidcClientService.AccessToken = null;
 			FieldSheet.Services.Auth.OidcClientService.AccessTokenExpiration = DateTime.MinValue;
+			// Nor does it know a server's address or a UB test error before its sign-in.
+			WorkOrderProvider.Url = null;
+			FieldSheetApp.IsUBEnabledTestErrorMessage = null;
 			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
 			Device.Start();
 			// The page completes the address and tests it when the entry loses focus: the save
