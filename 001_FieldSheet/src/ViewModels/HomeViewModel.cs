@@ -160,11 +160,11 @@ namespace FieldSheet.ViewModels
                     switch (SortByDirection)
                     {
                         case SortByDirectionEnum.Ascending:
-                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderByDescending(workOrder => workOrder.Number));
+                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderBy(workOrder => workOrder.Number));
                             break;
 
                         case SortByDirectionEnum.Descending:
-                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderBy(workOrder => workOrder.Number));
+                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderByDescending(workOrder => workOrder.Number));
                             break;
                     }
                     break;
@@ -201,7 +201,7 @@ namespace FieldSheet.ViewModels
                             // Within the same start date, higher weightings come first in both
                             // directions.
                             sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders
-                                .OrderByDescending(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
+                                .OrderBy(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Status)
                                 .ThenBy(workOrder => workOrder.Number));
@@ -209,7 +209,7 @@ namespace FieldSheet.ViewModels
 
                         case SortByDirectionEnum.Descending:
                             sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders
-                                .OrderBy(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
+                                .OrderByDescending(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Status)
                                 .ThenBy(workOrder => workOrder.Number));
@@ -221,7 +221,7 @@ namespace FieldSheet.ViewModels
                     switch (SortByDirection)
                     {
                         case SortByDirectionEnum.Ascending:
-                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderByDescending(workOrder => workOrder.Status)
+                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderBy(workOrder => workOrder.Status)
 								.ThenBy(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Number)
@@ -229,7 +229,7 @@ namespace FieldSheet.ViewModels
                             break;
 
                         case SortByDirectionEnum.Descending:
-                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderBy(workOrder => workOrder.Status)
+                            sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders.OrderByDescending(workOrder => workOrder.Status)
 								.ThenBy(workOrder => workOrder.ScheduledStartDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Number)
@@ -243,7 +243,7 @@ namespace FieldSheet.ViewModels
                     {
                         case SortByDirectionEnum.Ascending:
                             sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders
-                                .OrderByDescending(workOrder => workOrder.CreatedDate, dateTimeComparer)
+                                .OrderBy(workOrder => workOrder.CreatedDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Status)
                                 .ThenBy(workOrder => workOrder.Number));
@@ -251,7 +251,7 @@ namespace FieldSheet.ViewModels
 
                         case SortByDirectionEnum.Descending:
                             sortedList = new ObservableCollection<WorkOrder>(inputWorkOrders
-                                .OrderBy(workOrder => workOrder.CreatedDate, dateTimeComparer)
+                                .OrderByDescending(workOrder => workOrder.CreatedDate, dateTimeComparer)
                                 .ThenByDescending(workOrder => workOrder.PriorityCodeWeighting, stringComparer)
                                 .ThenBy(workOrder => workOrder.Status)
                                 .ThenBy(workOrder => workOrder.Number));
