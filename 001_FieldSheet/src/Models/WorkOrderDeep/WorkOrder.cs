@@ -2221,31 +2221,31 @@ namespace FieldSheet.Models.WorkOrderDeep
         [ForeignKey(typeof(AssigneeEmployee))]
         public int? AssignedEmployeeId { get; set; }
       
-        [OneToOne("AssignedEmployeeId", CascadeOperations = CascadeOperation.All)]
+        [OneToOne("AssignedEmployeeId", CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public AssigneeEmployee AssignedEmployee { get; set; }
 
         [ForeignKey(typeof(AssigneeCrew))]
         public int? AssignedCrewId { get; set; }
 
-        [OneToOne("AssignedCrewId", CascadeOperations = CascadeOperation.All)]
+        [OneToOne("AssignedCrewId", CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public AssigneeCrew AssignedCrew { get; set; }
 
         [ForeignKey(typeof(AssigneeVendor))]
         public int? AssignedVendorId { get; set; }
 
-        [OneToOne("AssignedVendorId", CascadeOperations = CascadeOperation.All)]
+        [OneToOne("AssignedVendorId", CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public AssigneeVendor AssignedVendor { get; set; }
 
         [ForeignKey(typeof(AssigneeUBTech))]
         public int? AssignedUBTechId { get; set; }
 
-        [OneToOne("AssignedUBTechId", CascadeOperations = CascadeOperation.All)]
+        [OneToOne("AssignedUBTechId", CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public AssigneeUBTech AssignedUBTech { get; set; }
 
         [ForeignKey(typeof(AssigneeCustom))]
         public int? CustomAssigneeId { get; set; }
 
-        [OneToOne("CustomAssigneeId", CascadeOperations = CascadeOperation.All)]
+        [OneToOne("CustomAssigneeId", CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public AssigneeCustom CustomAssignee { get; set; }
 
         [OneToOne(CascadeOperations = CascadeOperation.All)]
