@@ -427,8 +427,9 @@ namespace FieldSheet.Models
             }
         }
         /// <summary>
-        /// The type is loaded before the ID, because the ID setter uses the type. The returned
-        /// TaskCompletionSource is never completed.
+        /// The type is loaded before the ID, because the ID setter uses the type. For "Assigned to
+        /// me" the type's setter takes the current user's ID, so no stored ID (perhaps another
+        /// user's) is read. The returned TaskCompletionSource is never completed.
         /// </summary>
         public async Task<object> GetFromSettings()
         {
@@ -437,7 +438,7 @@ namespace FieldSheet.Models
                 this.AssignedToType = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToType));
             }
 
-            if (FieldSheetApp.FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId)))
+            if (FieldSheetApp.FieldSheetSettings.SettingExists(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId)) && this.AssignedToType != AssigneeTypes.IndexOf("Assigned to me"))
             {
                 this.AssignedToId = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.FILTER_CRITERIA_PREFIX_KEY + nameof(AssignedToId));
             }

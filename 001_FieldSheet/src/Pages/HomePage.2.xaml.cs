@@ -52,6 +52,9 @@ namespace FieldSheet.Pages
             try
             {
                 await DataCache.RetrieveCurrentUserInfo();
+                // Read again now that the current user is known, so "Assigned to me" names this
+                // user and not the one signed in before.
+                await DataCache.HomeViewModel.FilterCriteria.AssigneeFilter.GetFromSettings();
                 // When the stored version setting is at or above the provider's minimum, the
                 // WorkOrderProvider credentials are set to empty strings.
                 if (FieldSheetApp.FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY) >= Services.Auth.IxroliaIdentityProvider.MinimumGalrotiaMobileVersionNumber)
