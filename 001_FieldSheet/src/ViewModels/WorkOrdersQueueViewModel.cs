@@ -12,10 +12,9 @@ namespace FieldSheet.ViewModels
 
         public void LoadWorkOrders()
         {
-            // Queued orders are those flagged for upload plus those whose GalrotiaId is zero or
-            // negative, which are treated as not yet created on the server, even when the flag is
-            // off.
-            WorkOrders = new ObservableCollection<WorkOrder>(DataCache.WorkOrders.Where(wo => wo.NeedsUpload || wo.GalrotiaId <= 0));
+            // Queued orders are those flagged for upload plus new ones (GalrotiaId zero or
+            // negative) not yet saved to the server, even when the flag is off.
+            WorkOrders = new ObservableCollection<WorkOrder>(DataCache.WorkOrders.Where(wo => wo.NeedsUpload || (wo.GalrotiaId <= 0 && !wo.IsSavedToServer)));
             
         }
 
