@@ -1738,7 +1738,7 @@ namespace FieldSheet.Services
                                     DbManager.SaveEmployeeAssigneeDepartmentAssociations(employeeAssigneeDepartmentAssociations);
                                     lock (_employeeAssignees)//reset in-memory cache
                                     {
-                                        _employeeAssignees.Clear();
+                                        _employeeAssignees = new List<AssigneeEmployee>();
                                     }
                                     lock (_employeeAssigneeDepartmentAssociations)//reset in-memory cache
                                     {
@@ -1756,7 +1756,7 @@ namespace FieldSheet.Services
                                     DbManager.SaveVendorAssignees(vendorAssignees);
                                     lock (_vendorAssignees)//reset in-memory cache
                                     {
-                                        _vendorAssignees.Clear();
+                                        _vendorAssignees = new List<AssigneeVendor>();
                                     }
                                     break;
 
@@ -1770,7 +1770,7 @@ namespace FieldSheet.Services
                                     DbManager.SaveCrewAssignees(crewAssignees);
                                     lock (_crewAssignees)//reset in-memory cache
                                     {
-                                        _crewAssignees.Clear();
+                                        _crewAssignees = new List<AssigneeCrew>();
                                     }
                                     break;
 
@@ -1789,7 +1789,7 @@ namespace FieldSheet.Services
                                     DbManager.SaveCustomAssignees(customAssignees);
                                     lock (_customAssignees)//reset in-memory cache
                                     {
-                                        _customAssignees.Clear();
+                                        _customAssignees = new List<AssigneeCustom>();
                                     }
                                     break;
 
