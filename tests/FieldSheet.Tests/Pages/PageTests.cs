@@ -42,6 +42,33 @@ namespace FieldSheet.Tests.Pages
 		}
 
 		[Fact]
+		public void SortListsTheOrdersInTheDirectionThePageNames()
+		{
+			// The first start sorts by scheduled date, descending: 24010 (12/12) before 24001 (12/01).
+			string screen = Run("show");
+			Assert.True(Above(screen, "24010", "24001"), screen);
+
+			Run("tap \"Sort by Scheduled date\"");
+			Run("tap Number");
+			screen = Run("show");
+			Assert.Contains("label: Descending (tap)", screen);
+			Assert.True(Above(screen, "24010", "24001"), screen);
+
+			Run("tap Descending");
+			screen = Run("show");
+			Assert.Contains("label: Ascending (tap)", screen);
+			Assert.True(Above(screen, "24001", "24010"), screen);
+		}
+
+		/// <summary>Whether the home page's list shows the first work order above the second.</summary>
+		private static bool Above(string screen, string first, string second)
+		{
+			int firstRow = screen.IndexOf($"| {first} |");
+			int secondRow = screen.IndexOf($"| {second} |");
+			return firstRow >= 0 && secondRow >= 0 && firstRow < secondRow;
+		}
+
+		[Fact]
 		public void FilterNeedsOneStatus()
 		{
 			Run("tap ic_filter_white_24dp");
