@@ -43,6 +43,11 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
         /// </summary>
         private MapPoint _center;
         private double _scale;
+        /// <summary>
+        /// The view was sent to a viewpoint since its map was set; the map then loads there
+        /// instead of at its initial viewpoint.
+        /// </summary>
+        private bool _navigated;
 
         public event EventHandler ViewpointChanged;
         public event EventHandler NavigationCompleted;
@@ -165,12 +170,15 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
         {
             _center = (MapPoint)GeometryEngine.Project(target.Extent.GetCenter(), SpatialReferences.WebMercator);
             _scale = scale > 0 ? scale : WorldScale;
+            _navigated = true;
             ViewpointChanged?.Invoke(this, EventArgs.Empty);
             NavigationCompleted?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
-        /// A new map starts at its initial viewpoint (else the whole world) and is drawn at once.
+        /// A new map loads after the code that set it has run (the real view loads it in the
+        /// background): it starts at its initial viewpoint, as set by then, unless the view was sent
+        /// elsewhere meanwhile (else the whole world), and is drawn.
         /// </summary>
         private void OnMapChanged(Map map)
         {
@@ -179,17 +187,25 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
             {
                 return;
             }
-            if (map.InitialViewpoint != null)
+            _navigated = false;
+            Device.BeginInvokeOnMainThread(() =>
             {
-                _center = (MapPoint)GeometryEngine.Project(map.InitialViewpoint.TargetGeometry.Extent.GetCenter(), SpatialReferences.WebMercator);
-                _scale = map.InitialViewpoint.TargetScale > 0 ? map.InitialViewpoint.TargetScale : WorldScale;
-            }
-            else if (_center == null)
-            {
-                _center = new MapPoint(0, 0, SpatialReferences.WebMercator);
-                _scale = WorldScale;
-            }
-            SetDrawStatus(DrawStatus.Completed);
+                if (Map != map)
+                {
+                    return;
+                }
+                if (map.InitialViewpoint != null && !_navigated)
+                {
+                    _center = (MapPoint)GeometryEngine.Project(map.InitialViewpoint.TargetGeometry.Extent.GetCenter(), SpatialReferences.WebMercator);
+                    _scale = map.InitialViewpoint.TargetScale > 0 ? map.InitialViewpoint.TargetScale : WorldScale;
+                }
+                else if (_center == null)
+                {
+                    _center = new MapPoint(0, 0, SpatialReferences.WebMercator);
+                    _scale = WorldScale;
+                }
+                SetDrawStatus(DrawStatus.Completed);
+            });
         }
 
         private void SetDrawStatus(DrawStatus status)
