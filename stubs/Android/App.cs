@@ -335,12 +335,12 @@ namespace Android.Content.PM
 		public ApplicationInfo ApplicationInfo { get; set; } = new ApplicationInfo();
 	}
 
-	/// <summary>The phone's package list: the app itself is the only package installed.</summary>
+	/// <summary>The phone's package list: the app itself and the apps the device installed.</summary>
 	public class PackageManager
 	{
 		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
 		{
-			if (packageName != Android.App.Application.Context.PackageName)
+			if (!Phone.IsInstalled(packageName))
 			{
 				throw new NameNotFoundException(packageName);
 			}

@@ -15,13 +15,14 @@ using Android.Content;
 using Android.Host;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using MapView = Esri.ArcGISRuntime.Xamarin.Forms.MapView;
 
 namespace TextDevice
 {
 	/// <summary>
 	/// The phone with one app installed. Start() launches it; Run(command) performs one command
 	/// (show, tap, type, pick, date, time, row, refresh, answer, back, scan, photo, network, push,
-	/// open, browse) and returns what the device prints.
+	/// open, browse, map, install) and returns what the device prints.
 	/// </summary>
 	public sealed class Device : IDisposable
 	{
@@ -117,8 +118,12 @@ namespace TextDevice
 					return Phone.Push(Arg(args, 0), rest) ? null : "the app receives no push messages";
 				case "open": return Open(all);
 				case "browse": return Browse();
+				case "map": return OnUi(() => TapMap(Arg(args, 0), Arg(args, 1)));
+				case "install":
+					Phone.Install(all.Trim());
+					return "installed " + all.Trim();
 				default:
-					return "commands: show, tap, type, pick, date, time, row, refresh, answer, back, scan, photo, network, push, open, browse";
+					return "commands: show, tap, type, pick, date, time, row, refresh, answer, back, scan, photo, network, push, open, browse, map, install";
 			}
 		}
 
@@ -202,6 +207,23 @@ namespace TextDevice
 				return null;
 			}
 			return $"\"{target}\" does not react to a tap";
+		}
+
+		/// <summary>A tap on the visible map at x, y: device-independent pixels from its top left, as show prints each marker.</summary>
+		private static string TapMap(string x, string y)
+		{
+			MapView map = Screen.Visible(FormsPlatform.Current.VisiblePage).OfType<MapView>().FirstOrDefault();
+			double left, top;
+			if (map == null)
+			{
+				return "no map on the screen";
+			}
+			if (!double.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out left) || !double.TryParse(y, NumberStyles.Float, CultureInfo.InvariantCulture, out top))
+			{
+				return "map takes x y";
+			}
+			map.RaiseGeoViewTapped(new Point(left, top));
+			return null;
 		}
 
 		private string Type(string name, string text)
@@ -469,7 +491,8 @@ namespace TextDevice
 			List<Element> elements = Screen.Reachable(page).ToList();
 			return elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == name)
 				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name)
-				?? elements.FirstOrDefault(e => kind(e) && e is Image && Screen.IconOf(e) == name);
+				?? elements.FirstOrDefault(e => kind(e) && e is Image && Screen.IconOf(e) == name)
+				?? elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == null && e.GetType().Name.ToLowerInvariant() == name);
 		}
 
 		private static Element FindByText(string text)

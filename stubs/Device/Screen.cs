@@ -7,8 +7,12 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.Host;
+using Esri.ArcGISRuntime.Geometry;
+using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.UI;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using MapView = Esri.ArcGISRuntime.Xamarin.Forms.MapView;
 
 namespace TextDevice
 {
@@ -316,6 +320,8 @@ namespace TextDevice
 				case SwipeView swipe:
 					List<SwipeItem> items = SwipeItems(swipe).ToList();
 					return items.Count == 0 ? null : "swipe: " + string.Join(" ", items.Select(s => $"<{s.Text}>"));
+				case MapView map:
+					return MapText(map, label, page);
 				default:
 					PropertyInfo isChecked = element.GetType().GetProperty("IsChecked");
 					if (isChecked != null && isChecked.PropertyType == typeof(bool))
@@ -324,6 +330,56 @@ namespace TextDevice
 					}
 					return tappable || (name != null && element is Image) ? $"{element.GetType().Name.ToLowerInvariant()}{label}{tap}" : null;
 			}
+		}
+
+		/// <summary>
+		/// A map: its basemap, the location display when on, then each marker's latitude,longitude,
+		/// where it shows (x,y from the map's top left, for the map command) and what the page keeps
+		/// for that point (the work orders there).
+		/// </summary>
+		private static string MapText(MapView map, string label, Page page)
+		{
+			List<Graphic> markers = map.GraphicsOverlays.SelectMany(o => o.Graphics).Where(g => g.Geometry is MapPoint).ToList();
+			string location = !map.LocationDisplay.IsEnabled ? string.Empty
+				: map.LocationDisplay.AutoPanMode == LocationDisplayAutoPanMode.Recenter ? ", centred on location" : ", location shown";
+			var lines = new StringBuilder($"map{label}: {map.Map?.Basemap?.Name ?? "no basemap"}{location}, {markers.Count} marker{(markers.Count == 1 ? string.Empty : "s")}");
+			bool drawn = map.GetCurrentViewpoint(ViewpointType.CenterAndScale) != null;
+			foreach (Graphic marker in markers)
+			{
+				var point = (MapPoint)marker.Geometry;
+				var wgs84 = (MapPoint)GeometryEngine.Project(point, SpatialReferences.Wgs84);
+				lines.Append(Environment.NewLine).Append(string.Format(CultureInfo.InvariantCulture, "  {0:0.#####},{1:0.#####}", wgs84.Y, wgs84.X));
+				if (drawn)
+				{
+					Point at = map.LocationToScreen(point);
+					lines.Append(string.Format(CultureInfo.InvariantCulture, " at {0:0},{1:0}", at.X, at.Y));
+				}
+				List<string> kept = KeptAt(point, page);
+				if (kept.Count > 0)
+				{
+					lines.Append(": ").Append(string.Join(", ", kept));
+				}
+			}
+			return lines.ToString();
+		}
+
+		/// <summary>What a page's map point dictionary holds for the point, each item by its Number.</summary>
+		private static List<string> KeptAt(MapPoint point, Page page)
+		{
+			for (Type type = page?.GetType(); type != null && type != typeof(Page); type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if (field.FieldType.IsGenericType && field.FieldType.GetGenericArguments()[0] == typeof(MapPoint)
+						&& field.GetValue(page) is IDictionary points && points.Contains(point))
+					{
+						object value = points[point];
+						IEnumerable items = value is IEnumerable many && !(value is string) ? many : new[] { value };
+						return items.Cast<object>().Select(i => (i?.GetType().GetProperty("Number")?.GetValue(i) ?? i)?.ToString()).ToList();
+					}
+				}
+			}
+			return new List<string>();
 		}
 
 		private static string Placeholder(string placeholder)

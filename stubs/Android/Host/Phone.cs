@@ -1,6 +1,6 @@
 // Stand-in: the rest of the phone around the app (activity manager, services, network switch,
-// Firebase delivery, browser, dialogs on screen). Not an Android API: the text-screen device
-// drives it.
+// Firebase delivery, browser, maps app, other installed apps, dialogs on screen). Not an Android
+// API: the text-screen device drives it.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ namespace Android.Host
 		private static readonly ConcurrentQueue<string> _events = new ConcurrentQueue<string>();
 		private static readonly IWebProxy _originalProxy = WebRequest.DefaultWebProxy;
 		private static bool _networkConnected = true;
+		private const string InstalledPackagesFile = "installed_packages";
 
 		internal static readonly List<Activity> Activities = new List<Activity>();
 		internal static readonly Dictionary<Type, Service> Services = new Dictionary<Type, Service>();
@@ -96,6 +97,25 @@ namespace Android.Host
 				list.Add(line);
 			}
 			return list;
+		}
+
+		/// <summary>
+		/// Installs another app by its package name; the phone keeps the list in its data folder, so
+		/// it stays installed when the app restarts.
+		/// </summary>
+		public static void Install(string packageName)
+		{
+			if (!IsInstalled(packageName))
+			{
+				File.AppendAllLines(Path.Combine(DataFolder, InstalledPackagesFile), new[] { packageName });
+			}
+		}
+
+		/// <summary>True for the app itself and for each other app installed on the phone.</summary>
+		public static bool IsInstalled(string packageName)
+		{
+			string file = Path.Combine(DataFolder, InstalledPackagesFile);
+			return packageName == Application.Context.PackageName || File.Exists(file) && File.ReadAllLines(file).Contains(packageName);
 		}
 
 		/// <summary>The activity the app marks [Activity(MainLauncher = true)].</summary>
@@ -224,6 +244,19 @@ namespace Android.Host
 			{
 				BrowserUrl = uri.OriginalString;
 				Report("browser: " + uri.OriginalString);
+				return;
+			}
+			// The maps app every phone has: navigation and place links.
+			if (uri != null && intent.Action == Intent.ActionView && intent.Package == null
+				&& (uri.Scheme == "google.navigation" || uri.Scheme == "geo"))
+			{
+				Report("maps: " + uri.OriginalString);
+				return;
+			}
+			// Another installed app takes what is sent to its package.
+			if (intent.Package != null && intent.Package != Application.Context.PackageName && IsInstalled(intent.Package))
+			{
+				Report($"app {intent.Package}: {intent}");
 				return;
 			}
 			throw new ActivityNotFoundException("No Activity found to handle " + intent);
