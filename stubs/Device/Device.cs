@@ -376,6 +376,12 @@ namespace TextDevice
 
 		private string Back()
 		{
+			if (Phone.BrowserUrl != null)
+			{
+				// The browser is on top of the app: back leaves it.
+				Phone.BrowserUrl = null;
+				return null;
+			}
 			PendingDialog dialog = Phone.Dialogs.LastOrDefault();
 			if (dialog != null)
 			{

@@ -1,0 +1,89 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace FieldSheet.Tests.Pages
+{
+	/// <summary>
+	/// The jobs that hand off to a map or to another app, on the device from the home page: the
+	/// work orders on the home map, a work order's map and driving directions, and its asset in
+	/// Field Surveyor.
+	/// </summary>
+	[Collection("Phone")]
+	public class MapAndOtherAppsTests : IClassFixture<SignedInPhone>
+	{
+		private const string FieldSurveyor = "com.renvanor.fieldsurveyor";
+
+		private readonly SignedInPhone _phone;
+
+		public MapAndOtherAppsTests(SignedInPhone phone)
+		{
+			_phone = phone;
+			_phone.Home();
+		}
+
+		private string Run(string command)
+		{
+			return _phone.Device.Run(command);
+		}
+
+		[Fact]
+		public void HomeMapHasAMarkerPerLocatedOrderAndATappedOneOpensItsOrder()
+		{
+			Run("tap ic_map_white_24dp");
+			string map = Run("show");
+			Run("map " + Regex.Match(map, @"at (-?\d+),(-?\d+): 24002").Result("$1 $2"));
+			string selected = Run("show");
+			Run("tap selectedWorkOrderStackLayout");
+			string details = Run("show");
+			Run("back");
+			Run("tap ic_view_list_white_24dp");
+
+			// Stored positions (24001, 24003) and addresses the locator finds (24002, 24009).
+			Assert.Contains("map _mapView: Streets, 4 markers", map);
+			Assert.Matches(@"44\.9778,-93\.265 at -?\d+,-?\d+: 24001", map);
+			Assert.Matches(@"44\.976,-93\.268 at -?\d+,-?\d+: 24002", map);
+			Assert.Contains("label: Replace faded stop sign", selected);
+			Assert.Contains("(WorkOrderDetailsPage)", details);
+			Assert.Contains("label: 24002", details);
+		}
+
+		[Fact]
+		public void DetailsMapShowsTheOrderAndDirectionsOpenTheMapsAppAtIt()
+		{
+			Run("row workOrdersListView 24002");
+			Run("tap MapToggleToolbarItem");
+			string byAddress = Run("show");
+			Run("back");
+			Run("row workOrdersListView 24001");
+			Run("tap MapToggleToolbarItem");
+			string byPosition = Run("show");
+			string directions = Run("tap drivingDirectionsFAB");
+
+			Assert.Contains("map MapView: Streets, 1 marker\n  44.976,-93.268 at 180,320", byAddress.Replace("\r", ""));
+			Assert.Contains("map MapView: Streets, 1 marker\n  44.9778,-93.265 at 180,320", byPosition.Replace("\r", ""));
+			Assert.Equal("maps: google.navigation:q=44.9778%2C-93.265&mode=d", directions);
+		}
+
+		[Fact]
+		public void FieldSurveyorOpensTheStoreUntilInstalledThenTheAssetAfterAskingUntilToldNotTo()
+		{
+			Run("row workOrdersListView 24001");
+			Run("tap CollapsedAssetDetailStackLayout");
+			Run("tap \"View in Field Surveyor\"");
+			string store = Run("answer Yes");
+			Run("back");
+			Run("install " + FieldSurveyor);
+			Run("tap \"View in Field Surveyor\"");
+			string asked = Run("show");
+			Run("tap checkbox");
+			string launched = Run("tap Yes");
+			string again = Run("tap \"View in Field Surveyor\"");
+
+			string link = $"app {FieldSurveyor}: Intent {{ act=android.intent.action.VIEW dat={FieldSurveyor}://localhost/?action=assetDetails&assetId=1001&assetTypeId=1&gisLink=roads%2F1001 pkg={FieldSurveyor}";
+			Assert.Equal("browser: https://play.google.com/store/apps/details?id=" + FieldSurveyor, store);
+			Assert.Contains("label: Launch the Field Surveyor app to view this asset?", asked);
+			Assert.StartsWith(link, launched);
+			Assert.StartsWith(link, again);
+		}
+	}
+}
