@@ -197,9 +197,12 @@ namespace FieldSheet.Pages
                     this._mapView.Map = DataCache.HomeViewModel.Map;
 
                     // Clearing the cached basemap type makes SetBasemap treat the saved basemap as
-                    // a change and apply it to the new map.
+                    // a change and apply it to the new map. With none saved yet (-1: the map was
+                    // never shown) it gets PlotWorkOrdersOnMap's default, streets, which that
+                    // method no longer sets once this map exists.
                     this._basemapType = null;
-                    SetBasemap((BasemapType)FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.BASEMAP_KEY));
+                    int basemapIntValue = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(FieldSheetSettingsKeys.BASEMAP_KEY);
+                    SetBasemap(basemapIntValue == -1 ? BasemapType.StreetsVector : (BasemapType)basemapIntValue);
 
                     if (this._mapViewpoint is not null)
                     {

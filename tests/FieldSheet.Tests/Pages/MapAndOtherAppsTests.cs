@@ -29,6 +29,9 @@ namespace FieldSheet.Tests.Pages
 		[Fact]
 		public void HomeMapHasAMarkerPerLocatedOrderAndATappedOneOpensItsOrder()
 		{
+			// Back from a work order the home page rebuilds its map, before it was ever shown.
+			Run("row workOrdersListView 24001");
+			Run("back");
 			Run("tap ic_map_white_24dp");
 			string map = Run("show");
 			Run("map " + Regex.Match(map, @"at (-?\d+),(-?\d+): 24002").Result("$1 $2"));
