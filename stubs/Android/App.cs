@@ -338,19 +338,19 @@ namespace Android.Content.PM
 		public int VersionCode { get; set; }
 	}
 
-	/// <summary>The phone's package list: the app itself is the only package installed.</summary>
+	/// <summary>The phone's package list: the app itself and the apps the device installed.</summary>
 	public class PackageManager
 	{
 		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
 		{
-			if (packageName != Android.App.Application.Context.PackageName)
+			if (!Phone.IsInstalled(packageName))
 			{
 				throw new NameNotFoundException(packageName);
 			}
 			// The app's version is the one its manifest declares (AndroidManifest.xml, embedded in
-			// the app's assembly).
+			// the app's assembly); another installed app's is not known.
 			var info = new PackageInfo { PackageName = packageName };
-			using (var manifest = Phone.AppAssembly?.GetManifestResourceStream("AndroidManifest.xml"))
+			using (var manifest = packageName == Android.App.Application.Context.PackageName ? Phone.AppAssembly?.GetManifestResourceStream("AndroidManifest.xml") : null)
 			{
 				if (manifest != null)
 				{
