@@ -20,8 +20,8 @@ namespace TextDevice
 {
 	/// <summary>
 	/// The phone with one app installed. Start() launches it; Run(command) performs one command
-	/// (show, tap, type, pick, date, time, row, refresh, answer, back, scan, photo, network, push,
-	/// open, browse) and returns what the device prints.
+	/// (show, tap, type, pick, date, time, slide, row, refresh, answer, back, scan, photo, network,
+	/// push, open, browse) and returns what the device prints.
 	/// </summary>
 	public sealed class Device : IDisposable
 	{
@@ -99,11 +99,12 @@ namespace TextDevice
 			switch (verb)
 			{
 				case "show": return OnUi(() => Screen.Show(FormsPlatform.Current, Phone.Dialogs));
-				case "tap": return OnUi(() => Tap(all));
+				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args) : Tap(all, null));
 				case "type": return OnUi(() => Type(Arg(args, 0), rest));
 				case "pick": return OnUi(() => Pick(Arg(args, 0), rest));
 				case "date": return OnUi(() => SetDate(Arg(args, 0), rest));
 				case "time": return OnUi(() => SetTime(Arg(args, 0), rest));
+				case "slide": return OnUi(() => Slide(Arg(args, 0), rest));
 				case "row": return OnUi(() => Row(Arg(args, 0), rest));
 				case "refresh": return OnUi(() => Refresh(all));
 				case "answer": return OnUi(() => Answer(all));
@@ -118,21 +119,62 @@ namespace TextDevice
 				case "open": return Open(all);
 				case "browse": return Browse();
 				default:
-					return "commands: show, tap, type, pick, date, time, row, refresh, answer, back, scan, photo, network, push, open, browse";
+					return "commands: show, tap, type, pick, date, time, slide, row, refresh, answer, back, scan, photo, network, push, open, browse";
 			}
 		}
 
-		private string Tap(string target)
+		/// <summary>`tap <name|text|icon> in <list> <index|text>`: a control in one row of a list.</summary>
+		private string TapInRow(List<string> args)
+		{
+			string name = args[args.Count - 2];
+			var list = Find(name, e => e is ListView) as ListView;
+			if (list == null)
+			{
+				return Tap(string.Join(" ", args), null);
+			}
+			Screen.ListRow row = FindRow(list, args[args.Count - 1]);
+			View view = (row?.Cell as ViewCell)?.View;
+			if (view == null)
+			{
+				return $"no row \"{args[args.Count - 1]}\" in {name} ({Screen.Rows(list).Count} rows)";
+			}
+			return Tap(string.Join(" ", args.Take(args.Count - 3)), new[] { view }.Concat(Screen.Visible(view)).ToList());
+		}
+
+		/// <summary>
+		/// Taps what is named, shows the text or icon, else the control addressed by a label (a
+		/// check box by the label beside it); within the given elements (one row of a list) or the page.
+		/// </summary>
+		private string Tap(string target, List<Element> within)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			ToolbarItem item = Screen.ToolbarItems(page).FirstOrDefault(t => Screen.ToolbarLabel(t, page) == target || t.Text == target
+			ToolbarItem item = within != null ? null : Screen.ToolbarItems(page).FirstOrDefault(t => Screen.ToolbarLabel(t, page) == target || t.Text == target
 				|| t.StyleId == target || t.AutomationId == target || Screen.IconOf(t) == target);
 			if (item != null)
 			{
 				((IMenuItemController)item).Activate();
 				return null;
 			}
-			Element element = Find(target, e => true) ?? FindByText(target);
+			Element element = Find(target, e => true, within, false) ?? FindByText(target, within);
+			string answer = element == null ? null : TapOn(element, target);
+			if (element == null || answer == NoReaction(target))
+			{
+				Element control = Find(target, e => true, within);
+				if (control != null)
+				{
+					return TapOn(control, target);
+				}
+			}
+			return element == null ? $"nothing to tap named or reading \"{target}\"" : answer;
+		}
+
+		private static string NoReaction(string target)
+		{
+			return $"\"{target}\" does not react to a tap";
+		}
+
+		private string TapOn(Element element, string target)
+		{
 			if (element is SwipeItem swipeItem)
 			{
 				((ISwipeItem)swipeItem).OnInvoked();
@@ -147,10 +189,6 @@ namespace TextDevice
 					return null;
 				}
 				element = span.Parent?.Parent;
-			}
-			if (element == null)
-			{
-				return $"nothing to tap named or reading \"{target}\"";
 			}
 			if (element is IButtonController button && element is VisualElement clickable)
 			{
@@ -201,7 +239,7 @@ namespace TextDevice
 				isChecked.SetValue(element, !(bool)isChecked.GetValue(element));
 				return null;
 			}
-			return $"\"{target}\" does not react to a tap";
+			return NoReaction(target);
 		}
 
 		private string Type(string name, string text)
@@ -294,13 +332,10 @@ namespace TextDevice
 			{
 				return $"no list \"{name}\"";
 			}
-			List<Screen.ListRow> rows = Screen.Rows(list);
-			int index;
-			Screen.ListRow row = int.TryParse(which, out index) && index >= 0 && index < rows.Count ? rows[index]
-				: rows.FirstOrDefault(r => r.Text.Contains(which));
+			Screen.ListRow row = FindRow(list, which);
 			if (row == null)
 			{
-				return $"no row \"{which}\" in {name} ({rows.Count} rows)";
+				return $"no row \"{which}\" in {name} ({Screen.Rows(list).Count} rows)";
 			}
 			if (list.IsGroupingEnabled)
 			{
@@ -310,6 +345,30 @@ namespace TextDevice
 			{
 				((IListViewController)list).NotifyRowTapped(row.Index, row.Cell);
 			}
+			return null;
+		}
+
+		/// <summary>The row at an index, else the first whose text contains the given text.</summary>
+		private static Screen.ListRow FindRow(ListView list, string which)
+		{
+			List<Screen.ListRow> rows = Screen.Rows(list);
+			int index;
+			return int.TryParse(which, out index) && index >= 0 && index < rows.Count ? rows[index]
+				: rows.FirstOrDefault(r => r.Text.Contains(which));
+		}
+
+		/// <summary>A slider dragged to a value; the slider keeps it within its minimum and maximum.</summary>
+		private string Slide(string name, string text)
+		{
+			var slider = Find(name, e => e is Slider) as Slider;
+			double value;
+			if (slider == null || !double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+			{
+				return slider == null ? $"no slider \"{name}\"" : "slide takes a number";
+			}
+			((ISliderController)slider).SendDragStarted();
+			slider.Value = value;
+			((ISliderController)slider).SendDragCompleted();
 			return null;
 		}
 
@@ -463,19 +522,25 @@ namespace TextDevice
 			((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 		}
 
-		private static Element Find(string name, Func<Element, bool> kind)
+		/// <summary>
+		/// The element of that kind named so (x:Name first), an entry with that placeholder, an image
+		/// with that icon, else (byAddress) a control addressed so (Screen.AddressOf); within the given
+		/// elements or all the page's.
+		/// </summary>
+		private static Element Find(string name, Func<Element, bool> kind, List<Element> within = null, bool byAddress = true)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			List<Element> elements = Screen.Reachable(page).ToList();
+			List<Element> elements = within ?? Screen.Reachable(page).ToList();
 			return elements.FirstOrDefault(e => kind(e) && Screen.NameOf(e, page) == name)
 				?? elements.FirstOrDefault(e => kind(e) && (e as Entry)?.Placeholder == name)
-				?? elements.FirstOrDefault(e => kind(e) && e is Image && Screen.IconOf(e) == name);
+				?? elements.FirstOrDefault(e => kind(e) && (e is Image || e is ImageButton) && Screen.IconOf(e) == name)
+				?? (byAddress ? elements.FirstOrDefault(e => kind(e) && Screen.AddressOf(e, page) == name) : null);
 		}
 
-		private static Element FindByText(string text)
+		private static Element FindByText(string text, List<Element> within)
 		{
 			Page page = FormsPlatform.Current.VisiblePage;
-			foreach (Element element in Screen.Reachable(page))
+			foreach (Element element in within ?? Screen.Reachable(page))
 			{
 				if (Screen.TextOf(element) == text)
 				{
@@ -529,13 +594,14 @@ namespace TextDevice
 		}
 
 		/// <summary>
-		/// Waits until nothing is queued on the UI thread, no SOAP call, timer or background work runs
-		/// and no busy indicator shows, or the app waits for the user (a dialog, the browser, the
-		/// scanner).
+		/// Waits until nothing is queued on the UI thread, no SOAP call or other HTTP request, timer
+		/// (the app's short one-shot timers too) or background work runs and no busy indicator
+		/// shows, or the app waits for the user (a dialog, the browser, the scanner).
 		/// </summary>
 		private bool WaitIdle()
 		{
 			Stopwatch waited = Stopwatch.StartNew();
+			Stopwatch backgroundQuiet = Stopwatch.StartNew();
 			while (waited.Elapsed < Timeout)
 			{
 				Thread.Sleep(5);
@@ -548,7 +614,14 @@ namespace TextDevice
 				{
 					return true;
 				}
-				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0)
+				// A timer that just fired or a request that just ended hands its work on to another
+				// thread: what runs in the background must stay quiet a moment too.
+				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0 || UiLoop.TimersPending > 0)
+				{
+					backgroundQuiet.Restart();
+					continue;
+				}
+				if (backgroundQuiet.ElapsedMilliseconds < 20)
 				{
 					continue;
 				}

@@ -130,6 +130,85 @@ namespace TextDevice
 			return null;
 		}
 
+		/// <summary>
+		/// How a control without a name is addressed: by its placeholder or a picker's title, else by
+		/// the text of the label beside it in its row (a horizontal layout: the nearest label before
+		/// it, else the first after it), else by the text of the label just before it (on the page,
+		/// or in its list row). Null for a named element, an element that is no control, or none found.
+		/// </summary>
+		public static string AddressOf(Element element, Page page)
+		{
+			if (!IsControl(element) || NameOf(element, page) != null)
+			{
+				return null;
+			}
+			string own = element.GetType().GetProperty("Placeholder")?.GetValue(element) as string;
+			if (string.IsNullOrEmpty(own))
+			{
+				own = (element as Picker)?.Title;
+			}
+			if (!string.IsNullOrEmpty(own))
+			{
+				return own;
+			}
+			if (element.Parent is StackLayout row && row.Orientation == StackOrientation.Horizontal)
+			{
+				List<View> beside = row.Children.Where(v => v.IsVisible).ToList();
+				int at = beside.IndexOf((View)element);
+				string before = beside.Take(at).SelectMany(v => new[] { v }.Concat(Visible(v))).Select(CaptionOf).LastOrDefault(t => t != null);
+				string after = beside.Skip(at + 1).SelectMany(v => new[] { v }.Concat(Visible(v))).Select(CaptionOf).FirstOrDefault(t => t != null);
+				if ((before ?? after) != null)
+				{
+					return before ?? after;
+				}
+			}
+			Element root = page;
+			for (Element e = element; e != null; e = e.Parent)
+			{
+				if (e.Parent is Cell)
+				{
+					root = e;
+				}
+			}
+			string caption = null;
+			foreach (Element e in Visible(root))
+			{
+				if (e == element)
+				{
+					return caption;
+				}
+				caption = CaptionOf(e) ?? caption;
+			}
+			return null;
+		}
+
+		/// <summary>Entries, editors, search bars, pickers, switches, check boxes, sliders, image buttons.</summary>
+		public static bool IsControl(Element element)
+		{
+			return element is InputView || element is SearchBar || element is Picker || element is DatePicker || element is TimePicker
+				|| element is Switch || element is Slider || element is Stepper || element is ImageButton
+				|| element is View && !(element is Layout) && CheckedOf(element) != null;
+		}
+
+		/// <summary>
+		/// The state of a check box: Xamarin.Forms' IsChecked, or a custom check box's bool IsChecked
+		/// or Value; null for anything else.
+		/// </summary>
+		public static bool? CheckedOf(Element element)
+		{
+			if (element is Xamarin.Forms.CheckBox checkBox)
+			{
+				return checkBox.IsChecked;
+			}
+			PropertyInfo state = element.GetType().GetProperty("IsChecked") ?? element.GetType().GetProperty("Value");
+			return state != null && state.PropertyType == typeof(bool) ? (bool?)state.GetValue(element) : null;
+		}
+
+		private static string CaptionOf(Element element)
+		{
+			return element is Label label && !string.IsNullOrEmpty(TextOf(label)) ? TextOf(label) : null;
+		}
+
 		/// <summary>The text an element shows, for finding it by what it reads.</summary>
 		public static string TextOf(Element element)
 		{
@@ -149,12 +228,12 @@ namespace TextDevice
 		}
 
 		/// <summary>
-		/// The icon an image or toolbar item shows (its file name), or the image resource a custom
+		/// The icon an image, image button or toolbar item shows (its file name), or the image resource a custom
 		/// image control names; null when none.
 		/// </summary>
 		public static string IconOf(Element element)
 		{
-			ImageSource source = (element as Image)?.Source ?? (element as MenuItem)?.IconImageSource;
+			ImageSource source = (element as Image)?.Source ?? (element as ImageButton)?.Source ?? (element as MenuItem)?.IconImageSource;
 			if (source is FileImageSource file)
 			{
 				return file.File;
@@ -235,6 +314,10 @@ namespace TextDevice
 					{
 						foreach (Element element in new[] { viewCell.View }.Concat(Visible(viewCell.View)))
 						{
+							if (InsideLabelledCheck(element))
+							{
+								continue;
+							}
 							string value = Value(element);
 							if (!string.IsNullOrEmpty(value))
 							{
@@ -255,23 +338,41 @@ namespace TextDevice
 			{
 				case Label label: return TextOf(label);
 				case Button button: return $"[{button.Text}]";
+				case ImageButton imageButton: return $"[{IconOf(imageButton)}]";
 				case Switch toggle: return toggle.IsToggled ? "on" : "off";
-				case Xamarin.Forms.CheckBox checkBox: return checkBox.IsChecked ? "[x]" : "[ ]";
 				case InputView input: return $"\"{input.Text}\"";
 				case SwipeView swipe: return string.Join(" ", SwipeItems(swipe).Select(s => $"<{s.Text}>"));
-				default: return null;
+				case Layout labelledCheck when CheckedOf(labelledCheck) is bool isChecked:
+					// A radio button drawn as a layout with its label: its state, then its text.
+					return (isChecked ? "(o) " : "( ) ") + string.Join(" ", Visible(labelledCheck).Select(CaptionOf).Where(t => t != null));
+				default:
+					bool? check = CheckedOf(element);
+					return check == null ? null : check.Value ? "[x]" : "[ ]";
 			}
+		}
+
+		private static bool InsideLabelledCheck(Element element)
+		{
+			for (Element e = element.Parent; e != null && !(e is Cell); e = e.Parent)
+			{
+				if (e is Layout && CheckedOf(e) != null)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static string Describe(Element element, Page page)
 		{
 			string name = NameOf(element, page);
 			bool tappable = element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || ClickOf(element) != null;
-			if (name == null && element is Image)
+			if (name == null && (element is Image || element is ImageButton))
 			{
 				name = IconOf(element);
 			}
-			string label = name == null ? string.Empty : " " + name;
+			string address = name == null ? AddressOf(element, page) : null;
+			string label = name != null ? " " + name : address != null ? $" \"{address}\"" : string.Empty;
 			string tap = tappable ? " (tap)" : string.Empty;
 			string disabled = element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : string.Empty;
 			switch (element)
@@ -282,11 +383,11 @@ namespace TextDevice
 				case Button button:
 					return $"button{label}: [{button.Text}]{disabled}";
 				case Entry entry:
-					return $"entry{label}: \"{(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text)}\"{Placeholder(entry.Placeholder)}{disabled}";
+					return $"entry{label}: \"{(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text)}\"{Placeholder(entry.Placeholder, address)}{disabled}";
 				case Editor editor:
-					return $"editor{label}: \"{editor.Text}\"{Placeholder(editor.Placeholder)}{disabled}";
+					return $"editor{label}: \"{editor.Text}\"{Placeholder(editor.Placeholder, address)}{disabled}";
 				case SearchBar search:
-					return $"search{label}: \"{search.Text}\"{Placeholder(search.Placeholder)}{disabled}";
+					return $"search{label}: \"{search.Text}\"{Placeholder(search.Placeholder, address)}{disabled}";
 				case Switch toggle:
 					return $"switch{label}: {(toggle.IsToggled ? "on" : "off")}{disabled}";
 				case Xamarin.Forms.CheckBox checkBox:
@@ -295,14 +396,16 @@ namespace TextDevice
 					return $"radio{label}: {(radio.IsChecked ? "(o)" : "( )")} {radio.Content}{disabled}";
 				case Picker picker:
 					string selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty;
-					return $"picker{label}: \"{selected}\"{Placeholder(picker.Title)} of [{string.Join(", ", picker.Items)}]{disabled}";
+					return $"picker{label}: \"{selected}\"{Placeholder(picker.Title, address)} of [{string.Join(", ", picker.Items)}]{disabled}";
 				case DatePicker date:
 					return $"date{label}: {date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}{disabled}";
 				case TimePicker time:
 					bool defined = (time.GetType().GetProperty("IsTimeDefined")?.GetValue(time) as bool?) ?? true;
 					return $"time{label}: {(defined ? time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture) : "--:--")}{disabled}";
 				case Slider slider:
-					return $"slider{label}: {slider.Value.ToString(CultureInfo.InvariantCulture)}";
+					return $"slider{label}: {slider.Value.ToString(CultureInfo.InvariantCulture)} ({slider.Minimum.ToString(CultureInfo.InvariantCulture)}-{slider.Maximum.ToString(CultureInfo.InvariantCulture)}){disabled}";
+				case ImageButton imageButton:
+					return $"imagebutton{label}{disabled}";
 				case ActivityIndicator indicator:
 					return indicator.IsRunning ? $"busy{label}" : null;
 				case ListView list:
@@ -317,18 +420,19 @@ namespace TextDevice
 					List<SwipeItem> items = SwipeItems(swipe).ToList();
 					return items.Count == 0 ? null : "swipe: " + string.Join(" ", items.Select(s => $"<{s.Text}>"));
 				default:
-					PropertyInfo isChecked = element.GetType().GetProperty("IsChecked");
-					if (isChecked != null && isChecked.PropertyType == typeof(bool))
+					bool? isChecked = CheckedOf(element);
+					if (isChecked != null)
 					{
-						return $"checkbox{label}: {((bool)isChecked.GetValue(element) ? "on" : "off")}{tap}";
+						return $"checkbox{label}: {(isChecked.Value ? "on" : "off")}{tap}{disabled}";
 					}
 					return tappable || (name != null && element is Image) ? $"{element.GetType().Name.ToLowerInvariant()}{label}{tap}" : null;
 			}
 		}
 
-		private static string Placeholder(string placeholder)
+		/// <summary>A placeholder or title in brackets, unless it is already the element's address.</summary>
+		private static string Placeholder(string placeholder, string address)
 		{
-			return string.IsNullOrEmpty(placeholder) ? string.Empty : $" ({placeholder})";
+			return string.IsNullOrEmpty(placeholder) || placeholder == address ? string.Empty : $" ({placeholder})";
 		}
 	}
 }

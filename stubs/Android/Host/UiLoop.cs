@@ -3,8 +3,11 @@
 // Not an Android API: the text-screen device waits on it until the app is idle.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 
 namespace Android.Host
@@ -25,6 +28,19 @@ namespace Android.Host
 		private int _asyncVoids;
 		private int _timers;
 		private long _lastActivity = Stopwatch.GetTimestamp();
+
+		// The runtime's timers (Mono's timer scheduler and the fields of its timers).
+		private const long ShortTimerLimit = 10000;
+		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+		private static readonly Type TimerSchedulerType = typeof(Timer).GetNestedType("Scheduler", Private);
+		private static readonly FieldInfo TimerScheduler = TimerSchedulerType?.GetField("instance", Private);
+		private static readonly FieldInfo TimerList = TimerSchedulerType?.GetField("list", Private);
+		private static readonly FieldInfo TimerState = typeof(Timer).GetField("state", Private);
+		private static readonly FieldInfo TimerDue = typeof(Timer).GetField("due_time_ms", Private);
+		private static readonly FieldInfo TimerPeriod = typeof(Timer).GetField("period_ms", Private);
+		private static readonly FieldInfo TimerNextRun = typeof(Timer).GetField("next_run", Private);
+		private static readonly FieldInfo TimerDisposed = typeof(Timer).GetField("disposed", Private);
+		private static readonly FieldInfo TimerIsDead = typeof(Timer).GetField("is_dead", Private);
 
 		/// <summary>The loop of the running device; made on first use.</summary>
 		public static UiLoop Main
@@ -79,6 +95,32 @@ namespace Android.Host
 				ThreadPool.GetAvailableThreads(out int available, out _);
 				ThreadPool.GetMaxThreads(out int max, out _);
 				return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+			}
+		}
+
+		/// <summary>
+		/// Armed one-shot timers of the runtime (System.Threading.Timer, which System.Timers.Timer,
+		/// Task.Delay and CancellationTokenSource use): the app's debounces and short delays, due
+		/// within ShortTimerLimit ms, whose callbacks bring more work, and the deadlines of operations
+		/// under way (HttpClient gives each request one until it ends). Periodic timers and other
+		/// long timers do not count. Read from Mono's timer scheduler, its list of timers.
+		/// </summary>
+		public static int TimersPending
+		{
+			get
+			{
+				object scheduler = TimerIsDead == null ? null : TimerScheduler?.GetValue(null);
+				var timers = scheduler == null ? null : TimerList?.GetValue(scheduler) as List<Timer>;
+				if (timers == null)
+				{
+					return 0;
+				}
+				lock (scheduler)
+				{
+					return timers.Count(timer => (long)TimerPeriod.GetValue(timer) <= 0 && (long)TimerNextRun.GetValue(timer) != long.MaxValue
+						&& !(bool)TimerDisposed.GetValue(timer) && !(bool)TimerIsDead.GetValue(timer)
+						&& ((long)TimerDue.GetValue(timer) <= ShortTimerLimit || TimerState.GetValue(timer) is CancellationTokenSource));
+				}
 			}
 		}
 
