@@ -98,7 +98,12 @@ namespace TextDevice
 			string rest = args.Count > 1 ? string.Join(" ", args.Skip(1)) : string.Empty;
 			switch (verb)
 			{
-				case "show": return OnUi(() => Screen.Show(FormsPlatform.Current, Phone.Dialogs));
+				case "show":
+					// The lists' rows come into view first (their cells are made, and bound, as a
+					// list shows them); what that starts in the app runs before the screen is read.
+					OnUi(() => Screen.Visible(FormsPlatform.Current.VisiblePage).OfType<ListView>().ToList().ForEach(list => Screen.Rows(list)));
+					WaitIdle();
+					return OnUi(() => Screen.Show(FormsPlatform.Current, Phone.Dialogs));
 				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args) : Tap(all, null));
 				case "type": return OnUi(() => Type(Arg(args, 0), rest));
 				case "pick": return OnUi(() => Pick(Arg(args, 0), rest));
@@ -616,7 +621,7 @@ namespace TextDevice
 				}
 				// A timer that just fired or a request that just ended hands its work on to another
 				// thread: what runs in the background must stay quiet a moment too.
-				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0 || UiLoop.TimersPending > 0)
+				if (_loop.HasPendingWork || UiLoop.BackgroundWorkRunning > 0 || UiLoop.TimersPending > 0 || UiLoop.WebRequestsRunning > 0)
 				{
 					backgroundQuiet.Restart();
 					continue;

@@ -182,12 +182,16 @@ namespace TextDevice
 			return null;
 		}
 
-		/// <summary>Entries, editors, search bars, pickers, switches, check boxes, sliders, image buttons.</summary>
+		/// <summary>
+		/// Entries, editors, search bars, pickers, switches, check boxes, sliders, image buttons, and
+		/// labels that act as pickers (a tap, no text yet).
+		/// </summary>
 		public static bool IsControl(Element element)
 		{
 			return element is InputView || element is SearchBar || element is Picker || element is DatePicker || element is TimePicker
 				|| element is Switch || element is Slider || element is Stepper || element is ImageButton
-				|| element is View && !(element is Layout) && CheckedOf(element) != null;
+				|| element is View && !(element is Layout) && CheckedOf(element) != null
+				|| element is Label label && string.IsNullOrEmpty(TextOf(label)) && label.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 		}
 
 		/// <summary>

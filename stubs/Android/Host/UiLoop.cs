@@ -2,11 +2,13 @@
 // SynchronizationContext that await continuations and SOAP completion events return to.
 // Not an Android API: the text-screen device waits on it until the app is idle.
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 
@@ -41,6 +43,14 @@ namespace Android.Host
 		private static readonly FieldInfo TimerNextRun = typeof(Timer).GetField("next_run", Private);
 		private static readonly FieldInfo TimerDisposed = typeof(Timer).GetField("disposed", Private);
 		private static readonly FieldInfo TimerIsDead = typeof(Timer).GetField("is_dead", Private);
+
+		// The runtime's HTTP connection schedulers (Mono's, one per server).
+		private static readonly FieldInfo ServicePoints = typeof(ServicePointManager).GetField("servicePoints", Private);
+		private static readonly PropertyInfo ServicePointScheduler = typeof(ServicePoint).GetProperty("Scheduler", Private);
+		private static readonly FieldInfo SchedulerOperations = ServicePointScheduler?.PropertyType.GetField("operations", Private);
+		private static readonly FieldInfo SchedulerDefaultGroup = ServicePointScheduler?.PropertyType.GetField("defaultGroup", Private);
+		private static readonly FieldInfo SchedulerGroups = ServicePointScheduler?.PropertyType.GetField("groups", Private);
+		private static readonly FieldInfo GroupQueue = SchedulerDefaultGroup?.FieldType.GetField("queue", Private);
 
 		/// <summary>The loop of the running device; made on first use.</summary>
 		public static UiLoop Main
@@ -121,6 +131,42 @@ namespace Android.Host
 						&& !(bool)TimerDisposed.GetValue(timer) && !(bool)TimerIsDead.GetValue(timer)
 						&& ((long)TimerDue.GetValue(timer) <= ShortTimerLimit || TimerState.GetValue(timer) is CancellationTokenSource));
 				}
+			}
+		}
+
+		/// <summary>
+		/// HttpWebRequests under way or waiting for a connection (the SOAP proxies' calls, also those
+		/// started off the UI thread, which report to no loop). Read from Mono's per-server connection
+		/// schedulers: their running operations and their groups' queues.
+		/// </summary>
+		public static int WebRequestsRunning
+		{
+			get
+			{
+				var servicePoints = GroupQueue == null ? null : ServicePoints?.GetValue(null) as IDictionary;
+				if (servicePoints == null)
+				{
+					return 0;
+				}
+				int running = 0;
+				foreach (ServicePoint servicePoint in new ArrayList(servicePoints.Values))
+				{
+					object scheduler = ServicePointScheduler.GetValue(servicePoint);
+					if (scheduler == null)
+					{
+						continue;
+					}
+					lock (servicePoint)
+					{
+						running += (SchedulerOperations.GetValue(scheduler) as ICollection)?.Count ?? 0;
+						var groups = SchedulerGroups.GetValue(scheduler) as IDictionary;
+						foreach (object group in new[] { SchedulerDefaultGroup.GetValue(scheduler) }.Concat(groups?.Values.Cast<object>() ?? new object[0]))
+						{
+							running += (group == null ? null : GroupQueue.GetValue(group) as ICollection)?.Count ?? 0;
+						}
+					}
+				}
+				return running;
 			}
 		}
 
