@@ -16,8 +16,9 @@ namespace Android.Host
 {
 	/// <summary>
 	/// One UI thread running posted work in order. It counts what is still under way (queued
-	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) so the
-	/// device can tell when the app is idle.
+	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) and
+	/// reads what the runtime has armed or under way (short timers, HTTP requests) so the device
+	/// can tell when the app is idle.
 	/// </summary>
 	public sealed class UiLoop : SynchronizationContext, IDisposable
 	{
@@ -149,7 +150,7 @@ namespace Android.Host
 					return 0;
 				}
 				int running = 0;
-				foreach (ServicePoint servicePoint in new ArrayList(servicePoints.Values))
+				foreach (ServicePoint servicePoint in servicePoints.Values)
 				{
 					object scheduler = ServicePointScheduler.GetValue(servicePoint);
 					if (scheduler == null)
