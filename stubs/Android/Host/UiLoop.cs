@@ -2,17 +2,23 @@
 // SynchronizationContext that await continuations and SOAP completion events return to.
 // Not an Android API: the text-screen device waits on it until the app is idle.
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Threading;
 
 namespace Android.Host
 {
 	/// <summary>
 	/// One UI thread running posted work in order. It counts what is still under way (queued
-	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) so the
-	/// device can tell when the app is idle.
+	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) and
+	/// reads what the runtime has armed or under way (short timers, HTTP requests) so the device
+	/// can tell when the app is idle.
 	/// </summary>
 	public sealed class UiLoop : SynchronizationContext, IDisposable
 	{
@@ -25,6 +31,27 @@ namespace Android.Host
 		private int _asyncVoids;
 		private int _timers;
 		private long _lastActivity = Stopwatch.GetTimestamp();
+
+		// The runtime's timers (Mono's timer scheduler and the fields of its timers).
+		private const long ShortTimerLimit = 10000;
+		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+		private static readonly Type TimerSchedulerType = typeof(Timer).GetNestedType("Scheduler", Private);
+		private static readonly FieldInfo TimerScheduler = TimerSchedulerType?.GetField("instance", Private);
+		private static readonly FieldInfo TimerList = TimerSchedulerType?.GetField("list", Private);
+		private static readonly FieldInfo TimerState = typeof(Timer).GetField("state", Private);
+		private static readonly FieldInfo TimerDue = typeof(Timer).GetField("due_time_ms", Private);
+		private static readonly FieldInfo TimerPeriod = typeof(Timer).GetField("period_ms", Private);
+		private static readonly FieldInfo TimerNextRun = typeof(Timer).GetField("next_run", Private);
+		private static readonly FieldInfo TimerDisposed = typeof(Timer).GetField("disposed", Private);
+		private static readonly FieldInfo TimerIsDead = typeof(Timer).GetField("is_dead", Private);
+
+		// The runtime's HTTP connection schedulers (Mono's, one per server).
+		private static readonly FieldInfo ServicePoints = typeof(ServicePointManager).GetField("servicePoints", Private);
+		private static readonly PropertyInfo ServicePointScheduler = typeof(ServicePoint).GetProperty("Scheduler", Private);
+		private static readonly FieldInfo SchedulerOperations = ServicePointScheduler?.PropertyType.GetField("operations", Private);
+		private static readonly FieldInfo SchedulerDefaultGroup = ServicePointScheduler?.PropertyType.GetField("defaultGroup", Private);
+		private static readonly FieldInfo SchedulerGroups = ServicePointScheduler?.PropertyType.GetField("groups", Private);
+		private static readonly FieldInfo GroupQueue = SchedulerDefaultGroup?.FieldType.GetField("queue", Private);
 
 		/// <summary>The loop of the running device; made on first use.</summary>
 		public static UiLoop Main
@@ -79,6 +106,68 @@ namespace Android.Host
 				ThreadPool.GetAvailableThreads(out int available, out _);
 				ThreadPool.GetMaxThreads(out int max, out _);
 				return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+			}
+		}
+
+		/// <summary>
+		/// Armed one-shot timers of the runtime (System.Threading.Timer, which System.Timers.Timer,
+		/// Task.Delay and CancellationTokenSource use): the app's debounces and short delays, due
+		/// within ShortTimerLimit ms, whose callbacks bring more work, and the deadlines of operations
+		/// under way (HttpClient gives each request one until it ends). Periodic timers and other
+		/// long timers do not count. Read from Mono's timer scheduler, its list of timers.
+		/// </summary>
+		public static int TimersPending
+		{
+			get
+			{
+				object scheduler = TimerIsDead == null ? null : TimerScheduler?.GetValue(null);
+				var timers = scheduler == null ? null : TimerList?.GetValue(scheduler) as List<Timer>;
+				if (timers == null)
+				{
+					return 0;
+				}
+				lock (scheduler)
+				{
+					return timers.Count(timer => (long)TimerPeriod.GetValue(timer) <= 0 && (long)TimerNextRun.GetValue(timer) != long.MaxValue
+						&& !(bool)TimerDisposed.GetValue(timer) && !(bool)TimerIsDead.GetValue(timer)
+						&& ((long)TimerDue.GetValue(timer) <= ShortTimerLimit || TimerState.GetValue(timer) is CancellationTokenSource));
+				}
+			}
+		}
+
+		/// <summary>
+		/// HttpWebRequests under way or waiting for a connection (the SOAP proxies' calls, also those
+		/// started off the UI thread, which report to no loop). Read from Mono's per-server connection
+		/// schedulers: their running operations and their groups' queues.
+		/// </summary>
+		public static int WebRequestsRunning
+		{
+			get
+			{
+				var servicePoints = GroupQueue == null ? null : ServicePoints?.GetValue(null) as IDictionary;
+				if (servicePoints == null)
+				{
+					return 0;
+				}
+				int running = 0;
+				foreach (ServicePoint servicePoint in servicePoints.Values)
+				{
+					object scheduler = ServicePointScheduler.GetValue(servicePoint);
+					if (scheduler == null)
+					{
+						continue;
+					}
+					lock (servicePoint)
+					{
+						running += (SchedulerOperations.GetValue(scheduler) as ICollection)?.Count ?? 0;
+						var groups = SchedulerGroups.GetValue(scheduler) as IDictionary;
+						foreach (object group in new[] { SchedulerDefaultGroup.GetValue(scheduler) }.Concat(groups?.Values.Cast<object>() ?? new object[0]))
+						{
+							running += (group == null ? null : GroupQueue.GetValue(group) as ICollection)?.Count ?? 0;
+						}
+					}
+				}
+				return running;
 			}
 		}
 

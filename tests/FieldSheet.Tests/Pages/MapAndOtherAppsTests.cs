@@ -78,7 +78,7 @@ namespace FieldSheet.Tests.Pages
 			Run("install " + FieldSurveyor);
 			Run("tap \"View in Field Surveyor\"");
 			string asked = Run("show");
-			Run("tap checkbox");
+			Run("tap \"Don't ask again\"");
 			string launched = Run("tap Yes");
 			string again = Run("tap \"View in Field Surveyor\"");
 
