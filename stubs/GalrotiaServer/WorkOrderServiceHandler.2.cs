@@ -555,6 +555,21 @@ namespace GalrotiaMobileServer
 		}
 
 		/// <summary>
+		/// The meter a work order's service meter has after the app sent it (the app sends only a
+		/// meter's serial number, manufacturer, flow type and detail id): the one it had when the
+		/// serial number is the same, else the available meter the app assigned, else what was sent
+		/// (a removed meter is a blank one).
+		/// </summary>
+		UBMeterDTO AssignedMeter(UBMeterDTO stored, UBMeterDTO sent)
+		{
+			if (stored != null && stored.SerialNumber == sent?.SerialNumber)
+			{
+				return stored;
+			}
+			return _store.UBAvailableMeters.FirstOrDefault(m => m.SerialNumber == sent?.SerialNumber) ?? sent ?? new UBMeterDTO();
+		}
+
+		/// <summary>
 		/// Records the meter readings of a utility-billing work order's services and, with
 		/// completion info, completes it (status Field Complete). Each reading must fit the meter's
 		/// dials and, unless overridden, not go below the previous reading. Without completion info
@@ -582,15 +597,18 @@ namespace GalrotiaMobileServer
 					errors.Add(new UBWorkOrderCompletionErrorDTO { EndUserMessage = $"Service {sent.UBService?.Code} is not on this work order", DiagnosticMessage = $"No service {sent.UBService?.Code} on work order {workOrder.Number}" });
 					continue;
 				}
-				var meter = stored.ReadWorkOrderServiceMeter?.UBMeter;
-				var dials = meter?.NumberOfDials ?? 0;
+				var meter = reading.UBMeter = AssignedMeter(stored.ReadWorkOrderServiceMeter?.UBMeter, reading.UBMeter);
+				var dials = meter.NumberOfDials;
+				// The previous reading is the service's meter's; where that meter is taken out
+				// (REMV, REPL) its last reading is the out reading, and Reading is the new meter's.
+				var lastReading = ubWorkOrderTypeCode == "REMV" || ubWorkOrderTypeCode == "REPL" ? reading.OldMeterReading : reading.Reading;
 				if (reading.ReadingSpecified && (reading.Reading < 0 || (dials > 0 && reading.Reading >= Math.Pow(10, dials))))
 				{
-					errors.Add(new UBWorkOrderCompletionErrorDTO { EndUserMessage = $"Reading {reading.Reading} does not fit the {dials} dials of meter {meter?.SerialNumber}", DiagnosticMessage = $"Reading out of range for service {stored.UBService.Code}" });
+					errors.Add(new UBWorkOrderCompletionErrorDTO { EndUserMessage = $"Reading {reading.Reading} does not fit the {dials} dials of meter {meter.SerialNumber}", DiagnosticMessage = $"Reading out of range for service {stored.UBService.Code}" });
 				}
-				else if (reading.ReadingSpecified && reading.Reading < (stored.ReadServiceMeter?.PreviousReading ?? 0) && string.IsNullOrEmpty(reading.ReadingOverrideCode))
+				else if (reading.ReadingSpecified && lastReading < (stored.ReadServiceMeter?.PreviousReading ?? 0) && string.IsNullOrEmpty(reading.ReadingOverrideCode))
 				{
-					errors.Add(new UBWorkOrderCompletionErrorDTO { EndUserMessage = $"Reading {reading.Reading} is below the previous reading {stored.ReadServiceMeter.PreviousReading} of meter {meter?.SerialNumber}", DiagnosticMessage = $"Low reading without override for service {stored.UBService.Code}" });
+					errors.Add(new UBWorkOrderCompletionErrorDTO { EndUserMessage = $"Reading {lastReading} is below the previous reading {stored.ReadServiceMeter.PreviousReading} of meter {stored.ReadServiceMeter.UBMeter?.SerialNumber}", DiagnosticMessage = $"Low reading without override for service {stored.UBService.Code}" });
 				}
 				else
 				{
@@ -609,14 +627,11 @@ namespace GalrotiaMobileServer
 			}
 			foreach (var update in updates)
 			{
-				var meter = update.Item1.ReadWorkOrderServiceMeter.UBMeter;
 				update.Item1.ReadWorkOrderServiceMeter = update.Item2.ReadWorkOrderServiceMeter;
-				update.Item1.ReadWorkOrderServiceMeter.UBMeter = meter;
 				if (update.Item2.OtherWorkOrderServiceMeter != null)
 				{
-					var newMeter = _store.UBAvailableMeters.FirstOrDefault(m => m.SerialNumber == update.Item2.OtherWorkOrderServiceMeter.UBMeter?.SerialNumber);
+					update.Item2.OtherWorkOrderServiceMeter.UBMeter = AssignedMeter(update.Item1.OtherWorkOrderServiceMeter?.UBMeter, update.Item2.OtherWorkOrderServiceMeter.UBMeter);
 					update.Item1.OtherWorkOrderServiceMeter = update.Item2.OtherWorkOrderServiceMeter;
-					update.Item1.OtherWorkOrderServiceMeter.UBMeter = newMeter ?? update.Item2.OtherWorkOrderServiceMeter.UBMeter ?? new UBMeterDTO();
 				}
 			}
 			if (completionInfo != null)

@@ -133,7 +133,7 @@ namespace FieldSheet.Tests.Pages
 			Run("type descriptionEditor Fallen tree");
 			Run("pick activityPicker POTH • Pothole repair");
 			Run("tap Add");
-			Assert.Contains("alert: Work Order 24011 added.", Run("show"));
+			Assert.Contains("alert: Work Order 24013 added.", Run("show"));
 		}
 
 		[Fact]
@@ -147,6 +147,21 @@ namespace FieldSheet.Tests.Pages
 			Run("answer OK");
 			Run("tap Yes");
 			Assert.True(workOrder.UBWorkOrderServiceInfos.Items[0].ReadWorkOrderServiceMeter.DoPostReadToServer);
+		}
+
+		[Fact]
+		public void MeterAssignedToANewConnectionReachesTheServer()
+		{
+			Run("row workOrdersListView 24011");
+			Run("tap \"Add Meter Read\"");
+			Run("tap \"Assign meter\"");
+			Run("row searchResultsListView W-20001");
+			Assert.Contains("label: New meter W-20001", Run("show"));
+
+			Run("tap Submit");
+			var meter = _phone.Store.FindWorkOrder("24011").UBServiceInfos[0].ReadWorkOrderServiceMeter.UBMeter;
+			Assert.Equal("W-20001", meter.SerialNumber);
+			Assert.Equal(4, meter.NumberOfDials);
 		}
 
 		[Fact]
