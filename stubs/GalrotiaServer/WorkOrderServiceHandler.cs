@@ -515,12 +515,6 @@ namespace GalrotiaMobileServer
 			return Failure;
 		}
 
-		public Comment[] GetComments(string user, string password, string woNum)
-		{
-			Authenticate(user, password);
-			return (_store.FindWorkOrder(woNum)?.Comments ?? new WorkOrderCommentDTO[0]).Select(c => new Comment()).ToArray();
-		}
-
 		ChecklistItemDTO FindChecklistItem(string checklistItemId)
 		{
 			return _store.Tasks.SelectMany(t => t.ChecklistItems).FirstOrDefault(c => c.Id.ToString() == checklistItemId);
