@@ -9,7 +9,8 @@ namespace FieldSheet.Tests.Auth
 {
 	/// <summary>
 	/// IxroliaID sign-in (job 3) and logout (job 4) on the device against a 2020.4 server: the
-	/// device's browser follows the provider's pages and hands the redirects back to the app.
+	/// device's browser follows the provider's pages and hands the redirects back to the app. The
+	/// sign-in registers the phone for push messages, which the app shows (job 38).
 	/// </summary>
 	[Collection("Phone")]
 	public class IxroliaIdOnDeviceTests : IClassFixture<IxroliaIdOnDeviceTests.SignedInThroughIxroliaId>
@@ -48,6 +49,19 @@ namespace FieldSheet.Tests.Auth
 			_phone.Device.Run("tap Login");
 			_phone.Device.Run("browse");
 			Assert.Contains("(HomePage)", _phone.Device.Run("show"));
+		}
+
+		[Fact]
+		public void SignInRegistersThePhoneForPushAndAPushedMessageShowsTheAppsAlert()
+		{
+			string token = Firebase.Iid.FirebaseInstanceId.Instance.Token;
+			_phone.Device.Run("push \"Crew call\" \"Pipe burst on Main St\"");
+
+			Assert.Contains(_phone.Server.PushService.Registrations, registration => registration.UserName == "jsmith"
+				&& registration.ApplicationId == "2" && registration.Platform == "gcm" && registration.Handle == token);
+			Assert.Contains("dialog: Crew call: Pipe burst on Main St [OK]", _phone.Device.Run("show"));
+			_phone.Device.Run("answer OK");
+			Assert.DoesNotContain("dialog:", _phone.Device.Run("show"));
 		}
 
 		/// <summary>The phone signed in through IxroliaID to a 2020.4 server.</summary>
