@@ -34,17 +34,22 @@ namespace FieldSheet.Tests.Pages
 			Run("back");
 			Run("tap ic_map_white_24dp");
 			string map = Run("show");
-			Run("map " + Regex.Match(map, @"at (-?\d+),(-?\d+): 24002").Result("$1 $2"));
+			// 24011 is at 24002's address: repeated taps there cycle through the two (the first tap
+			// resizes the map, so the second taps where show then puts the point).
+			Run("map " + Regex.Match(map, @"at (-?\d+),(-?\d+): 24011, 24002").Result("$1 $2"));
+			string first = Run("show");
+			Run("map " + Regex.Match(first, @"at (-?\d+),(-?\d+): 24011, 24002").Result("$1 $2"));
 			string selected = Run("show");
 			Run("tap selectedWorkOrderStackLayout");
 			string details = Run("show");
 			Run("back");
 			Run("tap ic_view_list_white_24dp");
 
-			// Stored positions (24001, 24003) and addresses the locator finds (24002, 24009).
-			Assert.Contains("map _mapView: Streets, 4 markers", map);
-			Assert.Matches(@"44\.9778,-93\.265 at -?\d+,-?\d+: 24001", map);
-			Assert.Matches(@"44\.976,-93\.268 at -?\d+,-?\d+: 24002", map);
+			// Stored positions (24001, 24003) and addresses the locator finds (24002, 24009, 24011, 24012).
+			Assert.Contains("map _mapView: Streets, 6 markers", map);
+			Assert.Matches(@"44\.9778,-93\.265 at -?\d+,-?\d+: 24012, 24001", map);
+			Assert.Matches(@"44\.976,-93\.268 at -?\d+,-?\d+: 24011, 24002", map);
+			Assert.Contains("label: New service connection", first);
 			Assert.Contains("label: Replace faded stop sign", selected);
 			Assert.Contains("(WorkOrderDetailsPage)", details);
 			Assert.Contains("label: 24002", details);

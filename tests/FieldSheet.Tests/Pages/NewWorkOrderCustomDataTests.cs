@@ -29,7 +29,7 @@ namespace FieldSheet.Tests.Pages
 			Run("tap Add"); // the home page's floating add button, by its icon
 			Run("type descriptionEditor \"Bent speed limit sign\"");
 			Run("pick activityPicker \"SIGN • Sign replacement\"");
-			Assert.Contains("entry: \"\" (Sign size)", Run("show"));
+			Assert.Contains("entry \"Sign size\": \"\"", Run("show"));
 
 			Run("tap Add");
 			Assert.Contains("alert: All required Custom Data fields must have values", Run("show"));
