@@ -20,7 +20,7 @@ namespace FieldSheet.Tests.Pages
 		private readonly string _dataFolder = Path.Combine(Path.GetTempPath(), "pages-test-" + Guid.NewGuid().ToString("N"));
 		private readonly GalrotiaServer _server;
 
-		public TextDevice.Device Device { get; }
+		public TextDevice.Device Device { get; private set; }
 
 		/// <summary>The server's data, as the server holds it.</summary>
 		public Store Store => _server.Store;
@@ -40,16 +40,7 @@ namespace FieldSheet.Tests.Pages
 			};
 			int port = Services.AppServer.StartOnFreePort(_server);
 
-			Services.AppServer.FreshCache();
-			// A new start of the app reads the sign-in configuration of this server, not the last one's.
-			FieldSheet.Services.Auth.IxroliaIdentityProvider.IsInitialized = false;
-			FieldSheet.Services.Auth.OidcClientService.AccessToken = null;
-			FieldSheet.Services.Auth.OidcClientService.AccessTokenExpiration = DateTime.MinValue;
-			// Nor does it know a server's address or a UB test error before its sign-in.
-			WorkOrderProvider.Url = null;
-			FieldSheetApp.IsUBEnabledTestErrorMessage = null;
-			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
-			Device.Start();
+			Start();
 			// The page completes the address and tests it when the entry loses focus: the save
 			// asks nothing.
 			Device.Run($"type urlEntry http://127.0.0.1:{port}");
@@ -64,6 +55,29 @@ namespace FieldSheet.Tests.Pages
 			Device.Run("type Username jsmith");
 			Device.Run("type Password field123");
 			Device.Run("tap Login");
+		}
+
+		/// <summary>
+		/// Ends the app and starts it again on the same data folder, as after the phone's restart.
+		/// </summary>
+		public void Restart()
+		{
+			Device.Dispose();
+			Start();
+		}
+
+		private void Start()
+		{
+			Services.AppServer.FreshCache();
+			// A new start of the app reads the sign-in configuration of this server, not the last one's.
+			FieldSheet.Services.Auth.IxroliaIdentityProvider.IsInitialized = false;
+			FieldSheet.Services.Auth.OidcClientService.AccessToken = null;
+			FieldSheet.Services.Auth.OidcClientService.AccessTokenExpiration = DateTime.MinValue;
+			// Nor does it know a server's address or a UB test error before its sign-in.
+			WorkOrderProvider.Url = null;
+			FieldSheetApp.IsUBEnabledTestErrorMessage = null;
+			Device = new TextDevice.Device(_dataFolder, typeof(FieldSheetApp).Assembly);
+			Device.Start();
 		}
 
 		/// <summary>
