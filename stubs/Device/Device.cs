@@ -200,6 +200,7 @@ namespace TextDevice
 				}
 				element = span.Parent?.Parent;
 			}
+			SwipeIntoView(element);
 			if (element is IButtonController button && element is VisualElement clickable)
 			{
 				if (!clickable.IsEnabled)
@@ -220,6 +221,7 @@ namespace TextDevice
 			{
 				if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
 				{
+					SwipeIntoView(view);
 					tap.SendTapped(view);
 					return null;
 				}
@@ -250,6 +252,18 @@ namespace TextDevice
 				return null;
 			}
 			return NoReaction(target);
+		}
+
+		/// <summary>What lies outside a scroll view's visible part is swiped into view first, as the user does before a tap.</summary>
+		private static void SwipeIntoView(Element element)
+		{
+			for (Element e = element.Parent; e != null && !(e is Page); e = e.Parent)
+			{
+				if (e is ScrollView scrollView && element is VisualElement visual)
+				{
+					FormsPlatform.ScrollTo(scrollView, scrollView.GetScrollPositionForElement(visual, ScrollToPosition.MakeVisible));
+				}
+			}
 		}
 
 		/// <summary>A tap on the visible map at x, y: device-independent pixels from its top left, as show prints each marker.</summary>

@@ -1,6 +1,7 @@
 // Stand-in: the headless Xamarin.Forms platform that Forms.Init installs on the text-screen
 // device (platform services on the UI loop, device info, system styles, dialogs that wait for the
-// user, pages made platform-enabled and told when they appear). Not an Android API.
+// user, elements made platform-enabled, pages laid out on the screen and told when they appear,
+// scroll views that scroll). Not an Android API.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -103,6 +104,7 @@ namespace Android.Host
 			_application = application;
 			_root = _leaf = null;
 			application.DescendantAdded += (s, e) => Watch(e.Element);
+			Watch(application);
 			Sync();
 		}
 
@@ -138,6 +140,15 @@ namespace Android.Host
 			foreach (Page page in Pages(_application.MainPage).Concat(_application.NavigationProxy.ModalStack.SelectMany(Pages)))
 			{
 				((IVisualElementController)page).IsPlatformEnabled = true;
+			}
+			// The main page and each modal page fill the window; a navigation page's pages sit below its toolbar.
+			foreach (Page page in new[] { _application.MainPage }.Concat(_application.NavigationProxy.ModalStack).Where(p => p != null && p.Bounds != Window))
+			{
+				if (page is NavigationPage)
+				{
+					page.ContainerArea = new Rectangle(0, ToolbarHeight, Window.Width, Window.Height - ToolbarHeight);
+				}
+				page.Layout(Window);
 			}
 			Page root = TopPage;
 			Page leaf = Leaf(root);
@@ -192,13 +203,20 @@ namespace Android.Host
 			return page;
 		}
 
-		/// <summary>Scroll requests finish at once: there is nothing to scroll on the text screen.</summary>
+		/// <summary>
+		/// Each element added gets its (invisible) renderer, so Forms lays it out; a scroll view scrolls
+		/// where the app asks it to.
+		/// </summary>
 		private static void Watch(Element element)
 		{
+			if (element is VisualElement visual)
+			{
+				((IVisualElementController)visual).IsPlatformEnabled = true;
+			}
 			if (element is ScrollView scrollView)
 			{
-				((IScrollViewController)scrollView).ScrollToRequested -= ScrollFinished;
-				((IScrollViewController)scrollView).ScrollToRequested += ScrollFinished;
+				((IScrollViewController)scrollView).ScrollToRequested -= ScrollRequested;
+				((IScrollViewController)scrollView).ScrollToRequested += ScrollRequested;
 			}
 			foreach (Element child in ((IElementController)element).LogicalChildren)
 			{
@@ -206,9 +224,26 @@ namespace Android.Host
 			}
 		}
 
-		private static void ScrollFinished(object sender, ScrollToRequestedEventArgs e)
+		/// <summary>
+		/// A scroll request moves the scroll view to the element's or the given position (once the
+		/// layout queued before it is done), which raises Scrolled as the native view does, then finishes.
+		/// </summary>
+		private static void ScrollRequested(object sender, ScrollToRequestedEventArgs e)
 		{
-			UiLoop.Main.Post(() => ((IScrollViewController)sender).SendScrollFinished());
+			var scrollView = (ScrollView)sender;
+			UiLoop.Main.Post(() =>
+			{
+				ScrollTo(scrollView, e.Mode == ScrollToMode.Element ? scrollView.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY));
+				((IScrollViewController)scrollView).SendScrollFinished();
+			});
+		}
+
+		/// <summary>Scrolls as far as the content goes, in the scroll view's own direction(s).</summary>
+		public static void ScrollTo(ScrollView scrollView, Point position)
+		{
+			double x = scrollView.Orientation == ScrollOrientation.Vertical ? 0 : Math.Max(0, Math.Min(position.X, scrollView.ContentSize.Width - scrollView.Width));
+			double y = scrollView.Orientation == ScrollOrientation.Horizontal ? 0 : Math.Max(0, Math.Min(position.Y, scrollView.ContentSize.Height - scrollView.Height));
+			((IScrollViewController)scrollView).SetScrolledPosition(x, y);
 		}
 
 		private class PlatformServices : IPlatformServices
@@ -358,6 +393,11 @@ namespace Android.Host
 				_loop.TimerStopped();
 			}
 		}
+
+		/// <summary>The app's window: the screen below Android's 24 dp status bar.</summary>
+		private static readonly Rectangle Window = new Rectangle(0, 0, 411, 731 - 24);
+
+		private const double ToolbarHeight = 56;
 
 		/// <summary>A 411 x 731 dp phone held upright.</summary>
 		private class PhoneInfo : DeviceInfo

@@ -78,8 +78,8 @@ namespace FieldSheet.Tests.Pages
 			Run("tap fab");
 			Run("tap Photos");
 			string photos = Run("show");
-			// The preview shows the first photo on opening the tab; a tap opens it.
-			Run("tap 11/02/2026");
+			// The preview shows the first photo on opening the tab; the second, swiped to, opens with a tap.
+			Run("tap 11/05/2026");
 			string opened = Run("show");
 			Run("tap ic_delete_white_24dp.png");
 			Run("answer Yes");
@@ -88,9 +88,9 @@ namespace FieldSheet.Tests.Pages
 			Assert.Contains("label: 11/02/2026", photos);
 			Assert.Contains("label: 11/05/2026", photos);
 			Assert.Contains("(ImagePage)", opened);
-			Assert.DoesNotContain("11/02/2026", afterDelete);
-			Assert.Contains("label: 11/05/2026", afterDelete);
-			Assert.Equal(new[] { "after.jpg" }, _phone.Store.Attachments.Where(a => a.WorkOrderId == workOrder.Id).Select(a => a.Document));
+			Assert.DoesNotContain("11/05/2026", afterDelete);
+			Assert.Contains("label: 11/02/2026", afterDelete);
+			Assert.Equal(new[] { "before.jpg" }, _phone.Store.Attachments.Where(a => a.WorkOrderId == workOrder.Id).Select(a => a.Document));
 		}
 
 		[Fact]

@@ -67,8 +67,9 @@ namespace FieldSheet.Tests.Pages
 			string byPosition = Run("show");
 			string directions = Run("tap drivingDirectionsFAB");
 
-			Assert.Contains("map MapView: Streets, 1 marker\n  44.976,-93.268 at 180,320", byAddress.Replace("\r", ""));
-			Assert.Contains("map MapView: Streets, 1 marker\n  44.9778,-93.265 at 180,320", byPosition.Replace("\r", ""));
+			// The map fills the page below the toolbar (411 x 651): its marker shows at the centre.
+			Assert.Contains("map MapView: Streets, 1 marker\n  44.976,-93.268 at 206,326", byAddress.Replace("\r", ""));
+			Assert.Contains("map MapView: Streets, 1 marker\n  44.9778,-93.265 at 206,326", byPosition.Replace("\r", ""));
 			Assert.Equal("maps: google.navigation:q=44.9778%2C-93.265&mode=d", directions);
 		}
 
