@@ -105,7 +105,8 @@ namespace TextDevice
 					OnUi(() => Screen.Visible(FormsPlatform.Current.VisiblePage).OfType<ListView>().ToList().ForEach(list => Screen.Rows(list)));
 					WaitIdle();
 					return OnUi(() => Screen.Show(FormsPlatform.Current, Phone.Dialogs));
-				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args) : Tap(all, null));
+				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args)
+					: args.Count >= 3 && args[args.Count - 2] == "after" ? TapAfter(args) : Tap(all, null));
 				case "type": return OnUi(() => Type(Arg(args, 0), rest));
 				case "pick": return OnUi(() => Pick(Arg(args, 0), rest));
 				case "date": return OnUi(() => SetDate(Arg(args, 0), rest));
@@ -149,6 +150,19 @@ namespace TextDevice
 				return $"no row \"{args[args.Count - 1]}\" in {name} ({Screen.Rows(list).Count} rows)";
 			}
 			return Tap(string.Join(" ", args.Take(args.Count - 3)), new[] { view }.Concat(Screen.Visible(view)).ToList());
+		}
+
+		/// <summary>`tap <name|text|icon> after <label>`: the first so named or reading after that label (a radio button of its group).</summary>
+		private string TapAfter(List<string> args)
+		{
+			string label = args[args.Count - 1];
+			List<Element> elements = Screen.Reachable(FormsPlatform.Current.VisiblePage).ToList();
+			int at = elements.FindIndex(e => e is Label && Screen.TextOf(e) == label);
+			if (at < 0)
+			{
+				return $"no label \"{label}\"";
+			}
+			return Tap(string.Join(" ", args.Take(args.Count - 2)), elements.Skip(at + 1).ToList());
 		}
 
 		/// <summary>
