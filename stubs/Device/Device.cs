@@ -49,8 +49,8 @@ namespace TextDevice
 		public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(120);
 
 		/// <summary>
-		/// How long the app may show a busy indicator or run an async handler with nothing happening
-		/// before the device takes it as idle (waiting on something the device cannot see).
+		/// How long the app may show a busy indicator with nothing happening before the device takes
+		/// it as idle (waiting on something the device cannot see).
 		/// </summary>
 		public TimeSpan SettleTime { get; set; } = TimeSpan.FromSeconds(2);
 
@@ -657,7 +657,8 @@ namespace TextDevice
 		/// <summary>
 		/// Waits until nothing is queued on the UI thread, no SOAP call or other HTTP request, timer
 		/// (the app's short one-shot timers too) or background work runs and no busy indicator
-		/// shows, or the app waits for the user (a dialog, the browser, the scanner).
+		/// shows, or the app waits for the user (a dialog, the browser, the scanner). An async
+		/// handler still awaiting then awaits the user too (a page it opened and waits to close).
 		/// </summary>
 		private bool WaitIdle()
 		{
@@ -686,7 +687,7 @@ namespace TextDevice
 				{
 					continue;
 				}
-				if ((!state.Item2 && _loop.AsyncVoidsRunning == 0) || _loop.QuietMilliseconds >= SettleTime.TotalMilliseconds)
+				if (!state.Item2 || _loop.QuietMilliseconds >= SettleTime.TotalMilliseconds)
 				{
 					return true;
 				}

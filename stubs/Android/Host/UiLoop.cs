@@ -16,7 +16,7 @@ namespace Android.Host
 {
 	/// <summary>
 	/// One UI thread running posted work in order. It counts what is still under way (queued
-	/// work, SOAP calls started through AsyncOperation, async void methods, running timers) and
+	/// work, SOAP calls started through AsyncOperation, running timers) and
 	/// reads what the runtime has armed or under way (short timers, HTTP requests) so the device
 	/// can tell when the app is idle.
 	/// </summary>
@@ -28,7 +28,6 @@ namespace Android.Host
 		private readonly Thread _thread;
 		private int _queued;
 		private int _operations;
-		private int _asyncVoids;
 		private int _timers;
 		private long _lastActivity = Stopwatch.GetTimestamp();
 
@@ -92,8 +91,6 @@ namespace Android.Host
 		}
 
 		public bool HasQueuedWork { get { return _queued > 0; } }
-
-		public int AsyncVoidsRunning { get { return _asyncVoids; } }
 
 		/// <summary>
 		/// Thread-pool threads running work besides the caller's: work the app started in the
@@ -263,13 +260,19 @@ namespace Android.Host
 
 		public override void OperationStarted()
 		{
-			Interlocked.Increment(ref IsAsyncOperation() ? ref _operations : ref _asyncVoids);
+			if (IsAsyncOperation())
+			{
+				Interlocked.Increment(ref _operations);
+			}
 			Touch();
 		}
 
 		public override void OperationCompleted()
 		{
-			Interlocked.Decrement(ref IsAsyncOperation() ? ref _operations : ref _asyncVoids);
+			if (IsAsyncOperation())
+			{
+				Interlocked.Decrement(ref _operations);
+			}
 			Touch();
 		}
 
@@ -297,7 +300,9 @@ namespace Android.Host
 
 		/// <summary>
 		/// SOAP proxies report their calls through AsyncOperation (background work that will post
-		/// back); everything else that reports here is an async void method.
+		/// back); everything else that reports here is an async void method, which counts as
+		/// activity only: one that awaits while nothing else is under way awaits the user (the page
+		/// it opened).
 		/// </summary>
 		private static bool IsAsyncOperation()
 		{
