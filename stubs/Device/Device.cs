@@ -49,8 +49,8 @@ namespace TextDevice
 		public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(120);
 
 		/// <summary>
-		/// How long the app may show a busy indicator or run an async handler with nothing happening
-		/// before the device takes it as idle (waiting on something the device cannot see).
+		/// How long the app may show a busy indicator with nothing happening before the device takes
+		/// it as idle (waiting on something the device cannot see).
 		/// </summary>
 		public TimeSpan SettleTime { get; set; } = TimeSpan.FromSeconds(2);
 
@@ -105,7 +105,8 @@ namespace TextDevice
 					OnUi(() => Screen.Visible(FormsPlatform.Current.VisiblePage).OfType<ListView>().ToList().ForEach(list => Screen.Rows(list)));
 					WaitIdle();
 					return OnUi(() => Screen.Show(FormsPlatform.Current, Phone.Dialogs));
-				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args) : Tap(all, null));
+				case "tap": return OnUi(() => args.Count >= 4 && args[args.Count - 3] == "in" ? TapInRow(args)
+					: args.Count >= 3 && args[args.Count - 2] == "after" ? TapAfter(args) : Tap(all, null));
 				case "type": return OnUi(() => Type(Arg(args, 0), rest));
 				case "pick": return OnUi(() => Pick(Arg(args, 0), rest));
 				case "date": return OnUi(() => SetDate(Arg(args, 0), rest));
@@ -149,6 +150,19 @@ namespace TextDevice
 				return $"no row \"{args[args.Count - 1]}\" in {name} ({Screen.Rows(list).Count} rows)";
 			}
 			return Tap(string.Join(" ", args.Take(args.Count - 3)), new[] { view }.Concat(Screen.Visible(view)).ToList());
+		}
+
+		/// <summary>`tap <name|text|icon> after <label>`: the first so named or reading after that label (a radio button of its group).</summary>
+		private string TapAfter(List<string> args)
+		{
+			string label = args[args.Count - 1];
+			List<Element> elements = Screen.Reachable(FormsPlatform.Current.VisiblePage).ToList();
+			int at = elements.FindIndex(e => e is Label && Screen.TextOf(e) == label);
+			if (at < 0)
+			{
+				return $"no label \"{label}\"";
+			}
+			return Tap(string.Join(" ", args.Take(args.Count - 2)), elements.Skip(at + 1).ToList());
 		}
 
 		/// <summary>
@@ -200,6 +214,7 @@ namespace TextDevice
 				}
 				element = span.Parent?.Parent;
 			}
+			SwipeIntoView(element);
 			if (element is IButtonController button && element is VisualElement clickable)
 			{
 				if (!clickable.IsEnabled)
@@ -220,6 +235,7 @@ namespace TextDevice
 			{
 				if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
 				{
+					SwipeIntoView(view);
 					tap.SendTapped(view);
 					return null;
 				}
@@ -250,6 +266,18 @@ namespace TextDevice
 				return null;
 			}
 			return NoReaction(target);
+		}
+
+		/// <summary>What lies outside a scroll view's visible part is swiped into view first, as the user does before a tap.</summary>
+		private static void SwipeIntoView(Element element)
+		{
+			for (Element e = element.Parent; e != null && !(e is Page); e = e.Parent)
+			{
+				if (e is ScrollView scrollView && element is VisualElement visual)
+				{
+					FormsPlatform.ScrollTo(scrollView, scrollView.GetScrollPositionForElement(visual, ScrollToPosition.MakeVisible));
+				}
+			}
 		}
 
 		/// <summary>A tap on the visible map at x, y: device-independent pixels from its top left, as show prints each marker.</summary>
@@ -629,7 +657,8 @@ namespace TextDevice
 		/// <summary>
 		/// Waits until nothing is queued on the UI thread, no SOAP call or other HTTP request, timer
 		/// (the app's short one-shot timers too) or background work runs and no busy indicator
-		/// shows, or the app waits for the user (a dialog, the browser, the scanner).
+		/// shows, or the app waits for the user (a dialog, the browser, the scanner). An async
+		/// handler still awaiting then awaits the user too (a page it opened and waits to close).
 		/// </summary>
 		private bool WaitIdle()
 		{
@@ -658,7 +687,7 @@ namespace TextDevice
 				{
 					continue;
 				}
-				if ((!state.Item2 && _loop.AsyncVoidsRunning == 0) || _loop.QuietMilliseconds >= SettleTime.TotalMilliseconds)
+				if (!state.Item2 || _loop.QuietMilliseconds >= SettleTime.TotalMilliseconds)
 				{
 					return true;
 				}
