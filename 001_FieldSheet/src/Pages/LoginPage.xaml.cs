@@ -293,11 +293,14 @@ namespace FieldSheet.Pages
 
 
         /// <summary>
-        /// Raised by ConnectionSettingsPage when the URL changes. An error while retrieving the
-        /// version returns before the site caches are cleared.
+        /// Raised by ConnectionSettingsPage when the URL changes. The site caches are cleared
+        /// first: clearing blanks the build number and date that the version retrieval writes.
         /// </summary>
         async void UrlChangedEventHandler(object sender, EventArgs e)
         {
+            // connection Url could have changed so clear caches
+            FieldSheet.Services.DataCache.ClearSiteSpecificCaches();
+
             if (await NetworkTestUtility.Instance.TestNetworkConnectivity())
             {
                 var errorMessage = await FieldSheetApp.RetrieveGalrotiaMobileVersion();
@@ -337,9 +340,6 @@ namespace FieldSheet.Pages
                 }
 
             }
-
-            // connection Url could have changed so clear caches
-            FieldSheet.Services.DataCache.ClearSiteSpecificCaches();
         }
 
 
