@@ -57,6 +57,7 @@ namespace FieldSheet.Tests.Services
 		/// <summary>Starts the server stand-in on a free loopback port and returns the port.</summary>
 		internal static int StartOnFreePort(GalrotiaServer server)
 		{
+			RunEnd.Watch();
 			var freePort = new TcpListener(IPAddress.Loopback, 0);
 			freePort.Start();
 			int port = ((IPEndPoint)freePort.LocalEndpoint).Port;
