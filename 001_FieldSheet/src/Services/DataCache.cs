@@ -1956,7 +1956,7 @@ namespace FieldSheet.Services
                 WriteDiagnosticMessage($"RefreshWorkOrders(): Web service call complete. Returned {serverResponseList.Count} work orders");
 
                 //if the cache wasn't populated from local db do it now
-                if (WorkOrders == null)
+                if (WorkOrders == null || WorkOrders.Count == 0)
                 {
                     WorkOrders = DbManager.RetrieveAllWorkOrders();
                     WriteDiagnosticMessage($"RefreshWorkOrders(): Populating cache with local db. {WorkOrders.Count} work orders");

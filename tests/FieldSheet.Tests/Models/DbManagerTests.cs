@@ -109,6 +109,32 @@ namespace FieldSheet.Tests.Models
         }
 
         [Fact]
+        public void PendingComment_StillListedAfterRestartOnline()
+        {
+            using (var phone = new Pages.SignedInPhone())
+            {
+                phone.Device.Run("row workOrdersListView 24002");
+                phone.Device.Run("network off");
+                phone.Device.Run("tap fab");
+                phone.Device.Run("tap Comments");
+                phone.Device.Run("tap AddItemStackLayout");
+                phone.Device.Run("type CommentEditor \"Hydrant replaced\"");
+                phone.Device.Run("tap Add");
+                phone.Device.Run("answer OK");
+
+                // The phone is online again: the sign-in reads the server's work orders.
+                phone.Restart();
+                phone.Device.Run("type Username jsmith");
+                phone.Device.Run("type Password field123");
+                phone.Device.Run("tap Login");
+                phone.Device.Run("tap ic_more_vert_white_24dp.png");
+                phone.Device.Run("answer \"Pending Offline Activity\"");
+
+                Assert.Contains("| 24002 | In Progress |", phone.Device.Run("show"));
+            }
+        }
+
+        [Fact]
         public void Initialize_OtherSchemaVersion_DropsAndRecreatesTables()
         {
             var connection = Start();
