@@ -3664,6 +3664,12 @@ namespace FieldSheet.Services
                 // work order.
                 localWorkOrder.Number = strWorkOrderNumber;
                 DbManager.Update(localWorkOrder);
+                // The server's copy, with its id and saved custom data, replaces the local one.
+                await ReloadWorkOrder(localWorkOrder);
+                if (!WorkOrders.Contains(localWorkOrder))
+                {
+                    DbManager.Remove(localWorkOrder);
+                }
                 return true;
             }
             else

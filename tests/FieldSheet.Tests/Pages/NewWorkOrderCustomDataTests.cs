@@ -5,7 +5,7 @@ namespace FieldSheet.Tests.Pages
 	/// <summary>
 	/// A new work order on the device whose activity has a required custom field (the seed's
 	/// SIGN_SIZE of SIGN • Sign replacement): the page shows the field, refuses it empty and sends
-	/// its value with the work order.
+	/// its value with the work order, which then has nothing pending.
 	/// </summary>
 	[Collection("Phone")]
 	public class NewWorkOrderCustomDataTests : IClassFixture<SignedInPhone>
@@ -41,6 +41,11 @@ namespace FieldSheet.Tests.Pages
 			var customData = Assert.Single(_phone.Store.FindWorkOrder("24013").CustomDataActivities);
 			Assert.Equal("SIGN_SIZE", customData.CustomFieldName);
 			Assert.Equal("30 in", customData.StringValue);
+			// The server's copy replaces the local one: nothing is left to upload.
+			Run("answer OK");
+			Run("tap ic_more_vert_white_24dp.png");
+			Run("answer \"Pending Offline Activity\"");
+			Assert.Contains("There are no new or modified work orders pending upload.", Run("show"));
 		}
 	}
 }
