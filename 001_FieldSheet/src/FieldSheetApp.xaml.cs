@@ -253,11 +253,13 @@ namespace FieldSheet
 						// The call succeeding is what counts, so the returned reasons are not
 						// used. The exception type decides the result.
 						returnValue = true;
+						FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.ARE_UB_SERVICES_PRESENT, returnValue.ToString());
 					}
 				}
 				catch (ActionNotSupportedException)
 				{
 					returnValue = false;
+					FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.ARE_UB_SERVICES_PRESENT, returnValue.ToString());
 					FieldSheetApp.IsUBEnabledTestErrorMessage = "This version of Galrotia Mobile doesn't support UB"; // This is a localizable string but we don't need localization on this message since unsupported versions of Galrotia Mobile won't support language translation
 				}
 				catch (Exception ex)
@@ -266,9 +268,8 @@ namespace FieldSheet
 					FieldSheetApp.IsUBEnabledTestErrorMessage = Formatters.FormatExceptionTree(ex);
 				}
 
-				// Every path writes the result, including the one with no network. That false
-				// stays cached until LoginSuccess clears the key.
-				FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.ARE_UB_SERVICES_PRESENT, returnValue.ToString());
+				// The result is written only on success or ActionNotSupportedException. With no
+				// network or any other failure nothing is stored, so the next call asks again.
 			}
 			else
 			{
