@@ -61,6 +61,7 @@ namespace FieldSheet.Models
 
         public AssigneeSearchDefinition(AssigneeSearchDefinition sourceAssigneeSearchDefinition)
         {
+            this.ShowUBAssignees = sourceAssigneeSearchDefinition?.ShowUBAssignees ?? false;
             AssigneeSearchDefinition.Copy(sourceAssigneeSearchDefinition, this);
         }
 
@@ -379,24 +380,23 @@ namespace FieldSheet.Models
                 }
                 else if (AssignedToType == AssigneeTypes.IndexOf("Crew"))
                 {
-                    // Find returns null for an unknown id, and reading .Name then throws; the
-                    // employee branch instead gives empty parts.
-                    return DataCache.CrewAssignees.Find(x => x.Id == AssignedToId).Name;
+                    // An unknown id gives an empty name, as the employee branch gives empty parts.
+                    return DataCache.CrewAssignees.Find(x => x.Id == AssignedToId)?.Name ?? "";
                 }
                 else if (AssignedToType == AssigneeTypes.IndexOf("Vendor"))
                 {
-                    string name = DataCache.VendorAssignees.Find(x => x.Id == AssignedToId).Name;
-                    int number = DataCache.VendorAssignees.Find(x => x.Id == AssignedToId).Number;
+                    string name = DataCache.VendorAssignees.Find(x => x.Id == AssignedToId)?.Name;
+                    int? number = DataCache.VendorAssignees.Find(x => x.Id == AssignedToId)?.Number;
                     string numberString = number.ToString();
                     return $"({numberString}) {name}";
                 }
                 else if (AssignedToType == AssigneeTypes.IndexOf("Custom"))
                 {
-                    return DataCache.CustomAssignees.Find(x => x.Id == AssignedToId).Name;
+                    return DataCache.CustomAssignees.Find(x => x.Id == AssignedToId)?.Name ?? "";
                 }
                 else if (AssignedToType == AssigneeTypes.IndexOf("Utility Billing Assignee"))
                 {
-                    return DataCache.UBTechAssignees.Find(x => x.Id == AssignedToId).Code;
+                    return DataCache.UBTechAssignees.Find(x => x.Id == AssignedToId)?.Code ?? "";
                 }
 
                 return "";
