@@ -57,7 +57,7 @@ namespace FieldSheet.Models
 		public CustomFieldBase.TypeEnum CustomFieldType { get; set; }
 
 		/// <summary>
-		/// Minus one marks no code, but IsValueSet tests for zero, so the default -1 counts as set.
+		/// Minus one marks no code; IsValueSet treats both -1 and zero as not set.
 		/// </summary>
 		private int _customCodeId = -1;
 		public int CustomCodeId
@@ -139,8 +139,8 @@ namespace FieldSheet.Models
 					break;
 				case CustomFieldBase.TypeEnum.OnlyCustomCodesAllowed:
 
-					// Only zero counts as missing here.
-					if (CustomCodeId == 0)
+					// Zero and the default -1 count as missing here.
+					if (CustomCodeId == 0 || CustomCodeId == -1)
 					{
 						return false;
 					}
