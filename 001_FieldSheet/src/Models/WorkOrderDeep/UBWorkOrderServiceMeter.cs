@@ -364,7 +364,6 @@ namespace FieldSheet.Models.WorkOrderDeep
             // Copies the values into the existing working meter object instead of replacing it, so
             // the reference held by this row stays the same.
             UBWorkOrderMeter.Clone(UBWorkOrderMeter_FromServer);
-            UBWorkOrderMeterId = UBWorkOrderMeterId_FromServer;
 
             Reading = Reading_FromServer;
             Demand = Demand_FromServer;
@@ -410,7 +409,6 @@ namespace FieldSheet.Models.WorkOrderDeep
         public void SetFromServerValuesFromCurrentValues()
         {
             UBWorkOrderMeter_FromServer.Clone(UBWorkOrderMeter);
-            UBWorkOrderMeterId_FromServer = UBWorkOrderMeterId;
 
             Reading_FromServer = Reading;
             Demand_FromServer = Demand;
