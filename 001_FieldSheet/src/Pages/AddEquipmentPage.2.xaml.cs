@@ -123,9 +123,9 @@ namespace FieldSheet.Pages
                 }, (searchResult) =>
                 {
                     equipmentAssetsSearchResultsListView.ResultsPaneCanShow.On();
-                    // A null NoRows shows the no-rows label and leaves the list and its old
-                    // ItemsSource hidden; any non-null value shows WorkOrders in the list.
-                    if (searchResult.NoRows == null)
+                    // A non-null NoRows shows the no-rows label and leaves the list and its old
+                    // ItemsSource hidden; a null value shows WorkOrders in the list.
+                    if (searchResult.NoRows != null)
                     {
                         equipmentAssetsSearchResultsListView.ListView.IsVisible = false;
                         equipmentAssetsSearchResultsNoRowsLabel.IsVisible = true;
@@ -144,13 +144,13 @@ namespace FieldSheet.Pages
                 // this search again. The exception is passed only when it is a
                 // WorkOrderListServiceException; otherwise null is passed.
                 equipmentAssetsSearchResultsListView.DisplayServerInaccessible(() => ExecuteEquipmentSearch(), (ex as WorkOrderListServiceException));
+                equipmentAssetsSearchResultsListView.ResultsPaneCanShow.Off();
             }
             finally
             {
-                // This runs after success and after failure, so the keyboard is hidden and the
-                // results pane is switched off on every path.
+                // This runs after success and after failure, so the keyboard is hidden on every
+                // path.
                 equipmentAssetsSearchBar.HideSoftwareKeyboard();
-                equipmentAssetsSearchResultsListView.ResultsPaneCanShow.Off();
             }
         }
         private void equipmentAssetsSearchBar_Focused(object sender, EventArgs e)
