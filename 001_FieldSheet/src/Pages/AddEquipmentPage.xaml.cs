@@ -413,8 +413,11 @@ namespace FieldSheet.Pages
                 // because the corresponding field is disabled, we don't want to show a
                 // pop up
 
-                if (!FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred)
+                if (!FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred) {
+                    _model.ShowActivityIndicator = false;
+                    _disableNavigationControls = false;
                     return;
+                }
 
                 // NO network. We'll get it next time
 
