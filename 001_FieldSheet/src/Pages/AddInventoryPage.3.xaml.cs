@@ -261,11 +261,10 @@ namespace FieldSheet.Pages
                     // non-empty error message is thrown and handed to ProcessError; otherwise the
                     // callback gets the new entry. A null hypothetical result is passed on as null
                     // rather than an empty array.
-                    base.ProceedIf_DifferenceCheckPasses(BL2.HypotheticalSave_Inventory(newInventory_trackedByBarcode) is Inventory hypotheticalInventory_trackedByBarcode ? new Inventory[] { hypotheticalInventory_trackedByBarcode } : null, hypotheticalResult => true, hypotheticalResult => { if (hypotheticalResult.Any()) { throw new InvalidOperationException(hypotheticalResult.Select(ia => ia.TryGenerateErrorMessage()).FirstOrDefault(s => StringH.NotNull(s))); } else { newInventory(newInventory_trackedByBarcode); } }, error => App.CurrentPage.ProcessError(error));
+                    base.ProceedIf_DifferenceCheckPasses(BL2.HypotheticalSave_Inventory(newInventory_trackedByBarcode) is Inventory hypotheticalInventory_trackedByBarcode ? new Inventory[] { hypotheticalInventory_trackedByBarcode } : null, hypotheticalResult => true, hypotheticalResult => { if (hypotheticalResult.Any()) { throw new InvalidOperationException(hypotheticalResult.Select(ia => ia.TryGenerateErrorMessage()).FirstOrDefault(s => StringH.NotNull(s))); } else { newInventory(newInventory_trackedByBarcode); Submit(newInventory_trackedByBarcode); } }, error => App.CurrentPage.ProcessError(error));
 
-                    // Submit runs right after the difference check is started, so the save does
-                    // not wait for that check's outcome.
-                    Submit(newInventory_trackedByBarcode);
+                    // Submit runs only once the difference check passes, so the save waits for
+                    // that check's outcome.
                     return;
                 }
             }
