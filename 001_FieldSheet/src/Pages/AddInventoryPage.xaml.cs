@@ -91,6 +91,7 @@ namespace FieldSheet.Pages
                     await DisplayAlert("", "Adding or Updating inventory only supported when online and logged in", "OK");
                     await _callback(false);
                     await this.Navigation.PopAsync();
+                    return;
                 }
                 else
                 {
@@ -247,6 +248,7 @@ namespace FieldSheet.Pages
                     await DisplayAlert("", "Adding or Updating inventory only supported when online and logged in", "OK");
                     await _callback(false);
                     await this.Navigation.PopAsync();
+                    return new TaskCompletionSource<object>();
                 }
                 else
                 {
