@@ -142,9 +142,9 @@ namespace FieldSheet.Pages
             {
                 // coming back from barcode scan
                 await vm.WorkOrderRepository.SaveWorkOrderLaborCode(passedParams.ResultId, passedParams.ReceipientId);
-                // The display text comes from the cached labor code list. The id passed back must
-                // therefore be present in Config.LaborCodeList.
-                vm.LaborCode = new LaborCode { LaborCodeId = passedParams.ReceipientId, SearchDisplay = Config.LaborCodeList.FirstOrDefault(x => x.Id == passedParams.ReceipientId).ToString() };
+                // The display text comes from the cached labor code list. An id missing from
+                // Config.LaborCodeList leaves the display text empty.
+                vm.LaborCode = new LaborCode { LaborCodeId = passedParams.ReceipientId, SearchDisplay = Config.LaborCodeList.FirstOrDefault(x => x.Id == passedParams.ReceipientId)?.ToString() };
             }
         }
         
