@@ -320,14 +320,14 @@ namespace FieldSheet.Pages
                     localLaborEntry.PayInfoPayTypeCode = _model.EmployeeDefaultPayInfo.PayInfo.PayCode;
                     localLaborEntry.RateCode = "H";
                     _model.Task.LaborEntries.Add(localLaborEntry);
+                    localLaborEntry.Task = _model.Task;
                 }
                 else
                 {
                     localLaborEntry.EmployeeFullName = Services.DataCache.CurrentUserDisplayName;
                     _model.Task.LaborEntries.Add(localLaborEntry);
-                    // Only the offline branch sets the back-reference to the task; line 307 goes
-                    // through localLaborEntry.Task, so an online add relies on that reference
-                    // being set elsewhere.
+                    // Both branches set the back-reference to the task, since the code after
+                    // saving goes through localLaborEntry.Task.
                     localLaborEntry.Task = _model.Task;
                 }
             }
@@ -388,8 +388,10 @@ namespace FieldSheet.Pages
                 }
                 else
                 {
-                    // With neither a login nor a deferred offline login the method returns with
-                    // navigation still locked and the activity indicator still showing.
+                    // With neither a login nor a deferred offline login the method returns and
+                    // the controls are released so the page is not left locked.
+                    this._model.ShowActivityIndicator = false;
+                    _disableNavigationControls = false;
                     return;
                 }
             }
