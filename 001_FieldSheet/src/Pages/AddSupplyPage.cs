@@ -340,8 +340,9 @@ namespace FieldSheet.Pages
 			else
 			{
 				// Neither online nor logged in: the page stays open, and the busy guard and
-				// activity indicator are not reset, so Submit and Cancel do nothing after this
-				// point.
+				// activity indicator are reset so Submit and Cancel work again.
+				_model.ShowActivityIndicator = false;
+				_disableNavigationControls = false;
 				return;
 			}
 
