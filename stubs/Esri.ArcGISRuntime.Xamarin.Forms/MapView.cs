@@ -93,12 +93,12 @@ namespace Esri.ArcGISRuntime.Xamarin.Forms
         }
 
         /// <summary>
-        /// The current scale with the visible envelope as target geometry; null before there is
-        /// anything to show.
+        /// The current scale with the centre, or for BoundingGeometry the visible envelope, as
+        /// target geometry; null before there is anything to show.
         /// </summary>
         public Viewpoint GetCurrentViewpoint(ViewpointType viewpointType)
         {
-            return _center == null ? null : new Viewpoint(VisibleExtent(), _scale);
+            return _center == null ? null : new Viewpoint(viewpointType == ViewpointType.CenterAndScale ? _center : VisibleExtent(), _scale);
         }
 
         /// <summary>

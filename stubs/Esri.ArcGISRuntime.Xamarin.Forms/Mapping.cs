@@ -63,7 +63,8 @@ namespace Esri.ArcGISRuntime.Mapping
 
     public enum ViewpointType
     {
-        CenterAndScale = 0
+        CenterAndScale = 0,
+        BoundingGeometry = 1
     }
 
     public class Viewpoint
@@ -79,7 +80,7 @@ namespace Esri.ArcGISRuntime.Mapping
         }
 
         /// <summary>
-        /// The centre given, or for a map view's current viewpoint the visible envelope.
+        /// The centre given, or the visible envelope for a map view's bounding-geometry viewpoint.
         /// </summary>
         public Geometry.Geometry TargetGeometry { get; private set; }
 

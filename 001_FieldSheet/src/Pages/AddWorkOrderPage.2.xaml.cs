@@ -301,6 +301,7 @@ namespace FieldSheet.Pages
             {
                 if (!FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred)
                 {
+                    _disableNavigationControls = false;
                     return;
                 }
 
@@ -467,7 +468,7 @@ namespace FieldSheet.Pages
                 _reverseGeolocateTimerSemaphore.Release();
             }
 
-            Viewpoint center = MapView.GetCurrentViewpoint(ViewpointType.CenterAndScale);
+            Viewpoint center = MapView.GetCurrentViewpoint(ViewpointType.BoundingGeometry);
 
             if (center == null)
             {
@@ -538,7 +539,7 @@ namespace FieldSheet.Pages
 
         private async void MapView_ViewpointChanged(object sender, EventArgs e)
         {
-            Viewpoint center = MapView.GetCurrentViewpoint(ViewpointType.CenterAndScale);
+            Viewpoint center = MapView.GetCurrentViewpoint(ViewpointType.BoundingGeometry);
 
             if (center != null)
             {
