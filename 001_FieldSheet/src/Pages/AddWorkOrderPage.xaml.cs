@@ -278,19 +278,18 @@ namespace FieldSheet.Pages
             {
                 return;
             }
-            // Unlike the department handler, the index is stored before the confirmation, so
-            // answering "No" keeps the new activity selected with the old custom data, and picking
-            // it again does nothing.
-            _previousActivityIndex = picker.SelectedIndex;
-
+            // As in the department handler, the index is stored only after the confirmation, so
+            // answering "No" resets the picker to the previous activity.
             if (_model.HasDirtyCustomData)
             {
                 var confirmResults = await DisplayAlert("", "Changing the Activity requires refreshing Custom Data. Continue and lose your Custom Data edits?", "Yes", "No");
                 if (!confirmResults)
                 {
+                    picker.SelectedIndex = _previousActivityIndex;
                     return;
                 }
             }
+            _previousActivityIndex = picker.SelectedIndex;
 
             // These hold Ids, not picker indexes; -1 is passed when nothing is selected. Activity
             // Ids are strings and int.Parse throws if one is not numeric.
@@ -453,9 +452,9 @@ namespace FieldSheet.Pages
             Device.BeginInvokeOnMainThread(async () =>
             {
                 await Navigation.PopModalAsync();
-                // The Uri constructor throws for null or non-URI text, so the null check below
-                // never sees null; an exception here goes unobserved in the async lambda.
-                var idStringUri = new Uri(result?.Text); // NOTE: Will fail if not a valid URI.
+                // TryCreate leaves the Uri null for null or non-URI text, which the check below skips.
+                Uri idStringUri;
+                Uri.TryCreate(result?.Text, UriKind.Absolute, out idStringUri); // NOTE: Null if not a valid URI.
                 if (idStringUri != null)
                 {
                     var assetIdString = FieldSheetApp.ResolveAssetIdFromQRCode(idStringUri);
