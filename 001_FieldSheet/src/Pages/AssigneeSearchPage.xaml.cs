@@ -80,7 +80,7 @@ namespace FieldSheet.Pages
         /// </summary>
         private async void SearchAssignees(string searchString)
         {
-            string searchStringUppered = searchString.ToUpper();
+            string searchStringUppered = (searchString ?? string.Empty).ToUpper();
 
             if (_model.AssigneeType == AssigneeTypeEnum.Employee)
             {
@@ -261,7 +261,7 @@ namespace FieldSheet.Pages
             // The caller's callback finishes before the task completes and before the page is
             // popped, so the caller sees the cancel before its awaited task resumes. Cancel always
             // reports true with id 0; 0 is never a tapped result's id here.
-            await (_callback?.Invoke(true, 0));
+            await (_callback?.Invoke(true, 0) ?? Task.FromResult<object>(null));
             // TrySetResult does not throw if the task was already completed elsewhere, unlike
             // SetResult.
             _taskCompletionSource.TrySetResult(false);
@@ -283,7 +283,7 @@ namespace FieldSheet.Pages
             AssigneeSearchPageViewModel.SearchResult tappedResult = (AssigneeSearchPageViewModel.SearchResult)e.Item;
             // The callback gets false and the tapped id, the reverse of cancel's true and 0. The
             // task then completes with true, after the callback has run.
-            await (_callback?.Invoke(false, tappedResult.Id));
+            await (_callback?.Invoke(false, tappedResult.Id) ?? Task.FromResult<object>(null));
             _taskCompletionSource.TrySetResult(true);
 
             await Navigation.PopAsync();
