@@ -31,12 +31,12 @@ namespace FieldSheet.Pages
         {
             this.InitializeComponent();
 
-            // The alert resets the assignee type display on the caller's criteria instance, not on
-            // the copy being edited.
+            // The alert resets the assignee type display on the copy being edited, not on the
+            // caller's criteria instance.
             MessagingCenter.Subscribe<AssigneeSearchDefinition>(this, "User is not a valid assignee.", async (message) =>
             {
                 await DisplayAlert("", "Invalid Assignee.  User must have a valid employee record and be added to a Servicing Department via the Crew and Labor Program.", "OK");
-                _originalFilterCriteria.AssigneeFilter.RefreshAssigneeTypeDisplay();
+                _model.FilterCriteria.AssigneeFilter.RefreshAssigneeTypeDisplay();
             });
 
             _originalFilterCriteria = filterCriteria;
