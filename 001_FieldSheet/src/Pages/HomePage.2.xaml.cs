@@ -44,10 +44,14 @@ namespace FieldSheet.Pages
 
             bool isLoginSuccess = await LoggedInAndOnline(60);
             // Goes ahead with a failed online check only when the app is already logged in or an
-            // offline login has been deferred. Otherwise the activity indicator stays on, since
-            // the method returns before the lines that clear it.
+            // offline login has been deferred. Otherwise the activity indicator is cleared before
+            // the method returns; IsRefreshingReferenceData stays set, so the next appearance
+            // tries again.
             if (!isLoginSuccess && !FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred)
+            {
+                DataCache.HomeViewModel.ShowActivityIndicator = false;
                 return;
+            }
 
             try
             {
@@ -104,7 +108,14 @@ namespace FieldSheet.Pages
 
             bool isLoginSuccess = await LoggedInAndOnline(60);
             if (!isLoginSuccess && !FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred)
+            {
+                DataCache.HomeViewModel.WorkOrdersNoRowsDummyListViewIsRefreshing = false;
+                DataCache.HomeViewModel.WorkOrdersListViewIsRefreshing = false;
+                DataCache.HomeViewModel.EmergencyWorkOrdersNoRowsDummyListViewIsRefreshing = false;
+                DataCache.HomeViewModel.EmergencyWorkOrdersListViewIsRefreshing = false;
+                tcs.SetResult(null);
                 return;
+            }
 
             tcs.SetResult(new Object());
         }
@@ -113,11 +124,13 @@ namespace FieldSheet.Pages
         {
             TaskCompletionSource<Object> tcs = new TaskCompletionSource<Object>();
             // BeforeWorkOrdersQueryUIActions sets the refreshing flags on the main thread and only
-            // completes tcs after the login check. If that check fails, tcs is never completed and
-            // this await never returns, so no query, error message or
-            // AfterWorkOrdersQueryUIActions runs.
+            // completes tcs after the login check. If that check fails, tcs is completed with null
+            // after the refreshing flags are cleared, so no query, error message or
+            // AfterWorkOrdersQueryUIActions runs, and _requeryWorkOrders stays set for the next
+            // appearance.
             Device.BeginInvokeOnMainThread(async () => { await BeforeWorkOrdersQueryUIActions(tcs); return; });
-            await tcs.Task;
+            if (await tcs.Task == null)
+                return;
 
             DateTime startingDateTime = DateTime.MinValue;
             // int.MinValue means no starting-day filter, so startingDateTime stays at
@@ -460,7 +473,7 @@ namespace FieldSheet.Pages
             if (_workOrderToMapPointDictionary.ContainsKey(workOrder))
                 selectedMapPoint = _workOrderToMapPointDictionary[workOrder];
 
-            if (selectedMapPoint != null)
+            if (selectedMapPoint != null && _plottedWorkOrdersGraphicsOverlay != null)
             {
                 MapPointComparer mapPointComparer = new MapPointComparer();
 
