@@ -141,10 +141,11 @@ namespace FieldSheet.Pages
                 else
                 {
                     // Neither logged in nor deferred offline login: return without any local data.
-                    // _isOnAppearingInProgress stays true on this path, so later OnAppearing calls
-                    // leave at the guard above.
+                    // _isOnAppearingInProgress is cleared on this path, so later OnAppearing calls
+                    // get past the guard above.
                     if (!FieldSheetApp.IsLoggedIn && !FieldSheetApp.IsOfflineLoginDeferred)
                     {
+                        this._isOnAppearingInProgress = false;
                         return;
                     }
 
