@@ -382,7 +382,7 @@ namespace FieldSheet.Pages
             WriteDiagnosticMessage($"Login_tapped(): enter");
 
             // Guards against double taps. It is reset by each early return below and in DoLogin
-            // before either login flow runs.
+            // around the login flows.
             if (_disableNavigationControls)
             {
                 return;
@@ -489,15 +489,15 @@ namespace FieldSheet.Pages
             var galrotiaMobileVersionFromSettings = FieldSheetApp.FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
             if (galrotiaMobileVersionFromSettings >= IxroliaIdentityProvider.MinimumGalrotiaMobileVersionNumber)
             {
-                // The guard is released before either flow starts, so the Login button works again
-                // once the flow returns or shows its own UI.
+                // The guard is released before the IxroliaID flow starts and after the pre-IxroliaID
+                // flow returns, so the Login button works again once the flow returns or shows its own UI.
                 _disableNavigationControls = false;
                 await IxroliaIdentityLogin();
             }
             else
             {
-                _disableNavigationControls = false;
                 await PreIxroliaIdentityLogin();
+                _disableNavigationControls = false;
             }
         }
 
@@ -719,7 +719,7 @@ namespace FieldSheet.Pages
 
         /// <summary>
         /// Handlers are unhooked first so that a repeated event from the same authenticator does
-        /// not run this twice. TrySetResult(true) and the pop happen whether or not authentication
+        /// not run this twice. TrySetResult(true) and the pop happen only when authentication
         /// succeeded; IsLoggedIn records the outcome.
         /// </summary>
         protected async void OnAuthCompleted(object sender, AuthenticatorCompletedEventArgs eventArgs)
@@ -766,6 +766,9 @@ namespace FieldSheet.Pages
 
                 await Xamarin.Forms.Application.Current.MainPage.Navigation.PopAsync();
             }
+
+            if (!FieldSheetApp.IsLoggedIn)
+                return;
 
             _model.TaskCompletionSource.TrySetResult(true);
 
