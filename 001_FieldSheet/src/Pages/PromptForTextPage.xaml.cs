@@ -58,7 +58,7 @@ namespace FieldSheet.Pages
 
             // DisplayActionSheet returns the cancel button's text, so this leaves the current
             // choice unchanged.
-            if (actionText == "Cancel")
+            if (actionText == null || actionText == "Cancel")
                 return;
 
             // An id of 0 means no resolution code. Submit treats 0 as missing when one is
