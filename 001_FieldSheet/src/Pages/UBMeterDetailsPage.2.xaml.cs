@@ -283,6 +283,8 @@ namespace FieldSheet.Pages
         {
             // Validation runs on the raw text before formatting. The model is updated only on
             // success, so an invalid entry never reaches OldMeterDemand.
+            if (entry.Text == "")
+                entry.Text = "0";
             var isValid = await ValidateOldMeterDemandReadingEntry(entry.Text);
             if (!isValid)
             {
@@ -300,6 +302,8 @@ namespace FieldSheet.Pages
 
         private async void readMeterDemandEntry_Unfocused(Ixrolia.Xamarin.CustomControls.CustomEntry entry, EventArgs e)
         {
+            if (entry.Text == "")
+                entry.Text = "0";
             var isValid = await ValidateDemandMeterReadingEntry(entry.Text);
             if (!isValid)
             {
@@ -770,7 +774,7 @@ namespace FieldSheet.Pages
         /// <summary>
         /// Returns true when the caller may navigate on. It saves locally first, so the data is
         /// kept even if the upload fails or no network is found. It clears
-        /// _disableNavigationControls on every online path but not on the offline paths.
+        /// _disableNavigationControls on every path except the offline path that returns true.
         /// </summary>
         async Task<bool> Save()
         {
@@ -880,6 +884,8 @@ namespace FieldSheet.Pages
                 else
                 {
                     // do not have an existing valid cached login token
+                    _model.ShowActivityIndicator = false;
+                    _disableNavigationControls = false;
                     return false;
                 }
             }
