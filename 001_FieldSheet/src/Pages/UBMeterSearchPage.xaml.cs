@@ -74,7 +74,7 @@ namespace FieldSheet.Pages
 			if (_model.AllSearchResults == null)
 			{
 				_model.ShowActivityIndicator = true;
-				Task.Run(() => LoadLists());
+				await LoadLists();
 	        }
 		}
 
@@ -242,16 +242,16 @@ namespace FieldSheet.Pages
 
 		private async void searchBar_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			// The page is reset before the duplicate-text check, so even a repeated event starts
-			// paging from the top again.
-			_model.LastRetrievedPageNumber = 0;
-
 			// The Android system was calling this event handler over and over without the user typing. I've found
 			//  that a quick workaround is to only process the search text if it is different than the last time.
 			if (e.NewTextValue == _lastSearchString)
 			{
 				return;
 			}
+
+			// The page is reset after the duplicate-text check, so only new text starts paging
+			// from the top again.
+			_model.LastRetrievedPageNumber = 0;
 
 			// Set the search timer if still enabled.
 			await _searchTimerSemaphore.WaitAsync();
