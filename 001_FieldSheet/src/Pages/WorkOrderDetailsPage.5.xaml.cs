@@ -133,7 +133,6 @@ namespace FieldSheet.Pages
         private void AddPhotoToPage(GalleryImage galleryImage, bool isNewPhoto)
         {
             Grid gridPreviewImage = CreatePhotoPreviewGrid(galleryImage);
-            previewImagesStackLayout.Children.Add(gridPreviewImage);
 
             ScnViewGestures.Plugin.Forms.ViewGestures viewGesturesPreviewImage = new ScnViewGestures.Plugin.Forms.ViewGestures()
             {
@@ -258,6 +257,7 @@ namespace FieldSheet.Pages
                     // clear existing images from UI
                     _model.Images = new ObservableCollection<GalleryImage>();
                     previewImagesStackLayout.Children.Clear();
+                    thumbnailImagesStackLayout.Children.Clear();
 
                     // Add "loading more image" thumbnail
                     StackLayout stackLayoutLoadingThumbnail = CreatePhotoLoadingThumbnailStackLayout();
