@@ -211,6 +211,7 @@ namespace FieldSheet.Pages
                 {
                     // When no point can be found the map mode is turned off again, so the user is
                     // not left looking at an empty map.
+                    this._plottedWorkOrdersGraphicsOverlay = null;
                     await DisplayAlert("", "Map location for address could not be determined.", "OK");
                     await this.EnableMapMode(false);
                     return false;
