@@ -196,6 +196,27 @@ namespace FieldSheet.Pages
                     _model.WorkOrder.AssigneeSyncTracker.IsSavedToServer = true;
                     _model.WorkOrder.LastMobileAppError = "";
                     _model.WorkOrder.MobileAppErrorCount = 0;
+                    // Crew is checked before Employee because a crew assignment also fills the
+                    // employee slot with the leader.
+                    if(_model.WorkOrder.AssignedCrew != null) {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedCrew.Id;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Crew";
+                    } else if(_model.WorkOrder.AssignedEmployee != null) {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedEmployee.Id;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Employee";
+                    } else if(_model.WorkOrder.AssignedVendor != null) {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedVendor.Id;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Vendor";
+                    } else if(_model.WorkOrder.AssignedUBTech != null) {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedUBTech.Id;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "UBTech";
+                    } else if(_model.WorkOrder.CustomAssignee != null) {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.CustomAssignee.Id;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Custom";
+                    } else {
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = 0;
+                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "None";
+                    }
                     // Persist the restored slots and the reset error state.
                     Services.DbManager.UpdateNoChildren(_model.WorkOrder);
                 }
