@@ -90,8 +90,10 @@ namespace FieldSheet.Pages
                 _model.HasDirtyCustomData = false;
                 NavigationPage.SetHasBackButton(this, true);
             } else {
-                // When not logged in, this returns without clearing _disableNavigationControls or
-                // resetting IsInteractive.
+                // When not logged in, this resets IsInteractive and clears _disableNavigationControls
+                // before returning.
+                _model.WorkOrder.IsInteractive = false;
+                _disableNavigationControls = false;
                 return;
             }
             _disableNavigationControls = false;
@@ -454,8 +456,12 @@ namespace FieldSheet.Pages
                 _model.ShowActivityIndicator = false;
                 await DisplayAlert("", "No network available. Comment deletion request will be automatically sent when back online.", "OK");
             } else {
-                // When not logged in, this returns with the activity indicator still on and
-                // IsInteractive still true.
+                // When not logged in, this turns off the activity indicator, resets IsInteractive
+                // and refreshes the comments before returning.
+                _model.ShowActivityIndicator = false;
+                _model.WorkOrder.IsInteractive = false;
+                _model.PopulateComments();
+                PopulateComments();
                 return;
             }
             _model.ShowActivityIndicator = false;
