@@ -126,12 +126,14 @@ namespace FieldSheet.Services.Auth
 
             // Run OidcClient LoginAsync
             LoginResult loginResult = null;
+            CancellationTokenSource thisAttemptSource = null;
             try
             {
                 WriteDiagnosticMessage($"Login() {loginInvocationId}: Running OidcClient.LoginAsync()");
                 // The non-null token source is what IsLoginAttemptInProgress reports, so it must
                 // be disposed and cleared on every exit below.
                 LoginCancellationTokenSource = new CancellationTokenSource();
+                thisAttemptSource = LoginCancellationTokenSource;
 
                 loginResult = await OidcClient.LoginAsync(loginRequest, LoginCancellationTokenSource.Token);
             }
@@ -139,7 +141,7 @@ namespace FieldSheet.Services.Auth
             {
                 WriteDiagnosticMessage($"Login() {loginInvocationId}: OidcClient.LoginAsync() threw {ex.FormatExceptionTree()}");
                 FieldSheetApp.IsLoggedIn = false;
-                if (LoginCancellationTokenSource != null)
+                if (LoginCancellationTokenSource != null && LoginCancellationTokenSource == thisAttemptSource)
                 {
                     LoginCancellationTokenSource.Dispose();
                     LoginCancellationTokenSource = null;
