@@ -185,6 +185,14 @@ namespace FieldSheet.Services
                 }
             }
 
+            lock (_activityRequestingDepartments)
+            {
+                if (_activityRequestingDepartments != null)
+                {
+                    _activityRequestingDepartments.Clear();
+                }
+            }
+
             lock (_businessRulesByCode)
             {
                 if (_businessRulesByCode != null)
@@ -284,6 +292,13 @@ namespace FieldSheet.Services
                     _resolutionCodes.Clear();
                 }
             }
+            lock (_activityResolutionCodeAssociations)
+            {
+                if (_activityResolutionCodeAssociations != null)
+                {
+                    _activityResolutionCodeAssociations.Clear();
+                }
+            }
 
             lock (_employeeAssignees)
             {
@@ -318,6 +333,13 @@ namespace FieldSheet.Services
                 if (_customAssignees != null)
                 {
                     _customAssignees.Clear();
+                }
+            }
+            lock (_ubTechAssignees)
+            {
+                if (_ubTechAssignees != null)
+                {
+                    _ubTechAssignees.Clear();
                 }
             }
 
@@ -1080,15 +1102,15 @@ namespace FieldSheet.Services
             try
             {
 
-                // This only saves when RefreshUBAvailableMeters queued a query. The field is not
-                // cleared afterwards, so a later call with the same task saves that result again
-                // and writes a new refresh time.
+                // This only saves when RefreshUBAvailableMeters queued a query. The field is
+                // cleared after the save, so a later call does not save the same result again.
                 if (_UBAvailableMeterQueryTask != null)
                 {
                     WriteDiagnosticMessage($"AwaitRefreshUBAvailableMeters(): waiting for task");
                     _UBAvailableMeterQueryTask.Wait();
                     WriteDiagnosticMessage($"AwaitRefreshUBAvailableMeters(): task done. Deleting old and storing new meters in database");
                     DbManager.SaveUBAvailableMeters(_UBAvailableMeterQueryTask.Result);
+                    _UBAvailableMeterQueryTask = null;
                     lock (_UBAvailableMeters)//clear cache which was populated with null metadata so will read from db now that we have current metadata
                     {
                         WriteDiagnosticMessage($"AwaitRefreshUBAvailableMeters(): clearing meters in cache");
@@ -1188,6 +1210,8 @@ namespace FieldSheet.Services
                             throw e1;
                         }
                     }
+
+                    _workOrderSettingsQueryTask = null;
 
                     // Replacing the object with a new one leaves its Id at or below zero. The
                     // WorkOrderSettings getter then reloads from the database.
@@ -2521,7 +2545,10 @@ namespace FieldSheet.Services
                 }
                 else
                 {
-                    localWorkOrder.UBWorkOrderServiceInfos.IsSavedToServer = true;
+                    if (localWorkOrder.UBWorkOrderServiceInfos != null)
+                    {
+                        localWorkOrder.UBWorkOrderServiceInfos.IsSavedToServer = true;
+                    }
                     updateOK = true;
                 }
             }
