@@ -2139,7 +2139,7 @@ namespace FieldSheet.Services
 			};
 
 			workOrderService.UpdateLaborAsync(WorkOrderProvider.Username, WorkOrderProvider.Password,
-				workOrderDetailID, datetime.ToString("MM/dd/yyyy"), datetime.ToString("hh:mm"), quantity.ToString() ?? "");
+				workOrderDetailID, datetime.ToString("MM/dd/yyyy"), datetime.ToString("HH:mm"), quantity.ToString() ?? "");
 
 			return tcs.Task;
 		}
