@@ -300,10 +300,10 @@ namespace FieldSheet.Utilities
                             break;
                     }
 
-					// A stored value that is marked for delete gets no input view. Its label has
-					// already been added above.
+					// A stored value that is marked for delete is treated as absent, so the input
+					// starts from the configured default.
 					if (defaultCustomDataForForm != null && defaultCustomDataForForm.IsMarkedForDelete) {   
-						continue;
+						defaultCustomDataForForm = null;
 					}
 
 					// Each input owns its own behavior instance. The dirty handler is attached
@@ -628,14 +628,14 @@ namespace FieldSheet.Utilities
 								var customCodeIndexForCustomData = -1;
 								if (defaultCustomDataForForm != null)
 								{
-									// The stored CustomCodeId is used directly as the picker
-									// index. The save path below writes SelectedIndex back as
-									// CustomCodeId.
-									customCodeIndexForCustomData = defaultCustomDataForForm.CustomCodeId;
+									// The stored CustomCodeId is mapped to the position of that
+									// code in the picker list. The save path below maps the
+									// position back to the code's Id.
+									customCodeIndexForCustomData = IndexOfCustomCode(customCodes, defaultCustomDataForForm.CustomCodeId);
 								}
 								else if (customDataForm.DefaultCustomCodeId > 0)
 								{
-									customCodeIndexForCustomData = customDataForm.DefaultCustomCodeId;
+									customCodeIndexForCustomData = IndexOfCustomCode(customCodes, customDataForm.DefaultCustomCodeId);
 								}
 
 								var customDataFormFieldPicker = new CustomPicker
@@ -927,8 +927,9 @@ namespace FieldSheet.Utilities
 						if (customDataFormFieldPicker.SelectedIndex > 0)
 						{
 							hasValue = true;
-							// The picker index is what gets stored as CustomCodeId.
-							value = customDataFormFieldPicker.SelectedIndex;
+							// The Id of the code at the picker index, after the blank entry, is
+							// what gets stored as CustomCodeId.
+							value = LookupCustomCodes((WorkOrderCustomFieldBase)customDataFormFieldBehavior.CustomField).ElementAt(customDataFormFieldPicker.SelectedIndex - 1).Id;
 						}
 					}
 					else if (customDataFormFieldTypedView is CustomDatePicker)
@@ -995,6 +996,10 @@ namespace FieldSheet.Utilities
 							customData.IsLocalOnly = true;
 
 							workOrder.CustomDataSyncTracker.IsSavedToServer = false;
+						}
+						else if (customData.IsMarkedForDelete)
+						{
+							customData.IsMarkedForDelete = false;
 						}
 						else
 						{
@@ -1111,7 +1116,7 @@ namespace FieldSheet.Utilities
 					{
 						customData.IsSavedToServer = false;
 						// A cleared field keeps its record but marks it for delete, so the removal
-						// can be synced. PopulateCustomData hides records marked for delete.
+						// can be synced. PopulateCustomData treats records marked for delete as absent.
 						customData.IsMarkedForDelete = true;
 
 						// Mark the whole custom data group as not synced so that the data gets sent when the user saves the work order.
@@ -1261,6 +1266,23 @@ namespace FieldSheet.Utilities
 			}
 
 		}
+
+        private static int IndexOfCustomCode(IEnumerable<CustomCodeBase> customCodes, int customCodeId)
+        {
+            var index = 1;
+            if (customCodes != null)
+            {
+                foreach (var customCode in customCodes)
+                {
+                    if (customCode.Id == customCodeId)
+                    {
+                        return index;
+                    }
+                    index++;
+                }
+            }
+            return -1;
+        }
 
         private static void WriteDiagnosticMessage(string message)
         {
