@@ -236,9 +236,9 @@ namespace FieldSheet.Utilities
 
         public static void OpenDrivingDirectionsApp(double latitude, double longitude, BasemapType basemapType = BasemapType.StreetsVector)
         {
-            // Formats as "lat,long", for example "41.5,-87.6"; the numbers use the current
-            // culture's decimal separator.
-            OpenDrivingDirectionsApp(string.Format("{0},{1}", latitude, longitude), basemapType);
+            // Formats as "lat,long", for example "41.5,-87.6"; the numbers always use a period
+            // as the decimal separator.
+            OpenDrivingDirectionsApp(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", latitude, longitude), basemapType);
         } // public static void OpenDrivingDirectionsApp(double latitude, double longitude)
 
         /// <summary>
