@@ -986,8 +986,8 @@ namespace FieldSheet.ViewModels
 
         public int CitizenContactPreferredContactMethodCodeToIndex()
         {
-            // If no code matches, i ends one past the last entry (6), which is outside the picker
-            // range. With no contacts, the index is 0, the blank entry.
+            // If no code matches, the index is 0, the blank entry. With no contacts, the index is
+            // also 0.
             int i = 0; // because of leading blank value
 
             if (WorkOrder.Contacts.Count > 0)
@@ -996,14 +996,14 @@ namespace FieldSheet.ViewModels
                 {
                     if (code == WorkOrder.Contacts[0].PreferredMethodCode)
                     {
-                        break;
+                        return i;
                     }
 
                     i++;
                 }
             }
 
-            return i;
+            return 0;
         }
 
         public string CitizenContactPreferredContactMethodIndexToCode()
