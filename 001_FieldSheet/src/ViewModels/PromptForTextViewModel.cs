@@ -91,11 +91,13 @@ namespace FieldSheet.ViewModels
                 // Zero means no code is selected and skips the cache lookup.
                 if (_resolutionCodeId == 0)
                     return "None";
-                // A nonzero id that is not in DataCache.ResolutionCodes makes Find return null,
-                // and this line then throws.
-                var code = DataCache.ResolutionCodes.Find(x => x.Id == _resolutionCodeId).Code;
-                // The same lookup runs a second time, so both values come from one matching entry.
-                var description = DataCache.ResolutionCodes.Find(x => x.Id == _resolutionCodeId).Description;
+                // A nonzero id that is not in DataCache.ResolutionCodes is shown as no selection.
+                var match = DataCache.ResolutionCodes.Find(x => x.Id == _resolutionCodeId);
+                if (match == null)
+                    return "None";
+                var code = match.Code;
+                // Both values come from one matching entry.
+                var description = match.Description;
                 return String.Format("{0} {1} {2}", code, FieldSheetApp.FieldSeparator, description); ;
             }
         }
