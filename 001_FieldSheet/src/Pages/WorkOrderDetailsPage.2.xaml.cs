@@ -269,16 +269,12 @@ namespace FieldSheet.Pages {
                 }
             }
             else {
-                // When neither logged in nor offline-login-deferred, the method returns with the
-                // entry still marked for delete. The activity indicator is left on and the list is
-                // not refreshed.
+                // When neither logged in nor offline-login-deferred, no alert is shown; the entry
+                // stays marked for delete and the list below is refreshed without it.
                 if (FieldSheetApp.IsLoggedIn || FieldSheetApp.IsOfflineLoginDeferred) {
                     _model.ShowActivityIndicator = false;
                     await DisplayAlert("", "No network available. Deletion request will be automatically sent " +
                                            "when back online.", "OK");
-                }
-                else {
-                    return;
                 }
             }
             _model.ShowActivityIndicator = false;

@@ -424,13 +424,9 @@ namespace FieldSheet.Pages
 				_model.ShowActivityIndicator = false;
 				await DisplayAlert("", "No network available. Deletion request will be automatically sent when back online.", "OK");
 			}
-			else
-            {
-				return;
-            }
 
-			// Reached after a successful upload or an offline queue. The model's list is rebuilt
-			// first, then the cards from it.
+			// Reached after a successful upload, an offline queue or, with no login at all, a
+			// local mark alone. The model's list is rebuilt first, then the cards from it.
 			_model.ShowActivityIndicator = false;
 			equipmentEntry.Task.WorkOrder.IsInteractive = false;
 			_model.PopulateEquipmentEntries();

@@ -328,17 +328,12 @@ namespace FieldSheet.Pages
             }
             else
             {
-                // When neither logged in nor offline-login-deferred, the method returns without
-                // clearing the activity indicator or IsInteractive and without refreshing the
-                // list.
+                // When neither logged in nor offline-login-deferred, no alert is shown; the
+                // activity indicator and IsInteractive are still cleared and the list refreshed.
                 if (FieldSheetApp.IsLoggedIn || FieldSheetApp.IsOfflineLoginDeferred)
                 {
                     _model.ShowActivityIndicator = false;
                     await DisplayAlert("", "No network available. Deletion request will be automatically sent when back online.", "OK");
-                }
-                else
-                {
-                    return;
                 }
             }
 

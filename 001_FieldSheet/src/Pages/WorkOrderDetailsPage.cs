@@ -282,10 +282,10 @@ namespace FieldSheet.Pages
             {
                 // The alert appears only when a session exists, whether logged in or deferred
                 // offline login. In any other case the login check is relied on to have already
-                // dealt with the user.
+                // dealt with the user. The activity indicator is cleared either way.
+                _model.ShowActivityIndicator = false;
                 if (FieldSheetApp.IsLoggedIn || FieldSheetApp.IsOfflineLoginDeferred)
                 {
-                    _model.ShowActivityIndicator = false;
                     await DisplayAlert("", "Inventory deletion only supported when online and logged in", "OK");
                 }
                 return;
