@@ -34,14 +34,14 @@ namespace FieldSheet.Pages
             // Check online
             if (!await LoggedInAndOnline())
             {
-                // When neither flag is set, the method returns without clearing the flag or the
-                // indicator, so the page stays locked.
+                // When neither flag is set, no alert is shown; the flag and the indicator are
+                // cleared either way, so the page is not left locked.
+                _model.ShowActivityIndicator = false;
                 if (FieldSheetApp.IsLoggedIn || FieldSheetApp.IsOfflineLoginDeferred)
                 {
-                    _model.ShowActivityIndicator = false;
                     await DisplayAlert("", "Adding or Updating inventory only supported when online and logged in", "OK");
-                    _disableNavigationControls = false;
                 }
+                _disableNavigationControls = false;
                 return;
             }
 

@@ -301,6 +301,7 @@ namespace FieldSheet.Pages
             }
             else
             {
+                _disableNavigationControls = false;
                 return;
             }
             

@@ -164,6 +164,7 @@ namespace FieldSheet.Pages
 				await DisplayAlert("", "No network available. Updated work order will be automatically uploaded when back online.", "OK");
 				return true;
 			}
+			_model.ShowActivityIndicator = false;
 			return false;
 		}
 	}

@@ -113,7 +113,12 @@ namespace FieldSheet.Pages
                 _model.ShowActivityIndicator = false;
                 await this.DisplayAlert("", "No network available. Updated comments will be automatically uploaded when back online.", "OK");
             }
-            else { return; }
+            else
+            {
+                _model.ShowActivityIndicator = false;
+                _disableNavigationControls = false;
+                return;
+            }
 
             await this.Navigation.PopAsync();
         }
