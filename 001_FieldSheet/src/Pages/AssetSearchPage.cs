@@ -154,12 +154,12 @@ namespace FieldSheet.Pages {
         }
         
         private async void searchBar_TextChanged(object sender, TextChangedEventArgs e) {
-            // The page is reset before the duplicate-text check, so even an unchanged value
-            // restarts paging from the first page.
-            _model.LastRetrievedPageNumber = 0;
             if (e.NewTextValue == _lastSearchString) {
                 return;
             }
+            // The page is reset after the duplicate-text check, so only new text restarts paging
+            // from the first page.
+            _model.LastRetrievedPageNumber = 0;
             await _searchTimerSemaphore.WaitAsync();
             try {
                 // Debounce: only the first keystroke in a quiet spell starts a one-shot timer.

@@ -552,10 +552,10 @@ namespace FieldSheet.Pages
                     _model.ResetStatusActions();
                     if (_model.WorkOrder.ResolutionCodeId != null)
                     {
-                        // Find returns null when the code id is not in the cached ResolutionCodes,
-                        // which would throw here.
-                        string resolutionCodeText = DataCache.ResolutionCodes.Find(x => x.Id == _model.WorkOrder.ResolutionCodeId).Code;
-                        string resolutionCodeDescription = DataCache.ResolutionCodes.Find(x => x.Id == _model.WorkOrder.ResolutionCodeId).Description;
+                        // Find returns null when the code id is not in the cached ResolutionCodes;
+                        // the code and description are then left blank.
+                        string resolutionCodeText = DataCache.ResolutionCodes.Find(x => x.Id == _model.WorkOrder.ResolutionCodeId)?.Code;
+                        string resolutionCodeDescription = DataCache.ResolutionCodes.Find(x => x.Id == _model.WorkOrder.ResolutionCodeId)?.Description;
                         _model.ResolutionCodeAndDescription = String.Format("{0} {1} {2}", resolutionCodeText,
                                                                             FieldSheetApp.FieldSeparator,
                                                                             resolutionCodeDescription);
