@@ -460,7 +460,7 @@ namespace FieldSheet.Pages
         {
             // Perform the search.
 
-            string searchStringUppered = searchString.ToUpper ();
+            string searchStringUppered = (searchString ?? string.Empty).ToUpper ();
             // Matching is case-insensitive because both sides are upper-cased. An asset matches on
             // description or code, and results are sorted by description.
             IEnumerable<EquipmentAsset> searchResults;

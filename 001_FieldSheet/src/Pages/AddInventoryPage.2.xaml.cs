@@ -183,8 +183,8 @@ namespace FieldSheet.Pages
         /// </summary>
         private async void SearchInventoryItems(string searchString)
         {
-            // Throws if searchString is null.
-            string searchStringUppered = searchString.ToUpper();
+            // A null searchString, as a cleared search bar reports, counts as empty.
+            string searchStringUppered = (searchString ?? string.Empty).ToUpper();
             var filteredList = (!String.IsNullOrEmpty(searchStringUppered)) ?
                 _model.InventoryItemsForLocation.Where(inventoryItem => inventoryItem.Description.ToUpper().Contains(searchStringUppered) || inventoryItem.Code.ToUpper().Contains(searchStringUppered)).OrderBy(inventoryItem => inventoryItem.Description)
                 : _model.InventoryItemsForLocation.OrderBy(inventoryItem => inventoryItem.Description);

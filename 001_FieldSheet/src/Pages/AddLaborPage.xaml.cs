@@ -428,7 +428,7 @@ namespace FieldSheet.Pages
         {
             // Matching ignores case by upper-casing both sides; an empty search returns every
             // employee.
-            var searchStringUppered = searchString.ToUpper();
+            var searchStringUppered = (searchString ?? string.Empty).ToUpper();
 
             IEnumerable<Droid.GalrotiaMobileWorkOrderService.EmployeeDefaultPayInfo> searchResults;
 

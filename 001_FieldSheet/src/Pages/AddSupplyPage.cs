@@ -370,7 +370,7 @@ namespace FieldSheet.Pages
 
 		private async void vendorsSearchBar_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			string searchStringUppered = e.NewTextValue.ToUpper();
+			string searchStringUppered = (e.NewTextValue ?? string.Empty).ToUpper();
 
 			IEnumerable<Vendor> searchResults;
 
