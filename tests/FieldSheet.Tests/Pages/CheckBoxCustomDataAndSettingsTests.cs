@@ -1,4 +1,7 @@
+extern alias server;
 using Xunit;
+using Store = server::GalrotiaMobileServer.Store;
+using WorkOrderCustomCodeGlobalDTO = server::FieldSheet.Droid.GalrotiaMobileWorkOrderService.WorkOrderCustomCodeGlobalDTO;
 
 namespace FieldSheet.Tests.Pages
 {
@@ -57,6 +60,30 @@ namespace FieldSheet.Tests.Pages
 			Assert.Equal(1, weather.CustomCodeId);
 			// The fields left as they were go with it: the server keeps only what it is sent.
 			Assert.Equal("30 in", Assert.Single(workOrder.CustomDataActivities).StringValue);
+		}
+
+		[Fact]
+		public void CustomCodeIsSentByItsIdAndAFieldClearedOfflineCanBeFilledAgain()
+		{
+			// The third code of the field has the id 7.
+			_phone.Store.CustomCodeGlobals.Add(Store.Specified(new WorkOrderCustomCodeGlobalDTO { Id = 7, CustomFieldName = "WEATHER", Description = "Snow", StringValue = "SNOW" }));
+			Run("tap ic_more_vert_white_24dp.png");
+			Run("answer \"Refresh non-Work Order data\"");
+			Run("row workOrdersListView 24001");
+			Run("pick Weather \"(SNOW) Snow\"");
+			Run("tap \"Save Custom Data\"");
+			int sent = Assert.Single(_phone.Store.FindWorkOrder("24001").CustomDataGlobals).CustomCodeId;
+			Run("network off");
+			Run("pick Weather \"\"");
+			Run("tap \"Save Custom Data\"");
+			Run("answer OK");
+			Run("back");
+			Run("row workOrdersListView 24001");
+			string reopened = Run("show");
+			Run("network on");
+
+			Assert.Equal(7, sent);
+			Assert.Contains("picker \"Weather\": \"\" of [, (DRY) Dry, (RAIN) Rain, (SNOW) Snow]", reopened);
 		}
 
 		[Fact]
