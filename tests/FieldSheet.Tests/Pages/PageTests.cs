@@ -177,6 +177,18 @@ namespace FieldSheet.Tests.Pages
 		}
 
 		[Fact]
+		public void DemandLeftEmptyReadsZero()
+		{
+			_phone.Store.FindWorkOrder("24010").UBServiceInfos[0].ReadServiceMeter.UBMeter.IsCumulativeDemandMeterEnabled = true;
+			Run("refresh workOrdersListView");
+			Run("row workOrdersListView 24010");
+			Run("tap \"Add Meter Read\"");
+			// Focusing the field clears its zero; leaving it empty is a reading of zero.
+			Run("type Demand \"\"");
+			Assert.Contains("entry \"Demand\": \"0.0000\"", Run("show"));
+		}
+
+		[Fact]
 		public void MeterAssignedToANewConnectionReachesTheServer()
 		{
 			Run("row workOrdersListView 24011");
