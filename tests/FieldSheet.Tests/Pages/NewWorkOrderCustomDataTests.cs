@@ -4,8 +4,9 @@ namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
 	/// A new work order on the device whose activity has a required custom field (the seed's
-	/// SIGN_SIZE of SIGN • Sign replacement): the page shows the field, refuses it empty and sends
-	/// its value with the work order, which then has nothing pending.
+	/// SIGN_SIZE of SIGN • Sign replacement): the page shows the field, keeps the activity and its
+	/// value when a change of activity is declined, refuses it empty and sends its value with the
+	/// work order, which then has nothing pending.
 	/// </summary>
 	[Collection("Phone")]
 	public class NewWorkOrderCustomDataTests : IClassFixture<SignedInPhone>
@@ -31,6 +32,14 @@ namespace FieldSheet.Tests.Pages
 			Run("pick activityPicker \"SIGN • Sign replacement\"");
 			Assert.Contains("entry \"Sign size\": \"\"", Run("show"));
 
+			Run("type \"Sign size\" \"30 in\"");
+			Run("pick activityPicker \"POTH • Pothole repair\"");
+			Run("answer No");
+			string kept = Run("show");
+			Assert.Contains("picker activityPicker: \"SIGN • Sign replacement\"", kept);
+			Assert.Contains("entry \"Sign size\": \"30 in\"", kept);
+
+			Run("type \"Sign size\" \"\"");
 			Run("tap Add");
 			Assert.Contains("alert: All required Custom Data fields must have values", Run("show"));
 
