@@ -1,6 +1,6 @@
 // Stand-in for the Galrotia Mobile server: the operations of its WorkOrderService.svc (sign-in,
 // reference data, work-order queries and updates). Entries, attachments, new work orders, assets
-// and utility billing are in WorkOrderServiceHandler.2.cs.
+// and utility billing are in WorkOrderServiceHandler.EntriesAndUB.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
