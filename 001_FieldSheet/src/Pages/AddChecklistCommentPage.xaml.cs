@@ -96,9 +96,9 @@ namespace FieldSheet.Pages {
             var online = await LoggedInAndOnline(minimumSecondsUntilTokenExpiration: 60);
             if (online)
             {
-                var error = await DataCache.ProcessWorkOrderNeedingUploadForChecklistItem(_model.ChecklistItemDeep);
+                var wasUploadSuccessful = await DataCache.ProcessWorkOrderNeedingUploadForChecklistItem(_model.ChecklistItemDeep);
 
-                if (!error)
+                if (!wasUploadSuccessful)
                 {
                     // Reset the comment and status back to the checklist item deep.
                     _model.ChecklistItemDeep.CompletedStatus = _model.ChecklistItemDeep.CompletedStatusFromServer;

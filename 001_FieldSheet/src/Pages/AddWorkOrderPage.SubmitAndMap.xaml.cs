@@ -368,9 +368,9 @@ namespace FieldSheet.Pages
                 // then on.
                 if (basemapInt == -1)
                 {
-                    const int basemapInt2 = 10;
-                    FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.BASEMAP_KEY, basemapInt2);
-                    basemapInt = basemapInt2;
+                    const int defaultBasemapInt = 10;
+                    FieldSheetApp.FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.BASEMAP_KEY, defaultBasemapInt);
+                    basemapInt = defaultBasemapInt;
                 }
 
                 BasemapType basemapType = (BasemapType)basemapInt;
@@ -494,8 +494,8 @@ namespace FieldSheet.Pages
 
             if (geocodeResult != null)
             {
-                var s = geocodeResult.Attributes["Address"].ToString();
-                var addressStreetName = s;
+                var fullAddress = geocodeResult.Attributes["Address"].ToString();
+                var addressStreetName = fullAddress;
 
                 _model.ReverseGeolocatedAddressStreetNumber = geocodeResult.Attributes["AddNum"].ToString();
 
@@ -505,9 +505,9 @@ namespace FieldSheet.Pages
                     // it. For example, Address "123 Main St" with AddNum "123" gives the street
                     // name "Main St". When there is no number, or the address does not start with
                     // it, the whole address is used as the street name.
-                    if (s.StartsWith(_model.ReverseGeolocatedAddressStreetNumber))
+                    if (fullAddress.StartsWith(_model.ReverseGeolocatedAddressStreetNumber))
                     {
-                        addressStreetName = s.Substring(_model.ReverseGeolocatedAddressStreetNumber.Length);
+                        addressStreetName = fullAddress.Substring(_model.ReverseGeolocatedAddressStreetNumber.Length);
                         addressStreetName = addressStreetName.TrimStart();
                     }
                 }

@@ -291,19 +291,19 @@ namespace FieldSheet.Pages
             }
             _previousActivityIndex = picker.SelectedIndex;
 
-            // These hold Ids, not picker indexes; -1 is passed when nothing is selected. Activity
+            // -1 is passed when nothing is selected. Activity
             // Ids are strings and int.Parse throws if one is not numeric.
-            var selectedServicingDepartmentIndex = -1;
+            var selectedServicingDepartmentId = -1;
             var selectedServicingDepartment = _model.ServicingDepartmentIndexToDepartment();
             if (selectedServicingDepartment != null)
             {
-                selectedServicingDepartmentIndex = selectedServicingDepartment.Id;
+                selectedServicingDepartmentId = selectedServicingDepartment.Id;
             }
-            var selectedActivityIndex = -1;
+            var selectedActivityId = -1;
             var selectedActivity = _model.FilteredActivityIndexToActivity();
             if (selectedActivity != null)
             {
-                selectedActivityIndex = int.Parse(selectedActivity.Id);
+                selectedActivityId = int.Parse(selectedActivity.Id);
             }
 
             // Changing Activities may change whether the Assignee is valid IF not using custom UB Assignee Types; ensure the chosen Assignee is valid for the new Activity:
@@ -327,7 +327,7 @@ namespace FieldSheet.Pages
             }
 
             CustomDataUtilities.PopulateCustomData(customDataStackLayout,
-               _model.WorkOrder, selectedServicingDepartmentIndex, selectedActivityIndex,
+               _model.WorkOrder, selectedServicingDepartmentId, selectedActivityId,
                _model, CustomDataFormFieldIsDirtyHandler, true);
         }
         #endregion
@@ -489,7 +489,7 @@ namespace FieldSheet.Pages
         }
 
         /// <summary>
-        /// Show the Zing QR scanner.
+        /// Show the ZXing QR scanner.
         /// </summary>
         /// <returns></returns>
         private async System.Threading.Tasks.Task<object> LaunchZXingScanner()

@@ -61,7 +61,7 @@ namespace FieldSheet.Pages
                     await Navigation.PushAsync(new UBMeterSearchPage(
                         scannedUBAvailableMeterSerialNumber,
                         readOrOther,
-                        (newMeter, readOrOtherParm) => MeterAssignedCallback(newMeter, readOrOtherParm)));
+                        (readOrOtherParm, newMeter) => MeterAssignedCallback(readOrOtherParm, newMeter)));
                     return;
                 }
 

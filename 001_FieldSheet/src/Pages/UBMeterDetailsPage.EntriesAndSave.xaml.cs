@@ -123,10 +123,10 @@ namespace FieldSheet.Pages
         /// </summary>
         public async Task<bool> ValidateOldMeterDemandReadingEntry(string strValue)
         {
-            var newMeter_DecimalPlaces = _model.UBWorkOrderServiceInfo.ReadServiceMeter.UBMeter.DemandDecimals;
-            var newMeter_DemandPositions = _model.UBWorkOrderServiceInfo.ReadServiceMeter.UBMeter.DemandPositions;
+            var oldMeter_DecimalPlaces = _model.UBWorkOrderServiceInfo.ReadServiceMeter.UBMeter.DemandDecimals;
+            var oldMeter_DemandPositions = _model.UBWorkOrderServiceInfo.ReadServiceMeter.UBMeter.DemandPositions;
 
-            return await ValidateDemandMeterReadingEntry(strValue, newMeter_DemandPositions, newMeter_DecimalPlaces);
+            return await ValidateDemandMeterReadingEntry(strValue, oldMeter_DemandPositions, oldMeter_DecimalPlaces);
         }
 
         /// <summary>

@@ -217,9 +217,9 @@ namespace FieldSheet.Pages
                 // Add to the list and refresh.
                 if (_model.LastRetrievedPageNumber > 0)
 				{
-					foreach (var tile in resultsToAppend)
+					foreach (var meter in resultsToAppend)
 					{
-						_model.SearchResults.Add(tile);
+						_model.SearchResults.Add(meter);
 					}
 				}
 				else

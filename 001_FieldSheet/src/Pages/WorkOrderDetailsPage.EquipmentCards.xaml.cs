@@ -272,7 +272,7 @@ namespace FieldSheet.Pages
 			// Closing divider under the last row, matching the divider above each row.
 			if (editMode == EditModeEnum.Editable)
 			{
-				BoxView topBoxViewDivider = new BoxView
+				BoxView bottomBoxViewDivider = new BoxView
 				{
 					HorizontalOptions = new LayoutOptions
 					{
@@ -282,7 +282,7 @@ namespace FieldSheet.Pages
 					Style = (Style)Application.Current.Resources["IxroliaEditModeDividerBoxView"]
 
 				};
-				stackLayout.Children.Add(topBoxViewDivider);
+				stackLayout.Children.Add(bottomBoxViewDivider);
 			}
 
 			customFrame.Content = stackLayout;

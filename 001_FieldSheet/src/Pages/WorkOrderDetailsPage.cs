@@ -160,12 +160,12 @@ namespace FieldSheet.Pages
                 return;
             }
 
-            var workflowCardOriginal = sender as CustomFrame;
+            var customFrame = sender as CustomFrame;
             var eventArgs = e as TappedEventArgs;
             CustomFrame.EditModeEnum editMode = (CustomFrame.EditModeEnum)eventArgs.Parameter;
 
             // The tap asks for the mode the card is already in, so there is nothing to rebuild.
-            if (workflowCardOriginal.EditMode == editMode)
+            if (customFrame.EditMode == editMode)
             {
                 return;
             }
@@ -175,9 +175,9 @@ namespace FieldSheet.Pages
 
             // The card's position in the stack is used to index the model's location list. This
             // assumes both have the same order and count.
-            foreach (CustomFrame workflowCard in inventoryEntriesStackLayout.Children)
+            foreach (CustomFrame customFrameLoop in inventoryEntriesStackLayout.Children)
             {
-                if (workflowCard == workflowCardOriginal)
+                if (customFrameLoop == customFrame)
                 {
                     index = count;
                     break;
@@ -209,9 +209,9 @@ namespace FieldSheet.Pages
 
             // Stops at the first card in edit mode. The one-at-a-time rule means there is never
             // more than one.
-            foreach (CustomFrame workflowCard in inventoryEntriesStackLayout.Children)
+            foreach (CustomFrame customFrameLoop in inventoryEntriesStackLayout.Children)
             {
-                if (workflowCard.EditMode == CustomFrame.EditModeEnum.Enabled)
+                if (customFrameLoop.EditMode == CustomFrame.EditModeEnum.Enabled)
                 {
                     index = count;
                     break;
@@ -296,8 +296,8 @@ namespace FieldSheet.Pages
 
         private async void EditInventoryTapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            var tappedG = sender as Grid;
-            var swipeView = tappedG.Parent as SwipeView;
+            var tappedGrid = sender as Grid;
+            var swipeView = tappedGrid.Parent as SwipeView;
             // A tap that ends a swipe gesture should not also open the editor.
             if (swipeView.IsSwipeInProgress)
             { 

@@ -67,9 +67,9 @@ namespace FieldSheet.Pages
             {
                 // The refresh option is offered only when connectivity tests good at tap time;
                 // otherwise the only way to drop pending edits is to discard them locally.
-                bool ixroliaKeyValid = await NetworkTestUtility.Instance.TestNetworkConnectivity();
+                bool isNetworkAvailable = await NetworkTestUtility.Instance.TestNetworkConnectivity();
 
-                if (ixroliaKeyValid)
+                if (isNetworkAvailable)
                 {
                     menuItems.Add("Refresh from server");
                 }
