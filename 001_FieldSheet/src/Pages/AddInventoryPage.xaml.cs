@@ -187,7 +187,7 @@ namespace FieldSheet.Pages
                 catch (Exception ex)
                 {
                     WriteDiagnosticMessage(String.Format("OnAppearing(): Exception: {0}", ex.ToString()));
-                    string exceptionExtraInfo = exceptionExtraInfo = Formatters.FormatExceptionTree(ex);
+                    string exceptionExtraInfo = Formatters.FormatExceptionTree(ex);
                     string errorMessage = "Error retrieving data";
                     if (!string.IsNullOrWhiteSpace(exceptionExtraInfo))
                     {
@@ -265,7 +265,7 @@ namespace FieldSheet.Pages
             catch (Exception ex)
             {
                 WriteDiagnosticMessage(String.Format("LocationChanged(): Exception: {0}", ex.ToString()));
-                string exceptionExtraInfo = exceptionExtraInfo = Formatters.FormatExceptionTree(ex);
+                string exceptionExtraInfo = Formatters.FormatExceptionTree(ex);
                 string errorMessage = "Error retrieving inventory data";
                 if (!string.IsNullOrWhiteSpace(exceptionExtraInfo))
                 {

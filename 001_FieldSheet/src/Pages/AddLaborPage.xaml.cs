@@ -116,8 +116,7 @@ namespace FieldSheet.Pages
                         {
                             WriteDiagnosticMessage($"{nameof(OnAppearing)}(): Exception: {exception}");
 
-                            string exceptionDetails = String.Empty;
-                            exceptionDetails = exceptionDetails = Ixrolia.Xamarin.Utilities.Formatters.FormatExceptionTree(exception);
+                            string exceptionDetails = Ixrolia.Xamarin.Utilities.Formatters.FormatExceptionTree(exception);
                             string userMessage = $"Error retrieving data";
                             if (!string.IsNullOrWhiteSpace(exceptionDetails))
                             {

@@ -82,7 +82,7 @@ namespace FieldSheet.Pages
 
         private async void MapView_GeoViewTapped(object sender, GeoViewInputEventArgs e)
         {
-            // BUGFIX 97829 - Tapping list item like normal, moving map, and then tapping map which changes
+            // Tapping list item like normal, moving map, and then tapping map which changes
             // screen property but doesn't actually highlights a work order - this resets the list view selected
             // item in the case where the status indicator is not showing (because you have to move the map before
             // the screen property gets set)
@@ -123,7 +123,7 @@ namespace FieldSheet.Pages
                 // breaks after one pass.
                 foreach (var identifyGraphicsOverlayResult in results)
                 {
-                    var selectedItem = (Esri.ArcGISRuntime.UI.Graphic)identifyGraphicsOverlayResult.Graphics.First();
+                    var selectedItem = identifyGraphicsOverlayResult.Graphics.First();
                     var selectedItemMapPoint = (MapPoint)selectedItem.Geometry;
                     // A tap on a different point restarts cycling at -1, so the next step selects
                     // index 0.
@@ -258,12 +258,12 @@ namespace FieldSheet.Pages
 
         private void mapLayersFAB_Tapped(object sender, System.EventArgs e)
         {
-            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, 100);
+            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, _mapLayersMenuAnimationTimeMilliSeconds);
         }
 
         private void MapLayersMenuOverlayBackground_Tapped(object sender, System.EventArgs e)
         {
-            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, 100);
+            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, _mapLayersMenuAnimationTimeMilliSeconds);
         }
 
         /// <summary>
@@ -319,19 +319,19 @@ namespace FieldSheet.Pages
         {
             SetBasemap(BasemapType.StreetsVector);
             // Picking a layer also closes the layers menu.
-            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, 100);
+            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, _mapLayersMenuAnimationTimeMilliSeconds);
         }
 
         private void SatelliteMapLayer_Tapped(object sender, System.EventArgs e)
         {
             SetBasemap(BasemapType.ImageryWithLabelsVector);
-            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, 100);
+            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, _mapLayersMenuAnimationTimeMilliSeconds);
         }
 
         private void TerrainMapLayer_Tapped(object sender, System.EventArgs e)
         {
             SetBasemap(BasemapType.TopographicVector);
-            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, 100);
+            ToggleBottomMenu(MapLayersMenuContentView, MapLayersMenuOverlayBackgroundContentView, _mapLayersMenuHeight, _mapLayersMenuAnimationTimeMilliSeconds);
         }
 
         private async void searchIcon_Tapped(object sender, System.EventArgs e)

@@ -133,10 +133,10 @@ namespace FieldSheet.Pages
                 return;
 
             DateTime startingDateTime = DateTime.MinValue;
-            // int.MinValue means no starting-day filter, so startingDateTime stays at
-            // DateTime.MinValue. For example, an offset of -7 gives the date and time seven days
-            // before now.
-            if (DataCache.HomeViewModel.FilterCriteria.StartingDayOffset != int.MinValue)
+            // The default offset (int.MinValue) means no starting-day filter, so startingDateTime
+            // stays at DateTime.MinValue. For example, an offset of -7 gives the date and time
+            // seven days before now.
+            if (DataCache.HomeViewModel.FilterCriteria.StartingDayOffset != FilterCriteria.DEFAULT_STARTING_DAY_OFFSET)
                 startingDateTime = DateTime.Now.AddDays(DataCache.HomeViewModel.FilterCriteria.StartingDayOffset);
 
             _workOrdersQueryErrorMessage = "";
@@ -388,7 +388,7 @@ namespace FieldSheet.Pages
 
             DataCache.HomeViewModel.PopulateWorkOrders(DataCache.HomeViewModel.WorkOrders);
 
-            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, 100);
+            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, _sortByMenuAnimationTimeMilliSeconds);
         }
 
         void SortByMenu_ScheduledStartDate_Tapped(Object sender, EventArgs e)
@@ -418,12 +418,12 @@ namespace FieldSheet.Pages
 
         void sortByMenuOverlayBackground_Tapped(Object sender, EventArgs e)
         {
-            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, 100);
+            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, _sortByMenuAnimationTimeMilliSeconds);
         }
 
         void sortByFieldLink_Tapped(Object sender, EventArgs e)
         {
-            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, 100);
+            ToggleBottomMenu(SortByMenuContentView, SortByMenuOverlayBackgroundContentView, _sortByMenuHeight, _sortByMenuAnimationTimeMilliSeconds);
         }
 
         void sortByDirectionLink_Tapped(Object sender, EventArgs e)
@@ -541,7 +541,7 @@ namespace FieldSheet.Pages
 
                 // Only the list for the selected tab is plotted: tab 0 is regular work orders, and
                 // any other tab is emergency ones.
-                ObservableCollection<WorkOrder> workOrders = (DataCache.HomeViewModel.SelectedTab == 0 ? DataCache.HomeViewModel.WorkOrders : DataCache.HomeViewModel.EmergencyWorkOrders);
+                ObservableCollection<WorkOrder> workOrders = (DataCache.HomeViewModel.SelectedTab == HomeViewModel.TabEnum.All ? DataCache.HomeViewModel.WorkOrders : DataCache.HomeViewModel.EmergencyWorkOrders);
                 if (workOrders == null)
                     workOrders = new ObservableCollection<WorkOrder>();
 

@@ -227,7 +227,7 @@ namespace FieldSheet.Pages
                         bool keepWaiting = true;
                         bool timedOutWaitingForAuthenticationResults = false;
 
-                        if (_model.LoginAttemptPollCounter++ >= 15)
+                        if (_model.LoginAttemptPollCounter++ >= LoginViewModel.MaxSecondsToWaitForLoginToComplete)
                         {
                             WriteDiagnosticMessage($"DealWithPreviousLoginAttempt(): waiting loop. max polls reached");
                             timedOutWaitingForAuthenticationResults = true;

@@ -33,7 +33,7 @@ namespace FieldSheet.Pages
                 int maxWorkOrdersToRetrieveValue = FieldSheetApp.FieldSheetSettings.GetSettingIntValue(Services.FieldSheetSettingsKeys.MAX_SEARCH_ROWS_TO_RETRIEVE_KEY);
                 // A stored value outside 10 to 300 is replaced by the default, so the slider never
                 // starts out of range.
-                if (maxWorkOrdersToRetrieveValue < 10 || maxWorkOrdersToRetrieveValue > 300)
+                if (maxWorkOrdersToRetrieveValue < ViewModels.SettingsViewModel.WORK_ORDERS_TO_RETRIEVE_LOWER_LIMIT || maxWorkOrdersToRetrieveValue > ViewModels.SettingsViewModel.WORK_ORDERS_TO_RETRIEVE_UPPER_LIMIT)
                 {
                     maxWorkOrdersToRetrieveValue = Services.FieldSheetSettingsKeys.MAX_SEARCH_ROWS_TO_RETRIEVE_DEFAULT;
                 }

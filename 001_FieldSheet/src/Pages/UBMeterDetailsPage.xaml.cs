@@ -55,10 +55,10 @@ namespace FieldSheet.Pages
 
         private async void assignOrEditMeter_Tapped(object sender, EventArgs e)
         {
-            StackLayout label = sender as StackLayout;
+            StackLayout tappedStackLayout = sender as StackLayout;
             // This assumes each tappable StackLayout has exactly one TapGestureRecognizer. Its
             // StyleId, not the sender, tells which meter and which action was tapped.
-            TapGestureRecognizer tapGestureRecognizer = (TapGestureRecognizer)label.GestureRecognizers[0];
+            TapGestureRecognizer tapGestureRecognizer = (TapGestureRecognizer)tappedStackLayout.GestureRecognizers[0];
             string serialNumber = "";
             // An unrecognised StyleId falls through with Read and an empty serial number.
             UBWorkOrderServiceMeter.ReadOrOtherEnum readOrOther = UBWorkOrderServiceMeter.ReadOrOtherEnum.Read;
@@ -84,9 +84,9 @@ namespace FieldSheet.Pages
 
             // The search page is opened with the current serial number, or "" when none is
             // assigned. The callback writes the chosen meter back into this page's model.
-            await Navigation.PushAsync(new UBMeterSearchPage(serialNumber, readOrOther, async (newMeter, readOrOtherParm) =>
+            await Navigation.PushAsync(new UBMeterSearchPage(serialNumber, readOrOther, async (readOrOtherParm, newMeter) =>
              {
-                 return await MeterAssignedCallback(newMeter, readOrOtherParm);
+                 return await MeterAssignedCallback(readOrOtherParm, newMeter);
              }));
         }
 
@@ -117,8 +117,8 @@ namespace FieldSheet.Pages
 
         private async void removeMeter_Tapped(object sender, EventArgs e)
         {
-            StackLayout label = sender as StackLayout;
-            TapGestureRecognizer tapGestureRecognizer = (TapGestureRecognizer)label.GestureRecognizers[0];
+            StackLayout tappedStackLayout = sender as StackLayout;
+            TapGestureRecognizer tapGestureRecognizer = (TapGestureRecognizer)tappedStackLayout.GestureRecognizers[0];
             UBWorkOrderServiceMeter.ReadOrOtherEnum readOrOther = UBWorkOrderServiceMeter.ReadOrOtherEnum.Read;
             switch (tapGestureRecognizer.StyleId)
             {
@@ -156,21 +156,21 @@ namespace FieldSheet.Pages
             }
 
             var cameraPermissionStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Camera);
-            var writeStoragePermissionStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Photos);
+            var photosPermissionStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Photos);
             // The user is prompted only when a permission is missing. Both are requested in one
             // call, and the statuses are re-read from the result.
             if (cameraPermissionStatus != PermissionStatus.Granted
-                || writeStoragePermissionStatus != PermissionStatus.Granted)
+                || photosPermissionStatus != PermissionStatus.Granted)
             {
                 var permissionStatuses = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Camera, Permission.Photos);
                 cameraPermissionStatus = permissionStatuses[Permission.Camera];
-                writeStoragePermissionStatus = permissionStatuses[Permission.Photos];
+                photosPermissionStatus = permissionStatuses[Permission.Photos];
             }
 
             // The check runs again after the request, so a denial at the prompt still returns
             // false.
             if (cameraPermissionStatus != PermissionStatus.Granted
-                || writeStoragePermissionStatus != PermissionStatus.Granted)
+                || photosPermissionStatus != PermissionStatus.Granted)
             {
                 return false;
             }
@@ -361,7 +361,7 @@ namespace FieldSheet.Pages
             }
             else
             {
-                ((CustomDatePicker)existingReadMeterDatePicker).Focus();
+                existingReadMeterDatePicker.Focus();
             }   
         }
         private void otherMeterDatePicker_Tapped(object sender, EventArgs e)
@@ -372,13 +372,13 @@ namespace FieldSheet.Pages
             }
             else
             {
-                ((CustomDatePicker)existingOtherMeterDatePicker).Focus();
+                existingOtherMeterDatePicker.Focus();
             } 
         }
 
         private void newReadMeterDatePicker_Tapped(object sender, EventArgs args)
         {
-            ((CustomDatePicker)newReadMeterDatePicker).Focus();
+            newReadMeterDatePicker.Focus();
         }
 
         private async void readingEntry_Unfocused(CustomEntry entry, EventArgs e)
@@ -409,7 +409,7 @@ namespace FieldSheet.Pages
             // On failure, focus returns to the entry so the user must correct it before moving on.
             if (!valid)
             {
-                ((Entry)entry).Focus();
+                entry.Focus();
             }
             else
             {
@@ -427,7 +427,7 @@ namespace FieldSheet.Pages
             bool valid = await ValidateMeterReadingEntry(entry, positions);
             if (!valid)
             {
-                ((Entry)entry).Focus();
+                entry.Focus();
             }
             else
             {
@@ -476,7 +476,7 @@ namespace FieldSheet.Pages
                 await DisplayAlert("", string.Format("Reading exceeds max dials for this meter: {0}.", positions), "OK");
                 return false;
             }
-            if (Convert.ToInt32(meterReading) > Int32.MaxValue)
+            if (meterReading > Int32.MaxValue)
             {
                 await DisplayAlert("", "Reading exceeds max system precision", "OK");
                 return false;

@@ -183,7 +183,6 @@ namespace FieldSheet.Pages
                 if (stackLayout.Children.Count != 1)
                 {
                     BoxView boxView = stackLayout.Children[0] as BoxView;
-                    Image thumbnailImage = stackLayout.Children[1] as Image;
                     boxView.Color = Color.Transparent;
                 }
             }
