@@ -13,7 +13,7 @@ using Store = server::GalrotiaMobileServer.Store;
 namespace FieldSheet.Tests.Auth
 {
 	/// <summary>
-	/// The implicit-flow sign-in (job 3) as the app's authenticator drives it against the server
+	/// The implicit-flow sign-in as the app's authenticator drives it against the server
 	/// stand-in: the authorize URL it builds, with the configuration's extra parameters, signs in
 	/// the user they name and comes back with the tokens the app keeps.
 	/// </summary>

@@ -8,9 +8,9 @@ using GalrotiaServer = server::GalrotiaMobileServer.GalrotiaServer;
 namespace FieldSheet.Tests.Auth
 {
 	/// <summary>
-	/// IxroliaID sign-in (job 3) and logout (job 4) on the device against a 2020.4 server: the
+	/// IxroliaID sign-in and logout on the device against a 2020.4 server: the
 	/// device's browser follows the provider's pages and hands the redirects back to the app. The
-	/// sign-in registers the phone for push messages, which the app shows (job 38).
+	/// sign-in registers the phone for push messages, which the app shows.
 	/// </summary>
 	[Collection("Phone")]
 	public class IxroliaIdOnDeviceTests : IClassFixture<IxroliaIdOnDeviceTests.SignedInThroughIxroliaId>

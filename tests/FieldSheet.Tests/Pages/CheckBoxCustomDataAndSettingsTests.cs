@@ -6,9 +6,8 @@ using WorkOrderCustomCodeGlobalDTO = server::FieldSheet.Droid.GalrotiaMobileWork
 namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
-	/// Jobs on the device signed in to a 2018.2 server: a checklist item's check box (job 27 before
-	/// 2019.1), a work order's custom data saved from its details page (job 19) and the app's
-	/// settings (job 36).
+	/// On the device signed in to a 2018.2 server: a checklist item's check box (servers before
+	/// 2019.1), a work order's custom data saved from its details page and the app's settings.
 	/// </summary>
 	[Collection("Phone")]
 	public class CheckBoxCustomDataAndSettingsTests : IClassFixture<SignedInPhone>

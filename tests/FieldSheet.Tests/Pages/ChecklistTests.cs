@@ -6,7 +6,7 @@ namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
 	/// A work order's checklist on the device signed in to a 2019.1 server, where each item has
-	/// Pass, Fail and N/A (job 27) and a comment (job 28).
+	/// Pass, Fail and N/A and a comment.
 	/// </summary>
 	[Collection("Phone")]
 	public class ChecklistTests : IClassFixture<ChecklistTests.SignedInTo2019>

@@ -7,9 +7,9 @@ using StoredAttachment = server::GalrotiaMobileServer.StoredAttachment;
 namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
-	/// Jobs on the device signed in to a 2018.2 server: a deep link to create a work order for an
-	/// asset (job 15), reassigning a work order and assigning it to oneself (jobs 17, 18), viewing
-	/// and deleting a photo (job 26), and a utility-billing order's comments and note (jobs 34, 35).
+	/// On the device signed in to a 2018.2 server: a deep link to create a work order for an asset,
+	/// reassigning a work order and assigning it to oneself, viewing and deleting a photo, and a
+	/// utility-billing order's comments and note.
 	/// </summary>
 	[Collection("Phone")]
 	public class DeepLinkAssigneePhotoAndUBTextTests : IClassFixture<SignedInPhone>

@@ -5,8 +5,8 @@ using Xunit;
 namespace FieldSheet.Tests.Pages
 {
 	/// <summary>
-	/// Jobs on the device after an IxroliaID sign-in to a 2020.4 server: adding equipment usage
-	/// (job 22), the asset scan on a new work order (job 14) and the diagnostics page (job 37) with
+	/// On the device after an IxroliaID sign-in to a 2020.4 server: adding equipment usage, the
+	/// asset scan on a new work order and the diagnostics page with
 	/// the app's version on the Settings page on the way.
 	/// </summary>
 	[Collection("Phone")]
