@@ -74,8 +74,8 @@ namespace Ixrolia.Xamarin.Pages
 
         void CrashTheApp()
         {
-            var t = (List<string>)null;
-            var x = t.FirstOrDefault().Length;
+            var nullList = (List<string>)null;
+            var length = nullList.FirstOrDefault().Length;
         }
 
         async void urlEntry_Unfocused(object sender, EventArgs args)
@@ -144,8 +144,8 @@ namespace Ixrolia.Xamarin.Pages
                 {
                     try
                     {
-                        var output = await Services.ServerInfoService.Instance().GetGalrotiaMobileVersion(_model.Url);
-                        _model.GalrotiaMobileBuildNumber = output.RawText;
+                        var serverVersion = await Services.ServerInfoService.Instance().GetGalrotiaMobileVersion(_model.Url);
+                        _model.GalrotiaMobileBuildNumber = serverVersion.RawText;
                     }
                     catch (Exception ex)
                     {
@@ -290,7 +290,7 @@ namespace Ixrolia.Xamarin.Pages
             cancelGrid.Children.Add (textInstructions, 0, 0);
 
             // cancel bar: cancel button
-            var button = new StackLayout // cancelbutton
+            var cancelButton = new StackLayout
             {
                 Spacing = 0,
                 Orientation = StackOrientation.Horizontal,
@@ -299,18 +299,18 @@ namespace Ixrolia.Xamarin.Pages
                 HorizontalOptions = new LayoutOptions() { Alignment = LayoutAlignment.End, Expands = true },
                 Style = (Style) global::Xamarin.Forms.Application.Current.Resources["IxroliaTapAreaStackLayout"]
             };
-            var label = new Label
+            var cancelButtonText = new Label
             {
-                Text = "CANCEL", // cancelbuttontext
+                Text = "CANCEL",
                 LineBreakMode = LineBreakMode.NoWrap,
                 Style = (Style)global::Xamarin.Forms.Application.Current.Resources["IxroliaLesserNavigationLink"],
                 VerticalOptions = new LayoutOptions { Alignment = LayoutAlignment.Center, Expands = true },
                 HorizontalOptions = new LayoutOptions { Alignment = LayoutAlignment.Fill, Expands = true }
             };
-            button.Children.Add(label);
-            cancelGrid.Children.Add(button, 1, 0);
-            var buttonTapped = new TapGestureRecognizer();
-            buttonTapped.Tapped += async (object sender, EventArgs e) =>
+            cancelButton.Children.Add(cancelButtonText);
+            cancelGrid.Children.Add(cancelButton, 1, 0);
+            var cancelTapGestureRecognizer = new TapGestureRecognizer();
+            cancelTapGestureRecognizer.Tapped += async (object sender, EventArgs e) =>
             {
                 // Cancelling the scanner is the other way out of it. It must also release the lock
                 // taken in QR_Tapped, or every later Save, Cancel or Scan tap would be ignored.
@@ -319,7 +319,7 @@ namespace Ixrolia.Xamarin.Pages
                 await this.Navigation.PopModalAsync();
                 return;
             };
-            button.GestureRecognizers.Add(buttonTapped);
+            cancelButton.GestureRecognizers.Add(cancelTapGestureRecognizer);
             overlay.Children.Add(cancelGrid);
 
             var options = new ZXing.Mobile.MobileBarcodeScanningOptions
