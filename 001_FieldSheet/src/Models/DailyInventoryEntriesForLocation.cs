@@ -26,14 +26,14 @@ namespace FieldSheet.Models
         {
             get
             {
-                double quality = 0;
+                double quantity = 0;
 
                 foreach (var inventoryEntry in this.InventoryEntries)
                 {
-                    quality += inventoryEntry.Quantity;
+                    quantity += inventoryEntry.Quantity;
                 }
 
-                return quality;
+                return quantity;
             }
         }
 

@@ -1711,9 +1711,9 @@ namespace FieldSheet.Services
                                         // resolution code. For example, an activity with 3 codes
                                         // gives 3 rows, each carrying that activity's
                                         // RequireResolution flag.
-                                        foreach (ResolutionBaseDTO entry2 in entry.ResolutionCodes)
+                                        foreach (ResolutionBaseDTO resolutionCode in entry.ResolutionCodes)
                                         {
-                                            activityResolutionCodeAssociations.Add(new ActivityResolutionCodeAssociation(entry.ActivityId, entry2.Id, entry2.DefaultMessage, entry.RequireResolution));
+                                            activityResolutionCodeAssociations.Add(new ActivityResolutionCodeAssociation(entry.ActivityId, resolutionCode.Id, resolutionCode.DefaultMessage, entry.RequireResolution));
                                         }
                                     }
                                     DbManager.SaveActivityResolutionCodeAssociations(activityResolutionCodeAssociations);
@@ -2533,13 +2533,13 @@ namespace FieldSheet.Services
             bool updateOK = false;
             try
             {
-                var task1 = await WorkOrderProvider.UpdateUBWorkOrder(localWorkOrder);
-                providerErrorMessage = task1.Item1;
-                ubWorkOrderCompletionErrors = task1.Item2;
+                var updateResult = await WorkOrderProvider.UpdateUBWorkOrder(localWorkOrder);
+                providerErrorMessage = updateResult.Item1;
+                ubWorkOrderCompletionErrors = updateResult.Item2;
 
                 // A non-empty message from the provider means failure, even though no exception
                 // was thrown.
-                if (!string.IsNullOrEmpty(task1.Item1))
+                if (!string.IsNullOrEmpty(updateResult.Item1))
                 {
                     updateOK = false;
                 }
@@ -2814,12 +2814,12 @@ namespace FieldSheet.Services
             {
                 WriteDiagnosticMessage($"ProcessWorkOrderNeedingUploadForAttachment(): uploading new attachment for work order {photoAttachment.WorkOrder.Number}");
                 string providerErrorMessage = "";
-                bool wasPhotoDeletedFromServer = false;
+                bool wasPhotoUploaded = false;
                 try
                 {
                     // Contents must be valid base64. Otherwise Convert.FromBase64String throws
                     // FormatException, which is recorded as an upload error.
-                    wasPhotoDeletedFromServer = await WorkOrderProvider.AddAttachment(photoAttachment.WorkOrder.GalrotiaId.ToString(), photoAttachment.Filename, System.Convert.FromBase64String(photoAttachment.Contents));
+                    wasPhotoUploaded = await WorkOrderProvider.AddAttachment(photoAttachment.WorkOrder.GalrotiaId.ToString(), photoAttachment.Filename, System.Convert.FromBase64String(photoAttachment.Contents));
                 }
                 catch (Exception e1)
                 {
@@ -2827,7 +2827,7 @@ namespace FieldSheet.Services
                     providerErrorMessage = Formatters.FormatExceptionTree(e1);
                 }
 
-                if (wasPhotoDeletedFromServer)
+                if (wasPhotoUploaded)
                 {
                     photoAttachment.IsSavedToServer = true;
                     DbManager.Update(photoAttachment);
@@ -3673,9 +3673,9 @@ namespace FieldSheet.Services
             string strWorkOrderNumber = "";
             try
             {
-                Tuple<string, string> task1 = await WorkOrderProvider.AddWorkOrder(localWorkOrder);
-                strErrorMessage = task1.Item1;
-                strWorkOrderNumber = task1.Item2;
+                Tuple<string, string> addResult = await WorkOrderProvider.AddWorkOrder(localWorkOrder);
+                strErrorMessage = addResult.Item1;
+                strWorkOrderNumber = addResult.Item2;
             }
             catch (Exception e1)
             {

@@ -582,16 +582,16 @@ namespace FieldSheet.Services
 					workOrderCustomActivityDataDTOList.Add(customDataActivity.ToDTO());
 				}
 
-				var wordOrderCustomGlobalDataDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataGlobalDTO>();
+				var workOrderCustomGlobalDataDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataGlobalDTO>();
 				foreach (var customDataGlobal in workOrder.CustomDataGlobals)
 				{
-					wordOrderCustomGlobalDataDTOList.Add(customDataGlobal.ToDTO());
+					workOrderCustomGlobalDataDTOList.Add(customDataGlobal.ToDTO());
 				}
 
-				var wordOrderCustomServiceDeptDataDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataServicingDepartmentDTO>();
+				var workOrderCustomServiceDeptDataDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataServicingDepartmentDTO>();
 				foreach (var customDataServDept in workOrder.CustomDataServicingDepartments)
 				{
-					wordOrderCustomServiceDeptDataDTOList.Add(customDataServDept.ToDTO());
+					workOrderCustomServiceDeptDataDTOList.Add(customDataServDept.ToDTO());
 				}
 
 				if (!FieldSheet.Utilities.AssigneeSearchUtilities.AssigneeSearchIsEnabled())
@@ -622,8 +622,8 @@ namespace FieldSheet.Services
 						workOrder.Tasks[0].TaskAsset != null ? workOrder.Tasks[0].TaskAsset.GalrotiaAssetId : -1, true,
 						workOrder.UBReasonCode, workOrder.AddressStreetNumber, workOrder.AddressStreetName, workOrder.AddressUnitApartmentNumber,
 						workOrder.AddressCity, workOrder.AddressState, workOrder.AddressZip, workOrder.Latitude, true, workOrder.Longitude, true,
-						contactDTOList.ToArray(), workOrderCustomActivityDataDTOList.ToArray(), wordOrderCustomGlobalDataDTOList.ToArray(),
-						wordOrderCustomServiceDeptDataDTOList.ToArray()
+						contactDTOList.ToArray(), workOrderCustomActivityDataDTOList.ToArray(), workOrderCustomGlobalDataDTOList.ToArray(),
+						workOrderCustomServiceDeptDataDTOList.ToArray()
 					);
 				}
 				else
@@ -652,8 +652,8 @@ namespace FieldSheet.Services
 						workOrder.Tasks[0].TaskAsset != null ? workOrder.Tasks[0].TaskAsset.GalrotiaAssetId : -1, true,
 						workOrder.UBReasonCode, workOrder.AddressStreetNumber, workOrder.AddressStreetName, workOrder.AddressUnitApartmentNumber,
 						workOrder.AddressCity, workOrder.AddressState, workOrder.AddressZip, workOrder.Latitude, true, workOrder.Longitude, true,
-						contactDTOList.ToArray(), workOrderCustomActivityDataDTOList.ToArray(), wordOrderCustomGlobalDataDTOList.ToArray(),
-						wordOrderCustomServiceDeptDataDTOList.ToArray(), workOrder.AssigneeSyncTracker.AssigneeType, workOrder.AssignedEmployeeId.HasValue ? workOrder.AssignedEmployeeId.ToString() : "", workOrder.AssignedCrewId.HasValue ? workOrder.AssignedCrewId.ToString() : "",
+						contactDTOList.ToArray(), workOrderCustomActivityDataDTOList.ToArray(), workOrderCustomGlobalDataDTOList.ToArray(),
+						workOrderCustomServiceDeptDataDTOList.ToArray(), workOrder.AssigneeSyncTracker.AssigneeType, workOrder.AssignedEmployeeId.HasValue ? workOrder.AssignedEmployeeId.ToString() : "", workOrder.AssignedCrewId.HasValue ? workOrder.AssignedCrewId.ToString() : "",
 						workOrder.AssignedVendorId.HasValue ? workOrder.AssignedVendorId.ToString() : "", workOrder.AssignedUBTechId.HasValue ? workOrder.AssignedUBTechId.ToString() : "", workOrder.CustomAssigneeId.HasValue ? workOrder.CustomAssigneeId.ToString() : ""
 					);
 				}
@@ -1506,21 +1506,21 @@ namespace FieldSheet.Services
 				workOrderCustomDataActivitiesDTOList.Add(customDataActivity.ToDTO());
 			}
 
-			var wordOrderCustomDataGlobalsDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataGlobalDTO>();
+			var workOrderCustomDataGlobalsDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataGlobalDTO>();
 			foreach (var customDataGlobal in workOrder.CustomDataGlobals.Where(cd => !cd.IsMarkedForDelete))
 			{
-				wordOrderCustomDataGlobalsDTOList.Add(customDataGlobal.ToDTO());
+				workOrderCustomDataGlobalsDTOList.Add(customDataGlobal.ToDTO());
 			}
 
-			var wordOrderCustomDataServicingDepartmentsDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataServicingDepartmentDTO>();
+			var workOrderCustomDataServicingDepartmentsDTOList = new List<GalrotiaMobileWorkOrderService.WorkOrderCustomDataServicingDepartmentDTO>();
 			foreach (var customDataServicingDepartment in workOrder.CustomDataServicingDepartments.Where(cd => !cd.IsMarkedForDelete))
 			{
-				wordOrderCustomDataServicingDepartmentsDTOList.Add(customDataServicingDepartment.ToDTO());
+				workOrderCustomDataServicingDepartmentsDTOList.Add(customDataServicingDepartment.ToDTO());
 			}
 
 			workOrderService.UpdateCustomDataAsync(WorkOrderProvider.Username, WorkOrderProvider.Password,
-				workOrder.GalrotiaId, true, workOrderCustomDataActivitiesDTOList.ToArray(), wordOrderCustomDataGlobalsDTOList.ToArray(),
-				wordOrderCustomDataServicingDepartmentsDTOList.ToArray());
+				workOrder.GalrotiaId, true, workOrderCustomDataActivitiesDTOList.ToArray(), workOrderCustomDataGlobalsDTOList.ToArray(),
+				workOrderCustomDataServicingDepartmentsDTOList.ToArray());
 
 			return tcs.Task;
 		}

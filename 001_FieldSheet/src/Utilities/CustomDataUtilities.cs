@@ -164,22 +164,22 @@ namespace FieldSheet.Utilities
 			// Organize custom data forms by category
 			var workOrderCustomFieldsByGroup = new Dictionary<int, List<WorkOrderCustomFieldBase>>();
 
-			foreach (var customDataFieldForms in customDataForTaskDepartment)
+			foreach (var customField in customDataForTaskDepartment)
 			{
-				if (!workOrderCustomFieldsByGroup.ContainsKey(customDataFieldForms.WorkOrderCustomFieldGroupId))
+				if (!workOrderCustomFieldsByGroup.ContainsKey(customField.WorkOrderCustomFieldGroupId))
 				{
 					// A field whose group Id is not among the cached groups or the generic group
 					// is silently left off the form.
-					if (!customDataFieldGroupByPrimaryKey.ContainsKey(customDataFieldForms.WorkOrderCustomFieldGroupId))
+					if (!customDataFieldGroupByPrimaryKey.ContainsKey(customField.WorkOrderCustomFieldGroupId))
 					{
 						continue;
 					}
 
-					workOrderCustomFieldsByGroup.Add(customDataFieldForms.WorkOrderCustomFieldGroupId, new List<WorkOrderCustomFieldBase>());
+					workOrderCustomFieldsByGroup.Add(customField.WorkOrderCustomFieldGroupId, new List<WorkOrderCustomFieldBase>());
 				}
 
-				var customDataFieldForm = workOrderCustomFieldsByGroup[customDataFieldForms.WorkOrderCustomFieldGroupId];
-				customDataFieldForm.Add(customDataFieldForms);
+				var fieldsInGroup = workOrderCustomFieldsByGroup[customField.WorkOrderCustomFieldGroupId];
+				fieldsInGroup.Add(customField);
 
 			}
 			// Sort the custom data forms within each category (group)
@@ -197,9 +197,9 @@ namespace FieldSheet.Utilities
 			// Get a list of custom data groups
 			var customDataFieldGroups = new List<WorkOrderCustomFieldGroup>();
 
-			foreach (var workOrderCustomFieldGroup in workOrderCustomFieldsByGroup.Keys)
+			foreach (var groupId in workOrderCustomFieldsByGroup.Keys)
 			{
-				customDataFieldGroups.Add(customDataFieldGroupByPrimaryKey[workOrderCustomFieldGroup]);
+				customDataFieldGroups.Add(customDataFieldGroupByPrimaryKey[groupId]);
 			}
 
 			// Groups are ordered by Priority, then Name. The generic group has Priority

@@ -466,18 +466,18 @@ namespace FieldSheet.ViewModels
         public void PopulateDepartments(Dictionary<string, string> departmentNamesByCode)
         {
             var allDeptsWithRates = new List<FieldSheet.Droid.GalrotiaMobileWorkOrderService.Department>();
-            foreach (var assetClass in AssetClassesByDeparmentCode.Keys)
+            foreach (var departmentCode in AssetClassesByDeparmentCode.Keys)
             {
                 var name = "";
                 // A department code that has no name in the lookup is still listed, under the name
                 // "Unknown".
-                if (!departmentNamesByCode.TryGetValue(assetClass, out name))
+                if (!departmentNamesByCode.TryGetValue(departmentCode, out name))
                 {
                     name = "Unknown";
                 }
                 var department = new FieldSheet.Droid.GalrotiaMobileWorkOrderService.Department()
                 {
-                    Code = assetClass,
+                    Code = departmentCode,
                     Name = name
                 };
                 allDeptsWithRates.Add(department);
@@ -680,8 +680,8 @@ namespace FieldSheet.ViewModels
             }
 
             var activitySpecificRates = new List<FieldSheet.Droid.GalrotiaMobileWorkOrderService.Rate>();
-            var workOrderKey = MakeActivitySpecificEquipmentRateKey(departmentCode, Task.ActivityCode);
-            if (_ratesByDepartmentAndActivity.TryGetValue(workOrderKey, out activitySpecificRates))
+            var activityRateKey = MakeActivitySpecificEquipmentRateKey(departmentCode, Task.ActivityCode);
+            if (_ratesByDepartmentAndActivity.TryGetValue(activityRateKey, out activitySpecificRates))
             {
                 filteredRates.AddRange(activitySpecificRates);
             }

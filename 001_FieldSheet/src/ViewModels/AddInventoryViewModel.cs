@@ -210,13 +210,13 @@ namespace FieldSheet.ViewModels
 			InventoryItemsForLocation.Clear();
 			// With no location picked, the location code is an empty string. The task's WorkOrder
 			// must not be null.
-			IEnumerable<InventoryItem> inventryItemsForLocationAndServDepartment = await WorkOrderProvider.
+			IEnumerable<InventoryItem> inventoryItemsForLocationAndDepartment = await WorkOrderProvider.
 				GetInventoryItemsByLocationAndServicingDepartment(LocationNamesIndexToCode(), Task.WorkOrder.ServicingDepartmentCode);
 
 			List<InventoryItem> itemsForLocation = new List<InventoryItem>();
-			foreach (InventoryItem inventoryItemsForLocation in inventryItemsForLocationAndServDepartment)
+			foreach (InventoryItem inventoryItem in inventoryItemsForLocationAndDepartment)
 			{
-				itemsForLocation.Add(inventoryItemsForLocation);
+				itemsForLocation.Add(inventoryItem);
 			}
 			InventoryItemsForLocation = itemsForLocation;
 

@@ -241,9 +241,8 @@ namespace FieldSheet.ViewModels
             List<Activity> activities = new List<Activity>();
             string workOrderTypeCode = WorkOrderTypeIndexToCode();
             string servicingDepartmentCode = ServicingDepartmentIndexToCode();
-            // Despite its name, this holds the department Id, not the code. It is 0 when no
-            // requesting department is selected.
-            int requestingDepartmentCode = RequestingDepartmentIndexToDepartmentId();
+            // 0 when no requesting department is selected.
+            int requestingDepartmentId = RequestingDepartmentIndexToDepartmentId();
             bool doFilterByDept = DataCache.WorkOrderSettings.RestrictActivitiesByRequestingDepartment;
 
             //
@@ -282,7 +281,7 @@ namespace FieldSheet.ViewModels
                 // department, only Id 0 can match.
                 activities = activities.Where(x =>
                     DataCache.ActivityRequestingDepartments.Any(y =>
-                        y.ActivityId == x.Id && y.DepartmentId == requestingDepartmentCode.ToString()) ||
+                        y.ActivityId == x.Id && y.DepartmentId == requestingDepartmentId.ToString()) ||
                     x.IsUtilityBilling == true).ToList();
             }
 

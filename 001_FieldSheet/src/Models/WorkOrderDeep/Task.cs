@@ -197,17 +197,17 @@ namespace FieldSheet.Models.WorkOrderDeep {
                 checklistItem.MobileAppErrorCount = 0;
                 checklistItem.LastMobileAppError = string.Empty;
             }
-            foreach (EquipmentEntry checklistItem in this.EquipmentEntries) {
-                checklistItem.MobileAppErrorCount = 0;
-                checklistItem.LastMobileAppError = string.Empty;
+            foreach (EquipmentEntry equipmentEntry in this.EquipmentEntries) {
+                equipmentEntry.MobileAppErrorCount = 0;
+                equipmentEntry.LastMobileAppError = string.Empty;
             }
-            foreach (LaborEntry checklistItem in this.LaborEntries) {
-                checklistItem.MobileAppErrorCount = 0;
-                checklistItem.LastMobileAppError = string.Empty;
+            foreach (LaborEntry laborEntry in this.LaborEntries) {
+                laborEntry.MobileAppErrorCount = 0;
+                laborEntry.LastMobileAppError = string.Empty;
             }
-            foreach (SupplyEntry checklistItem in this.SupplyEntries) {
-                checklistItem.MobileAppErrorCount = 0;
-                checklistItem.LastMobileAppError = string.Empty;
+            foreach (SupplyEntry supplyEntry in this.SupplyEntries) {
+                supplyEntry.MobileAppErrorCount = 0;
+                supplyEntry.LastMobileAppError = string.Empty;
             }
         }
 

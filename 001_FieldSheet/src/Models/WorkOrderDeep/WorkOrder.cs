@@ -1523,8 +1523,8 @@ namespace FieldSheet.Models.WorkOrderDeep
             {
                 if (DataCache.WorkOrderCustomFieldServicingDepartmentsByPrimaryKey.ContainsKey(WorkOrderCustomFieldServicingDepartment.DeterminePrimaryKey(ServicingDepartmentId, customDataServicingDepartment.CustomFieldName)))
                 {
-                    WorkOrderCustomFieldServicingDepartment wocfg = DataCache.WorkOrderCustomFieldServicingDepartmentsByPrimaryKey[WorkOrderCustomFieldServicingDepartment.DeterminePrimaryKey(ServicingDepartmentId, customDataServicingDepartment.CustomFieldName)];
-                    customDataTuples.Add(new Tuple<CustomDataBase, WorkOrderCustomFieldBase>(customDataServicingDepartment, wocfg));
+                    WorkOrderCustomFieldServicingDepartment wocfsd = DataCache.WorkOrderCustomFieldServicingDepartmentsByPrimaryKey[WorkOrderCustomFieldServicingDepartment.DeterminePrimaryKey(ServicingDepartmentId, customDataServicingDepartment.CustomFieldName)];
+                    customDataTuples.Add(new Tuple<CustomDataBase, WorkOrderCustomFieldBase>(customDataServicingDepartment, wocfsd));
                 }
             }
 
