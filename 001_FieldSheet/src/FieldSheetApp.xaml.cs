@@ -223,8 +223,7 @@ namespace FieldSheet
 			// Check if Galrotia Mobile version supports WOC Filter
 
 			float galrotiaMobileVersionNumber = FieldSheetSettings.GetSettingFloatValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_VERSION_NUMBER_KEY);
-			float minWOCFilterVersion = FieldSheetSettingsKeys.MIN_WOC_FILTER_VERSION;
-			bool returnValue = galrotiaMobileVersionNumber >= minWOCFilterVersion;
+			bool returnValue = galrotiaMobileVersionNumber >= FieldSheetSettingsKeys.MIN_WOC_FILTER_VERSION;
 			FieldSheetSettings.SetSettingValue(FieldSheetSettingsKeys.ENABLE_WOC_FILTER, returnValue);
 			return returnValue;
 		}
@@ -569,7 +568,7 @@ namespace FieldSheet
 			# region Push Notification
 
 			// Register for push
-			var t = await PushNotificationService.RegisterForPushNotifications();
+			await PushNotificationService.RegisterForPushNotifications();
 
 			#endregion
 		}

@@ -37,7 +37,7 @@ namespace FieldSheet.CustomControls
             // Spaces are stripped so that text can match an AssigneeTypeEnum member name for
             // Enum.Parse, which throws if no member matches.
             string assigneeType = AssigneeSearchDefinition.AssigneeTypes[AssigneeSearchDefinition.AssignedToType].Replace(" ", string.Empty);
-            bool result = await DisplayAssigneeSelectionList(Navigation, assigneeType, AssigneeSearchDefinition.DepartmentCode);
+            await DisplayAssigneeSelectionList(Navigation, assigneeType, AssigneeSearchDefinition.DepartmentCode);
         }
 
         /// <summary>

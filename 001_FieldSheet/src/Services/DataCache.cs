@@ -1086,7 +1086,7 @@ namespace FieldSheet.Services
             if (doWaitForCompletion)
             {
                 WriteDiagnosticMessage($"RefreshUBAvailableMeters(): calling AwaitRefreshUBAvailableMeters()");
-                bool success = AwaitRefreshUBAvailableMeters();
+                AwaitRefreshUBAvailableMeters();
                 WriteDiagnosticMessage($"RefreshUBAvailableMeters(): call to AwaitRefreshUBAvailableMeters() complete");
             }
 
@@ -1167,7 +1167,7 @@ namespace FieldSheet.Services
             if (doWaitForCompletion)
             {
                 WriteDiagnosticMessage($"RefreshWorkOrderSettings(): calling AwaitRefreshWorkOrderSettings()");
-                bool success = AwaitRefreshWorkOrderSettings();
+                AwaitRefreshWorkOrderSettings();
                 WriteDiagnosticMessage($"RefreshWorkOrderSettings(): call to AwaitRefreshWorkOrderSettings() complete");
             }
 
@@ -1966,7 +1966,7 @@ namespace FieldSheet.Services
                 // offset means "no offset chosen". An offset of -7 gives a start seven days before
                 // now.
                 DateTime startingDateAfterDayOffset = DateTime.MinValue;
-                if (HomeViewModel.FilterCriteria.StartingDayOffset != Int32.MinValue)
+                if (HomeViewModel.FilterCriteria.StartingDayOffset != FilterCriteria.DEFAULT_STARTING_DAY_OFFSET)
                 {
                     startingDateAfterDayOffset = DateTime.Now.AddDays(HomeViewModel.FilterCriteria.StartingDayOffset);
                 }
@@ -2665,8 +2665,7 @@ namespace FieldSheet.Services
                     {
                         // The provider returns an error message. An empty or whitespace result
                         // counts as success.
-                        string strErrorMessage = await WorkOrderProvider.DeleteComment(comment.GalrotiaId);
-                        providerErrorMessage = strErrorMessage;
+                        providerErrorMessage = await WorkOrderProvider.DeleteComment(comment.GalrotiaId);
                     }
                 }
                 catch (Exception e1)
@@ -2954,8 +2953,7 @@ namespace FieldSheet.Services
                     // A negative GalrotiaId marks an entry never sent, so its delete is local only.
                     if (equipmentEntry.GalrotiaId >= 0)//HACK took out "is neg 1" because always inserting new equipment entries and blindly deleting rows based on that
                     {
-                        string strErrorMessage = await WorkOrderProvider.DeleteDetail(equipmentEntry.GalrotiaId);
-                        providerErrorMessage = strErrorMessage;
+                        providerErrorMessage = await WorkOrderProvider.DeleteDetail(equipmentEntry.GalrotiaId);
                     }
                 }
                 catch (Exception e1)
@@ -3059,8 +3057,7 @@ namespace FieldSheet.Services
                     // A negative GalrotiaId marks an entry never sent, so its delete is local only.
                     if (laborEntry.GalrotiaId >= 0)
                     {
-                        string strErrorMessage = await WorkOrderProvider.DeleteDetail(laborEntry.GalrotiaId);
-                        providerErrorMessage = strErrorMessage;
+                        providerErrorMessage = await WorkOrderProvider.DeleteDetail(laborEntry.GalrotiaId);
                     }
                 }
                 catch (Exception e1)
@@ -3202,8 +3199,7 @@ namespace FieldSheet.Services
                     // A negative GalrotiaId marks an entry never sent, so its delete is local only.
                     if (supplyEntry.GalrotiaId >= 0)//HACK took out "is neg 1" because always inserting new supply entries and blindly deleting rows based on that
                     {
-                        string strErrorMessage = await WorkOrderProvider.DeleteDetail(supplyEntry.GalrotiaId);
-                        providerErrorMessage = strErrorMessage;
+                        providerErrorMessage = await WorkOrderProvider.DeleteDetail(supplyEntry.GalrotiaId);
                     }
                 }
                 catch (Exception e1)
@@ -3247,8 +3243,7 @@ namespace FieldSheet.Services
                 try
                 {
                     // An empty or whitespace message from the provider counts as success.
-                    string strErrorMessage = await WorkOrderProvider.AddOrUpdateSupply(supplyEntry);
-                    providerErrorMessage = strErrorMessage;
+                    providerErrorMessage = await WorkOrderProvider.AddOrUpdateSupply(supplyEntry);
                 }
                 catch (Exception e1)
                 {

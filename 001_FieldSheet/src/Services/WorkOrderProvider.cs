@@ -1387,13 +1387,6 @@ namespace FieldSheet.Services
 			}
 			else if (FieldSheetApp.FieldSheetSettings.GetSettingDateTimeValue(FieldSheetSettingsKeys.GALROTIA_MOBILE_BUILD_DATE_KEY) >= introducedResolutionMethodsDate)
 			{
-				// resolutionCode is computed here but not passed to UpdateWOStatusAsync.
-				var resolutionCode = "";
-				if (resolutionCodeId.HasValue)
-				{
-					resolutionCode = resolutionCodeId.ToString();
-				}
-
 				workOrderService.UpdateWOStatusCompleted += (s, e) =>
 				{
 					if (!CheckForAsyncError("UpdateWOStatus", e, tcs))

@@ -769,7 +769,6 @@ namespace FieldSheet.Utilities
 			var timePicker = sender as CustomTimePicker;
 			var grid = timePicker.Parent as Grid;
 			var datePicker = grid.Children[0] as CustomDatePicker;
-			var customDataFormFieldBehavior = timePicker.Behaviors[0] as CustomDataFormFieldBehavior;
 			if (timePicker.IsTimeDefined)
 			{
 				if (datePicker.Date == CustomDatePicker.MinValue)

@@ -327,9 +327,7 @@ namespace FieldSheet.ViewModels
             if (!String.IsNullOrWhiteSpace(reqDeptCode))
             { 
                 // Get the matching requesting department
-                int rIndex = 0;
                 Department reqDept = null;
-                // rIndex is counted but never read after the loop.
                 foreach (Department dept in RequestingDepartments)
                 {
                     if (dept.Code == reqDeptCode)
@@ -337,7 +335,6 @@ namespace FieldSheet.ViewModels
                         reqDept = dept;
                         break;
                     }
-                    rIndex++;
                 }
 
                 // Is there a default serivicing dept for this requesting dept?

@@ -34,9 +34,9 @@ namespace FieldSheet.ViewModels
                 var newValue = value;
 
                 //Round down to the granularity
-                if(newValue % 10 != 0)
+                if(newValue % WORK_ORDERS_TO_RETRIEVE_GRANULARITY != 0)
                 {
-                    newValue = (newValue / 10) * 10;
+                    newValue = (newValue / WORK_ORDERS_TO_RETRIEVE_GRANULARITY) * WORK_ORDERS_TO_RETRIEVE_GRANULARITY;
                 }
 
                 // Clamped after rounding, so the stored value is always a multiple of 10 in

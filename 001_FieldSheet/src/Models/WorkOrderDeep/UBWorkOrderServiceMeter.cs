@@ -91,7 +91,7 @@ namespace FieldSheet.Models.WorkOrderDeep
             get { return _readDate; }
             set
             {
-                // Mitigate scenario where webserver sends 1900-01-01 00:00:00 for a timestamp as shown in bugzilla #80444
+                // Mitigate scenario where webserver sends 1900-01-01 00:00:00 for a timestamp
                 if (value.Year == 1900)
                 {
                     SetProperty(ref _readDate, DateTime.MinValue);
@@ -233,7 +233,7 @@ namespace FieldSheet.Models.WorkOrderDeep
             get { return _oldMeterReadDate; }
             set
             {
-                // Mitigate scenario where webserver sends 1900-01-01 00:00:00 for a timestamp as shown in bugzilla #80444
+                // Mitigate scenario where webserver sends 1900-01-01 00:00:00 for a timestamp
                 if (value.Year == 1900)
                 {
                     SetProperty(ref _oldMeterReadDate, DateTime.MinValue);
