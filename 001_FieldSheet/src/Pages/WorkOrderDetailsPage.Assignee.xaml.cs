@@ -110,28 +110,7 @@ namespace FieldSheet.Pages
                     _model.WorkOrder.AssigneeSyncTracker.IsSavedToServer = true;
                     _model.WorkOrder.AssigneeSyncTracker.LastMobileAppError = "";
                     _model.WorkOrder.AssigneeSyncTracker.MobileAppErrorCount = 0;
-                    // Crew is checked before Employee because a crew assignment also fills the
-                    // employee slot with the leader. Checking Employee first would record the
-                    // wrong type.
-                    if(_model.WorkOrder.AssignedCrew != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedCrew.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Crew";
-                    } else if(_model.WorkOrder.AssignedEmployee != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedEmployee.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Employee";
-                    } else if(_model.WorkOrder.AssignedVendor != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedVendor.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Vendor";
-                    } else if(_model.WorkOrder.AssignedUBTech != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedUBTech.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "UBTech";
-                    } else if(_model.WorkOrder.CustomAssignee != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.CustomAssignee.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Custom";
-                    } else {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = 0;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "None";
-                    }
+                    SetAssigneeSyncTrackerFromAssignees();
                     // Persist the restored assignee and tracker so the database matches what the
                     // page shows.
                     Services.DbManager.UpdateNoChildren(_model.WorkOrder);
@@ -145,6 +124,33 @@ namespace FieldSheet.Pages
                 }
             }
         }
+        /// <summary>
+        /// Points the assignee tracker at the assignee the slots now hold. Crew is checked before
+        /// Employee because a crew assignment also fills the employee slot with the leader.
+        /// Checking Employee first would record the wrong type.
+        /// </summary>
+        private void SetAssigneeSyncTrackerFromAssignees() {
+            if(_model.WorkOrder.AssignedCrew != null) {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedCrew.Id;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Crew";
+            } else if(_model.WorkOrder.AssignedEmployee != null) {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedEmployee.Id;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Employee";
+            } else if(_model.WorkOrder.AssignedVendor != null) {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedVendor.Id;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Vendor";
+            } else if(_model.WorkOrder.AssignedUBTech != null) {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedUBTech.Id;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "UBTech";
+            } else if(_model.WorkOrder.CustomAssignee != null) {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.CustomAssignee.Id;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Custom";
+            } else {
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeId = 0;
+                _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "None";
+            }
+        }
+
         /// <summary>
         /// Assigns the work order to the current user without a dialog. It uses the same save,
         /// upload and restore-on-failure sequence as updateWorkOrderAssignee.
@@ -196,27 +202,7 @@ namespace FieldSheet.Pages
                     _model.WorkOrder.AssigneeSyncTracker.IsSavedToServer = true;
                     _model.WorkOrder.LastMobileAppError = "";
                     _model.WorkOrder.MobileAppErrorCount = 0;
-                    // Crew is checked before Employee because a crew assignment also fills the
-                    // employee slot with the leader.
-                    if(_model.WorkOrder.AssignedCrew != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedCrew.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Crew";
-                    } else if(_model.WorkOrder.AssignedEmployee != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedEmployee.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Employee";
-                    } else if(_model.WorkOrder.AssignedVendor != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedVendor.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Vendor";
-                    } else if(_model.WorkOrder.AssignedUBTech != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.AssignedUBTech.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "UBTech";
-                    } else if(_model.WorkOrder.CustomAssignee != null) {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = _model.WorkOrder.CustomAssignee.Id;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "Custom";
-                    } else {
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeId = 0;
-                        _model.WorkOrder.AssigneeSyncTracker.AssigneeType = "None";
-                    }
+                    SetAssigneeSyncTrackerFromAssignees();
                     // Persist the restored slots and the reset error state.
                     Services.DbManager.UpdateNoChildren(_model.WorkOrder);
                 }
