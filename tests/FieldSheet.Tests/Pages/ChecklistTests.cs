@@ -68,6 +68,35 @@ namespace FieldSheet.Tests.Pages
 			Assert.Equal("Patch is 3 in deep", _phone.Store.FindWorkOrder("24001").Tasks[0].ChecklistItems[1].Comment);
 		}
 
+		[Fact]
+		public void AnItemWithAServerCommentChangedOfflineAndBackIsNotPending()
+		{
+			_phone.Store.FindWorkOrder("24001").Tasks[0].ChecklistItems[0].Comment = "Lane 2 only";
+			Run("refresh workOrdersListView");
+			Run("row workOrdersListView 24001");
+			Run("tap fab");
+			Run("tap Checklists");
+			Run("network off");
+			try
+			{
+				Run("tap Pass in checklistListViewRadioButtons 0");
+				Run("answer OK");
+				Run("tap Pass in checklistListViewRadioButtons 0");
+				Run("answer OK");
+				Run("back");
+				Run("tap ic_more_vert_white_24dp.png");
+				Run("answer \"Pending Offline Activity\"");
+				string pending = Run("show");
+
+				Assert.Contains("Pending Offline Activity", pending);
+				Assert.DoesNotContain("Change Checklist Item", pending);
+			}
+			finally
+			{
+				Run("network on");
+			}
+		}
+
 		/// <summary>The phone signed in through IxroliaID to a 2019.1 server.</summary>
 		public sealed class SignedInTo2019 : IDisposable
 		{

@@ -124,8 +124,7 @@ namespace FieldSheet.Models.WorkOrderDeep {
                 this.CompletedStatus = source.CompletedStatus;
             }
             Description = source.Description;
-            // CommentFromServer is never filled here, so in the newer mode a server comment that
-            // is not null already counts as a difference.
+            this.CommentFromServer = source.Comment;
             this.Comment = source.Comment;
             IsSavedToServer = true;
         }
