@@ -205,8 +205,7 @@ namespace FieldSheet.Pages
                 try
                 {
                     // Only the FastView offline action writes the labor. Any other offline action
-                    // shows no toast, yet still falls through to the dirty marking and navigation
-                    // below.
+                    // saves nothing, so the page stays open with the entry and says so.
                     if (vm.OfflineAction == OfflineAction.FastView)
                     {
                         // A project work order is stored as "PROJECT" and any other as "RETAIL".
@@ -216,6 +215,11 @@ namespace FieldSheet.Pages
                             vm.StartDate.Date, vm.LaborCode.LaborCodeId, vm.WorkComment, vm.ViewWorkOrder.HeaderLastUpdateCount , DateTime.Now);
 
                         await App.Current.MainPage.DisplayToastAsync("Labor successfully added");
+                    }
+                    else
+                    {
+                        await DisplayAlert("Error", "Labor could not be added offline.", "OK");
+                        return;
                     }
                 }
                 catch (Exception ex)
